@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using TMPro;
+
+namespace Assets.Code {
+    public class ParticleCombat : MonoBehaviour {
+
+		public SpriteRenderer sRend;
+        public float scale;
+        public Hex a, b;
+		public int frames;
+        public Map map;
+
+		/// <summary>
+		/// Starts at -1 so the first unblocked frame positions the sprite.
+		/// </summary>
+		public long lastCheck = -1;
+		public void Update() {
+
+			// Hidden and paused while a blocker is open; frames stays unchanged.
+			if (GraphicalMap.world.ui.blocker != null) {
+				sRend.color = Color.clear;
+				return;
+			}
+
+			if (scale > 1) { UnityEngine.Object.Destroy(gameObject); return; }
+
+			// Recomputed only when the map view changes, keeping the sprite at the midpoint of a
+			// and b.
+			if(GraphicalMap.lastMapChange != lastCheck) {
+				lastCheck = GraphicalMap.lastMapChange;
+				gameObject.transform.position = (GraphicalMap.getLoc(a) + GraphicalMap.getLoc(b)) / 2f + new Vector3(0, 0, -8);
+			}
+
+			frames++;
+			float speed = 0.02f;
+			scale = frames * speed;
+
+			// Alpha is 1 minus scale squared, so scale 0.5 gives 0.75, clamped at 0.
+			float sd = 1 - (scale * scale);
+			if (sd < 0) { sd = 0; }
+			sRend.color = new Color(1f, 1f, 1f, sd);
+
+			gameObject.transform.localScale = new Vector3(
+				0.5f + scale, 0.5f + scale, 1
+			);
+
+			if (scale > 1) {
+				gameObject.transform.localScale = new Vector3(0, 0, 1);
+				UnityEngine.Object.Destroy(gameObject);
+				return;
+			}
+
+
+		}
+
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine;
+
+namespace Assets.Code{
+	/// <summary>
+	/// Tutorial counterpart of the farms, with the same food doubling and village name, but using
+	/// the simplified infiltrate action.
+	/// </summary>
+	public class Sub_TutorialFarms:Subsettlement{
+		public List<Challenge> challenges;
+		public Ch_InfiltrateSimplified ch_infiltrate;
+
+		public Sub_TutorialFarms(Settlement set):base(set){
+			challenges=new List<Challenge>();
+			ch_infiltrate=new Ch_InfiltrateSimplified(set.location,this);
+		}
+
+		public override string getName(){
+			return "Farming Community";
+		}
+
+		/// <summary>
+		/// Rebuilds the shared list on every call; it is empty once infiltrated.
+		/// </summary>
+		public override List<Challenge> getChallenges(){
+			this.challenges.Clear();
+			if (!infiltrated){
+				challenges.Add(ch_infiltrate);
+			}
+			return challenges;
+		}
+
+		public override string getHoverOverText(){
+			return "Extensive farming communities greatly boost the food produced by this location. Raiding these will cripple any city depending on the food to sustain its population.";
+		}
+
+
+		public override Sprite getIcon(){
+			return settlement.map.world.iconStore.farms;
+		}
+
+
+
+		//subsettlement settlements
+		public override bool definesName(){
+			return true;
+		}
+		public override string generateParentName(){
+			// For example, "Ash" becomes "Ash Village".
+			return settlement.location.shortName+" Village";
+		}
+		public override double getFoodGenMult(){
+			return 2;
+		}
+
+		public override bool definesSprite(){
+			return true;
+		}
+
+		public override Sprite getLocationSprite(World world){
+			return world.textureStore.loc_minor_farm;
+		}
+
+	}
+}

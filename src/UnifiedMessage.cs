@@ -1,0 +1,48 @@
+using System.Linq;
+
+namespace Assets.Code
+{
+    //Bundles together a set of messages which all pertain to the same event from a number of discriminated angles
+    public class UnifiedMessage
+    {
+        /// <summary>
+        /// Entries are matched by name, so renaming or removing one breaks every place that uses
+        /// it.
+        /// </summary>
+        public enum messageType { GENERIC, HERO_ATTACKING, HERO_WITH_ESCORT_ATTACKING, HUMAN_VS_HUMAN, UNIT_ARRIVES ,
+            CACHE_GONE, INSANITY_EFFECT, ARMY_ORDERED_TO_ATTACK_ARMY, KILLED_BY_DANGER, HERO_DIES,
+            LAUGHING_TOME_BOUND, HARMED_BY_DANGER, MOUNTAIN_RAIDED, TOME_BOUND, DRAGONFRUIT_EATEN,
+            LAUGHING_TOME_INSANITY, MOVING_TO_DISRUPT, DEATH_EXPLORING_RUINS, COURTIER_ACTS, DISRUPTION, BEGINNING_QUEST, TRAVELLING_TO_QUEST,
+            NEMESIS_GAINED, AGENT_DISRUPTS, CHOSEN_ONE_FUNDED, HERO_FUNDED, ALLIANCE_EXPANDS, RAZE_ORDER_ISSUED, CRUSADE, BATTLE,
+            TOME_USED_BUT_BLOCKED, TOME_USED_SUCCESSFULLY, CROWD_SAVED, IASTUR_WEAKENED, MAMMON_EATS,
+            DEATHSTONE, INSANITY_STARTS, DEATH, LAUGHING_TOME_MOVES, OPHANIM_RAZE_ORDERS, OPHANIM_DOUBT_ARISES, CIVIL_WAR, TASK_CANCELLED, EFFECT_ENDS,
+            CHARACTER_ENSHADOWED, CHARACTER_HALF_ENSHADOWED, WARD_CREATED, SHADOW_DRIVEN_BACK,
+            CHARACTER_AWARE, PROPHECY_FULFILLING, SEALS_REFORGING, AGENT_IDLE, PERSON_LOSES_LEVEL, ARMY_BLOCKS, ARMY_DRIVES_BACK,
+            TUTORIAL, WAR, HERO_REDEEMED_BY_ALLY, RULER_REDEEMED_BY_CHOSEN_ONE, CHOSEN_ONE_REDEEMING_RULER, ADORABLE_MONKEY, VENGEANCE, MISLEADING_CLUES,
+            VENGEANCE_FOR_HOMETOWN, VENDETTA, SABOTAGE, HERO_SABOTAGED, AGENT_SABOTAGED, RULER_SABOTAGES_ANOTHER, DEEP_ONE_MATURATION, DEEP_ONE_CULT, CALL_OF_THE_DEEP,
+            HIDING_COMPLETE, CHOSEN_ONE_MENACE, FAITH_SPREAD, ALLIANCE_BUILDING, ABDICATION, ARCANE_KNOWLEDGE, MAGICAL_MASTERY, HERO_GEOMANCY, AGENT_GEOMANCY, MAGICAL_ASSAULT,
+            ARCANE_FORTRESS, BINDING_TOME, HERO_CANCELS_CASTING, RAVENOUS_DEAD_BREED, TAUNTING_LURE, THE_HUNGER, MOVING_TO_GUARD,
+            ORCISH_UPSTART, ORCISH_SUPPRESSION, LAY_LOW_PARTIALLY_COMPLETE, HUMAN_OUTPOST, OUTPOST_FUNDED, OUTPOST_BECOMES_SETTLEMENT, MAMMON_EFFECT_DISAPPEARING,
+            RELATIVE_HATES_BLOOD_MAGE, RAID_ON_MOUNTAIN, RAZED_DURING_WAR, CONCLAVE_OPPORTUNITY_GAINED, CONCLAVE_STARTED, HERO_UNDERMINES_CONCLAVE, CONCLAVE_FAILS, CONCLAVE_SUPPORTED,
+            CONCLAVE_SUCCEEDS, ALLIANCE_OUTPOST, DANGEROUS_KNOWLEDGE, ORC_PLUNDER, AGENT_DIES}
+        public messageType msgType = messageType.GENERIC;
+        public string title;
+        public string message;
+
+        /// <summary>
+        /// The two objects the event concerns, such as a unit and a location; either may be a unit,
+        /// a location or another object.
+        /// </summary>
+        public object objA;
+        public object objB;
+
+        public UnifiedMessage(object a, object b, string title, string message,messageType form)
+        {
+            this.objA = a;
+            this.objB = b;
+            this.title = title;
+            this.message = message;
+            this.msgType = form;
+        }
+    }
+}
