@@ -104,7 +104,7 @@ namespace Assets.Code
         /// Boosters add bonus progress only for challenges whose type is not OTHER. A booster
         /// target that appears in both the positive and negative tags counts twice.
         /// </summary>
-        public double getProgressPerTurn(UA unit, List<ReasonMsg> msgs)
+        public double getProgressPerTurn(UA unit, List<ReasonMsg> msgs = null)
         {
             double num = 0.0;
             if (getChallengeType() != challengeStat.OTHER)
@@ -144,7 +144,7 @@ namespace Assets.Code
             return 0.0;
         }
 
-        public virtual double getProgressPerTurn(UM unit, List<ReasonMsg> msgs)
+        public virtual double getProgressPerTurn(UM unit, List<ReasonMsg> msgs = null)
         {
             return 0.0 + getProgressPerTurnInner(unit, msgs);
         }
@@ -160,7 +160,7 @@ namespace Assets.Code
         /// </summary>
         public virtual bool applyDangerDamage(UA ua)
         {
-            foreach (UM minion in ua.minions)
+            foreach (Minion minion in ua.minions)
                 if (minion != null)
                     minion.defence = minion.getMaxDefence();
 
@@ -282,7 +282,7 @@ namespace Assets.Code
         {
         }
 
-        public virtual double getUtility(UA ua, List<ReasonMsg> msgs)
+        public virtual double getUtility(UA ua, List<ReasonMsg> msgs = null)
         {
             return 0.0;
         }

@@ -207,7 +207,7 @@ namespace Assets.Code
             { "challenge_is_might", new TypedField<bool>(c => { if (c.unit != null) if (c.unit.task is Task_PerformChallenge) return ((Task_PerformChallenge)(c.unit.task)).challenge.getChallengeType() == Challenge.challengeStat.MIGHT; return false; }) },
 
             { "kills", new TypedField<int>(c => { if (c.unit == null || c.unit.person == null) return 0; return c.unit.person.statistic_kills; }) },
-            { "has_daughter_minion", new TypedField<bool>(c => { if (c.unit is UA) { foreach(Minion m in ((UA)(c.unit)).minions) { if (m is M_EventCustom && m.name.Contains("Daughter:")) return true;} } return false; }) },
+            { "has_daughter_minion", new TypedField<bool>(c => { if (c.unit is UA) { foreach(Minion m in ((UA)(c.unit)).minions) { if (m is M_EventCustom && ((M_EventCustom)m).name.Contains("Daughter:")) return true;} } return false; }) },
             { "menace", new TypedField<int>(c => { if (c.unit == null) return 0; return (int)c.unit.menace; }) },
             { "profile", new TypedField<int>(c => { if (c.unit == null) return 0; return (int)c.unit.profile; }) },
             { "minion_one_special_value", new TypedField<int>(c => { if (c.unit == null) return 0; if (c.unit is UA) { if (((UA)(c.unit)).minions[0] is M_EventCustom) return ((M_EventCustom)(((UA)(c.unit)).minions[0])).specialValue; return 0; } return 0; }) },

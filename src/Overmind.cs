@@ -1,4 +1,5 @@
 using Assets.Code;
+using Assets.Code.Intents;
 using System;
 using System.Collections;
 using System.Collections.Generic;

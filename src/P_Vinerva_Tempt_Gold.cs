@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pelberix.Graph;
 
 namespace Assets.Code
 {

@@ -1,4 +1,3 @@
-using CreativeSpore.RpgMapEditor;
 using System.IO;
 using System;
 using System.Linq;
@@ -23,7 +22,7 @@ namespace Assets.Code
 
             // The path is relative to the process working directory, so the file lands wherever
             // the game was launched from, not next to the assets.
-            StreamWriter sw = new StreamWriter(".\\params.txt");// append to false
+            StreamWriter sw = new StreamWriter("params.txt");// append to false
             // GetFields with no flags returns public instance fields only, so private or static
             // values are neither saved nor loaded.
             FieldInfo[] fields = this.GetType().GetFields();
@@ -52,7 +51,7 @@ namespace Assets.Code
             string[] lines;
             try
             {
-                lines = File.ReadAllLines(".\\params.txt");
+                lines = File.ReadAllLines("params.txt");
             }
             catch (Exception e)
             {

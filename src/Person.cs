@@ -1407,7 +1407,7 @@ namespace Assets.Code
             chosen.assignedTo = this;
         }
 
-        public void die(string v, bool printMsg, object killer, bool printTurnMsg = true)
+        public void die(string v, bool printMsg = true, object killer = null, bool printTurnMsg = true)
         {
             double msgSeverity = 0;
             bool logOnlyIfPlayerAffected = true;

@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using UI = UnityEngine.UI;
 using ED = UnityEngine.EventSystems;
 
-using Assets.Code.cards;
 
 namespace Assets.Code
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UI = UnityEngine.UI;
 using ED = UnityEngine.EventSystems;
-using Assets.Code.cards;
 
 namespace Assets.Code
 {

@@ -62,7 +62,7 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 			// Strikethrough alpha follows the person's shadow, except for UAE and UAEN_DeepOne
 			// units, which keep the prefab's colour.
 			if(unit.person != null && !(unit is UAE) && !(unit is UAEN_DeepOne)) {
-				agentAStrikethrough.color = new Color(1f, 1f, 1f, unit.person.shadow);
+				agentAStrikethrough.color = new Color(1f, 1f, 1f, (float)unit.person.shadow);
 			}
 		} 
 		//If Location
@@ -80,7 +80,7 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 			agentAIcon.sprite = person.getIconFore();
 			agentAIconBack.sprite = person.getIconBack();
 			if(person.unit != null && !(person.unit is UAE) && !(person.unit is UAEN_DeepOne)) {
-				agentAStrikethrough.color = new Color(1f, 1f, 1f, person.shadow);
+				agentAStrikethrough.color = new Color(1f, 1f, 1f, (float)person.shadow);
 			}
 		} 
 		//If Social Group
@@ -121,7 +121,7 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 			agentBIcon.sprite = unit.getPortraitForeground();
 			agentBIconBack.sprite = unit.getPortraitForeground();
 			if(unit.person != null && !(unit is UAE) && !(unit is UAEN_DeepOne)) {
-				agentBStrikethrough.color = new Color(1f, 1f, 1f, unit.person.shadow);
+				agentBStrikethrough.color = new Color(1f, 1f, 1f, (float)unit.person.shadow);
 			}
 		} 
 		//If Location
@@ -139,7 +139,7 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 			agentBIcon.sprite = person.getIconFore();
 			agentBIconBack.sprite = person.getIconBack();
 			if(person.unit != null && !(person.unit is UAE) && !(person.unit is UAEN_DeepOne)) {
-				agentBStrikethrough.color = new Color(1f, 1f, 1f, person.shadow);
+				agentBStrikethrough.color = new Color(1f, 1f, 1f, (float)person.shadow);
 			}
 		} 
 		//If Social Group

@@ -133,7 +133,7 @@ namespace Assets.Code
                 {
                     if (loc.soc == sociate)
                     {
-                        SettlementCity city = loc.settlement as SettlementCity;
+                        Set_City city = loc.settlement as Set_City;
                         if (city != null)
                         {
                             if (loc.person() != null)

@@ -157,7 +157,7 @@ namespace Assets.Code
                 // If the army was in a battle, it is taken out of both sides.
                 if ((u as UM_OrcRaiders).task is Task_InBattle)
                 {
-                    Battle battle = ((u as UM_OrcRaiders).task as Task_InBattle).battle;
+                    BattleArmy battle = ((u as UM_OrcRaiders).task as Task_InBattle).battle;
                     if (battle.attackers.Contains(u as UM_OrcRaiders))
                     {
                         battle.attackers.Remove(u as UM_OrcRaiders);

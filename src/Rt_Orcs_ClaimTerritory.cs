@@ -110,7 +110,7 @@ namespace Assets.Code
             {
                 foreach (Location l in map.locations)
                 {
-                    if (l.soc == ua.society && l.settlement is Set_OrcCamp so && so.specialism == Set_OrcCamp.orcCampSpecialism.NEW_SHIPS)
+                    if (l.soc == ua.society && l.settlement is Set_OrcCamp so && so.specialism == (int)Set_OrcCamp.orcCampSpecialism.NEW_SHIPS)
                     {
                         return true;
                     }

@@ -76,7 +76,7 @@ namespace Assets.Code
                 foreach (Location l in map.locations)
                 {
                     // The shipyard may belong to any orc society, not only the caster's horde.
-                    if (l.soc is SG_Orc && l.settlement is Set_OrcCamp so && so.specialism == Set_OrcCamp.orcCampSpecialism.STEAL_SHIPS)
+                    if (l.soc is SG_Orc && l.settlement is Set_OrcCamp so && so.specialism == (int)Set_OrcCamp.orcCampSpecialism.STEAL_SHIPS)
                     {
                         return true;
                     }
@@ -151,7 +151,7 @@ namespace Assets.Code
             //iterate on all existing orcish camps
             foreach (Location l in map.locations)
             {
-                if (l.soc is SG_Orc && l.settlement is Set_OrcCamp so && so.specialism == Set_OrcCamp.orcCampSpecialism.STEAL_SHIPS)
+                if (l.soc is SG_Orc && l.settlement is Set_OrcCamp so && so.specialism == (int)Set_OrcCamp.orcCampSpecialism.STEAL_SHIPS)
                 {
                     counter++;
                     if (Eleven.random.Next(counter) == 0)
@@ -168,7 +168,7 @@ namespace Assets.Code
 
                 // Switching the camp to NEW_SHIPS is what lets Claim Territory reach coastal
                 // locations overseas.
-                chosen.specialism = Set_OrcCamp.orcCampSpecialism.NEW_SHIPS;
+                chosen.specialism = (int)Set_OrcCamp.orcCampSpecialism.NEW_SHIPS;
                 msgString = "The orcish shipyard at " + chosen.location.shortName + " has received the ships";
             }
 

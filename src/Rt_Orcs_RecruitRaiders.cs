@@ -116,6 +116,24 @@ namespace Assets.Code
 
         }
 
+        public override double getProgressPerTurnInner(UA unit, List<ReasonMsg> msgs)
+        {
+            int contribution = unit.getStatCommand();
+            if (msgs != null)
+            {
+                msgs.Add(new ReasonMsg("Stat: Command", unit.getStatCommand()));
+            }
+            if (contribution < 1)
+            {
+                contribution++;
+                if (msgs != null)
+                {
+                    msgs.Add(new ReasonMsg("Base", 1));
+                }
+            }
+            return contribution;
+        }
+
         public override double getComplexity()
         {
             return 30;

@@ -34,6 +34,9 @@ namespace Assets.Code {
         //0 = no specialism, 1 = fortress, 2 = magic, 
         public int specialism = 0;
 
+        /// <summary>The shipyard specialisms: 4 is a shipyard without ships, 5 one that has them.</summary>
+        public enum orcCampSpecialism { STEAL_SHIPS = 4, NEW_SHIPS = 5 }
+
         /// <summary>
         /// Founding a camp adds five charge of orcish industry at the location once.
         /// </summary>

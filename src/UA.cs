@@ -579,7 +579,7 @@ namespace Assets.Code
 
         }
 
-        public double getChallengeUtility(Challenge c, List<ReasonMsg> reasons)
+        public double getChallengeUtility(Challenge c, List<ReasonMsg> reasons = null)
         {
             double utility = c.getMenace();
             if (reasons != null) reasons.Add(new ReasonMsg("Menace", c.getMenace()));
@@ -741,7 +741,7 @@ namespace Assets.Code
 
         }
 
-        public double getAttackUility(Unit other, List<ReasonMsg> reasons, bool includeDangerousFoe = true)
+        public double getAttackUility(Unit other, List<ReasonMsg> reasons = null, bool includeDangerousFoe = true)
         {
             double utility = 0;
 

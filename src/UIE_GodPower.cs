@@ -46,7 +46,7 @@ namespace Assets.Code
             // for one.
             if(world.map.overmind.god is God_MapGen )
             {
-                power.cast(null);
+                power.cast((Location)null);
                 world.ui.removeBlocker(ui.gameObject);
                 return;
             }

@@ -411,7 +411,7 @@ namespace Assets.Code
                         if (ch.valid())
                         {
                             GameObject conPan = Instantiate(master.world.prefabStore.uieChallengeBox, listContent);
-                            conPan.GetComponent<UIE_Challenge>().setTo(master.world, ch, null);
+                            conPan.GetComponent<UIE_Challenge>().setTo(master.world, ch, (UA)null);
                         }
                     }
 
@@ -423,7 +423,7 @@ namespace Assets.Code
                         }
                         if (!ch.valid()) {
                             GameObject conPan = Instantiate(master.world.prefabStore.uieChallengeBox, listContent);
-                            conPan.GetComponent<UIE_Challenge>().setTo(master.world, ch, null);
+                            conPan.GetComponent<UIE_Challenge>().setTo(master.world, ch, (UA)null);
                         }
                     }
                 }
@@ -469,7 +469,7 @@ namespace Assets.Code
                         }
 
                         GameObject conPan = Instantiate(master.world.prefabStore.uieChallengeBox, listContent);
-                        conPan.GetComponent<UIE_Challenge>().setTo(master.world, ch, null);
+                        conPan.GetComponent<UIE_Challenge>().setTo(master.world, ch, (UA)null);
                     }
                 }
 

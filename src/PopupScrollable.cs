@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Code
+{
+    public interface PopupScrollable
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Code
+{
+    public static class UIKeybinds
+    {
+        public enum Action { PAN_UP, PAN_DOWN, PAN_LEFT, PAN_RIGHT, ZOOM_IN, ZOOM_OUT, NEXT_AGENT, PREV_AGENT, NEXT_TURN, DISMISS_POPUP, PASS_TURN, CHANGE_TAB, MASK_NATION, MASK_PROVINCE, MASK_INTERNATIONAL_DIPLOMACY, MASK_INFILTRATION, MASK_AWARENESS, MASK_MODIFIER_VIEWER, MASK_POI_FINDER, MASK_HERO_FINDER, MASK_TRADE_ROUTES, MASK_TRAITS, MASK_PREFERENCE, MASK_HOUSE, MASK_SHADOW, MASK_RULER_SHADOW, MASK_CLEAR_MASKS }
+        public static Dictionary<UIKeybinds.Action, KeyCode> mappings;
+    }
+}

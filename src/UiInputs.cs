@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Code
+{
+    public class UiInputs
+    {
+        public bool disable;
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Code
+{
+    public class UiMusic
+    {
+        public void playTest()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
