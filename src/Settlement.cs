@@ -65,15 +65,10 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
-        public int getMaxPopulation()
-        {
-            throw new NotImplementedException();
-        }
         public virtual void populateLocalActions()
         {
             throw new NotImplementedException();
         }
-        public int population;
         public void setDefence(int n)
         {
             throw new NotImplementedException();

@@ -6,35 +6,22 @@ namespace Assets.Code
 {
     public class SocialGroup
     {
+        // Identity and territory
+        public Map map;
+        public List<Location> lastTurnLocs;
+        public int index;
+        public Color color;
+        public Color color2;
+        public string name;
+        public int flagSigil;
         public SocialGroup(Map map)
         {
         }
-        public DipRel getRel(SocialGroup soc)
-        {
-            throw new NotImplementedException();
-        }
-        public double currentMilitary;
-        public Map map;
         public virtual string getName()
         {
             throw new NotImplementedException();
         }
-        public List<Location> lastTurnLocs;
         public virtual Hex getCapitalHex()
-        {
-            throw new NotImplementedException();
-        }
-        public bool isGone()
-        {
-            throw new NotImplementedException();
-        }
-        public int index;
-        public Color color;
-        public double menace;
-        public Color color2;
-        public double maxMilitary;
-        public string name;
-        public bool isAtWar()
         {
             throw new NotImplementedException();
         }
@@ -42,8 +29,35 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
-        public int flagSigil;
         public virtual bool isDark()
+        {
+            throw new NotImplementedException();
+        }
+        public static Color getViableColor()
+        {
+            throw new NotImplementedException();
+        }
+        public void takeLocationFromOther(SocialGroup soc, Location location)
+        {
+            throw new NotImplementedException();
+        }
+
+        // Relations, war and the turn
+        public double currentMilitary;
+        public double menace;
+        public double maxMilitary;
+        public double data_highestAttackThreat;
+        public Dictionary<int, DipRel> relations;
+        public List<SocialGroup> lastTurnNeighbours;
+        public DipRel getRel(SocialGroup soc)
+        {
+            throw new NotImplementedException();
+        }
+        public bool isGone()
+        {
+            throw new NotImplementedException();
+        }
+        public bool isAtWar()
         {
             throw new NotImplementedException();
         }
@@ -51,22 +65,11 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
-        public double data_highestAttackThreat;
-        public Dictionary<int, DipRel> relations;
         public List<DipRel> getAllRelations()
         {
             throw new NotImplementedException();
         }
-        public bool hasNormalDiplomacy()
-        {
-            throw new NotImplementedException();
-        }
-        public List<SocialGroup> lastTurnNeighbours;
-        public static Color getViableColor()
-        {
-            throw new NotImplementedException();
-        }
-        public void takeLocationFromOther(SocialGroup soc, Location location)
+        public virtual bool hasNormalDiplomacy()
         {
             throw new NotImplementedException();
         }

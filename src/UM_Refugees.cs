@@ -33,7 +33,7 @@ namespace Assets.Code
             }
 
             //They move into new regions without starving
-            if (this.location.settlement is SettlementHuman && this.location.settlement.population<this.location.settlement.getMaxPopulation()
+            if (this.location.settlement is SettlementHuman && ((SettlementHuman)this.location.settlement).population<((SettlementHuman)this.location.settlement).getMaxPopulation()
                 && this.location.getStandardPropertyLevel(Property.standardProperties.FAMINE)==0)
             {
                 SettlementHuman sett = this.location.settlement as SettlementHuman;
