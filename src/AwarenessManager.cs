@@ -6,16 +6,27 @@ namespace Assets.Code
 {
     public class AwarenessManager
     {
+        public Map map;
+        public Unit chosenOne;
+        public double data_allianceSizeRelativeToHumanity;
+        public double data_awarenessDelta;
+
+        public AwarenessManager(Map map)
+        {
+            this.map = map;
+        }
+
+        /// <summary>
+        /// The chosen one as an agent, or null while there is none.
+        /// </summary>
         public UA getChosenOne()
         {
-            throw new NotImplementedException();
+            return chosenOne as UA;
         }
-        public Unit chosenOne;
+
         public int heroLevelCap()
         {
             throw new NotImplementedException();
         }
-        public double data_allianceSizeRelativeToHumanity;
-        public double data_awarenessDelta;
     }
 }

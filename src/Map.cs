@@ -10,8 +10,8 @@ namespace Assets.Code
         public Params param;
         public World world;
         public Overmind overmind;
-        public List<Location> locations;
-        public List<Person> persons;
+        public List<Location> locations = new List<Location>();
+        public List<Person> persons = new List<Person>();
         public AwarenessManager awarenessManager;
         public Society soc_dark;
         public bool tutorial;
@@ -19,7 +19,7 @@ namespace Assets.Code
         public int tutorialState;
         public MapMaskManager masker;
         public HintSystem hintSystem;
-        public List<SocialGroup> socialGroups;
+        public List<SocialGroup> socialGroups = new List<SocialGroup>();
         public double difficultyMult_growWithDifficulty;
         public ManagerTrade tradeManager;
         public float[][] tempMap;
@@ -34,49 +34,835 @@ namespace Assets.Code
         public int personPortraitIndexM;
         public SG_AgentWanderers soc_neutral;
         public double data_globalTempInitial;
-        public List<House> houses;
+        public List<House> houses = new List<House>();
+        /// <summary>
+        /// Which connected landmass each hex belongs to; -1 at sea.
+        /// </summary>
         public List<List<int>> landmassID;
-        public List<Location> majorLocations;
+        /// <summary>
+        /// The provinces' capitals: the places where cities stand or can grow.
+        /// </summary>
+        public List<Location> majorLocations = new List<Location>();
         public int opt_allianceState;
         public int personIndexCount;
         public bool opt_allowConclaves;
         public bool opt_enableMagic;
         public bool opt_evMidCh;
+        public bool opt_eventsMain;
         public double seed;
         public int sx;
         public int sy;
         public ManagerTutorial tutorialManager;
+        public ManagerUnit unitManager;
+        public StatRecorder statRecorder;
+        public GameOptions options;
+        public List<Province> provinces = new List<Province>();
+        public int socialGroupIndexCount;
+        /// <summary>
+        /// stepDistMap[a][b] is the fewest links between locations a and b, STEP_DIST_NONE where no
+        /// chain of links joins them. recomputeStepDistMap rebuilds it.
+        /// </summary>
+        public int[][] stepDistMap;
+        public static int STEP_DIST_NONE = 100000;
+
+        /// <summary>
+        /// A new game is new Map(world, god, options) followed by gen(). The constructor sets the game
+        /// up: World.staticMap, the params (defaults, then params.txt), Eleven.random seeded from the
+        /// seed (a fresh seed when the options shuffle it), sizes, difficulty, the options and the
+        /// managers. gen() builds the world and hands it to the god.
+        /// </summary>
+        public Map(World world, God god, GameOptions options)
+        {
+            this.world = world;
+            this.options = options;
+            World.staticMap = this;
+            param = new Params();
+            param.loadFromFile();
+
+            seed = options.seed;
+            if (options.opt_shuffleInitialSeed)
+            {
+                seed = Eleven.unseededRandom.Next();
+            }
+            Eleven.random = new System.Random((int)seed);
+
+            tutorial = god is God_SimpleKing || god is God_ScenarioDarkEmpire || god is God_MapGen;
+            sx = options.sizeX;
+            sy = options.sizeY;
+            // Options made before any map existed carry no sizes.
+            if (sx == 0 || sy == 0)
+            {
+                sx = tutorial ? param.mapGen_simpleSizeX : param.mapGen_sizeX;
+                sy = tutorial ? param.mapGen_simpleSizeY : param.mapGen_sizeY;
+            }
+            sizeX = sx;
+            sizeY = sy;
+
+            // Each step of difficulty above 0 makes the growing multiplier a quarter larger, and the
+            // shrinking one its inverse; steps below 0 do the opposite.
+            difficultyMult_growWithDifficulty = Math.Pow(1.25, options.difficulty);
+            difficultyMult_shrinkWithDifficulty = 1 / difficultyMult_growWithDifficulty;
+            opt_endless = !options.turnLimit;
+            opt_allianceState = options.alliance;
+            opt_evMidCh = options.eventsMidChallenge;
+            opt_eventsMain = options.eventsMain;
+            opt_allowConclaves = options.conclaves;
+            opt_allowRefugees = true;
+            opt_enableMagic = true;
+
+            turnMessages = new List<MsgEvent>();
+            suppressedMessageTypes = new List<UnifiedMessage.messageType>();
+            turnUnifiedMessages = new List<UnifiedMessage>();
+            units = new List<Unit>();
+            wars = new List<War>();
+
+            overmind = new Overmind(this);
+            overmind.god = god;
+            hintSystem = new HintSystem(this);
+            awarenessManager = new AwarenessManager(this);
+            masker = new MapMaskManager(this);
+            unitManager = new ManagerUnit(this);
+            statRecorder = new StatRecorder(this);
+            if (tutorial)
+            {
+                tutorialManager = new ManagerTutorial(this);
+            }
+        }
+
+        /// <summary>
+        /// Builds the world: land, climate and terrain, locations with their territory, links and
+        /// provinces, then the dark, the wanderers, the human nations with their rulers, and the
+        /// wilds (ruins, orcs, witches, wonders, deep ones, geomantic loci); last the trade manager
+        /// and the god's setup. Burn-in is the turn's.
+        /// </summary>
+        public void gen()
+        {
+            grid = new Hex[sx][];
+            landmass = new List<List<bool>>();
+            landmassID = new List<List<int>>();
+            tempMap = new float[sx][];
+            humidityMap = new List<List<float>>();
+            for (int x = 0; x < sx; x++)
+            {
+                grid[x] = new Hex[sy];
+                tempMap[x] = new float[sy];
+                landmass.Add(new List<bool>());
+                landmassID.Add(new List<int>());
+                humidityMap.Add(new List<float>());
+                for (int y = 0; y < sy; y++)
+                {
+                    grid[x][y] = new Hex(this, x, y);
+                    landmass[x].Add(false);
+                    landmassID[x].Add(-1);
+                    humidityMap[x].Add(0);
+                }
+            }
+
+            paintLandmass();
+            assignLandmassIDs();
+            assignClimate();
+            assignTerrainFromClimate();
+            placeLocations();
+            assignTerritory();
+            linkLocations();
+            recomputeStepDistMap();
+            makeProvinces();
+
+            soc_dark = new SG_AgentDark(this);
+            soc_neutral = new SG_AgentWanderers(this);
+            List<Province> wild = placeHumans();
+            placeWilds(wild);
+
+            foreach (Hex[] row in grid)
+            {
+                foreach (Hex h in row)
+                {
+                    if (h.locationIndex != -1)
+                    {
+                        h.owner = locations[h.locationIndex].soc;
+                    }
+                }
+            }
+            foreach (Location loc in locations)
+            {
+                loc.populateStandardChallenges();
+            }
+
+            tradeManager = new ManagerTrade(this);
+            overmind.god.setup(this);
+            overmind.addDefaultElements();
+        }
+
+        /// <summary>
+        /// Islands are random walks of brush strokes: mapGen_stepsPerIsland discs of radius 1 to
+        /// mapGen_maxBrushSize, each centred inside the last so an island stays in one piece. There
+        /// are as many islands as fit the map at steps × brush² hexes each; a pangea is one walk
+        /// with all of their steps.
+        /// </summary>
+        public void paintLandmass()
+        {
+            int islandArea = param.mapGen_stepsPerIsland * param.mapGen_maxBrushSize * param.mapGen_maxBrushSize;
+            int nIslands = Math.Max(1, (sx * sy) / islandArea);
+            int steps = param.mapGen_stepsPerIsland;
+            if (options.pangea)
+            {
+                steps *= nIslands;
+                nIslands = 1;
+            }
+            for (int i = 0; i < nIslands; i++)
+            {
+                int cx = Eleven.random.Next(sx);
+                int cy = Eleven.random.Next(sy);
+                for (int step = 0; step < steps; step++)
+                {
+                    int r = 1 + Eleven.random.Next(param.mapGen_maxBrushSize);
+                    for (int x = Math.Max(0, cx - r); x <= Math.Min(sx - 1, cx + r); x++)
+                    {
+                        for (int y = Math.Max(0, cy - r); y <= Math.Min(sy - 1, cy + r); y++)
+                        {
+                            if ((x - cx) * (x - cx) + (y - cy) * (y - cy) <= r * r)
+                            {
+                                landmass[x][y] = true;
+                            }
+                        }
+                    }
+                    cx = Math.Max(0, Math.Min(sx - 1, cx + Eleven.random.Next(r + 1) - r / 2));
+                    cy = Math.Max(0, Math.Min(sy - 1, cy + Eleven.random.Next(r + 1) - r / 2));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Numbers each connected body of land from 0.
+        /// </summary>
+        public void assignLandmassIDs()
+        {
+            int next = 0;
+            for (int x = 0; x < sx; x++)
+            {
+                for (int y = 0; y < sy; y++)
+                {
+                    if (!landmass[x][y] || landmassID[x][y] != -1)
+                    {
+                        continue;
+                    }
+                    List<int[]> open = new List<int[]>();
+                    open.Add(new int[] { x, y });
+                    landmassID[x][y] = next;
+                    while (open.Count > 0)
+                    {
+                        int[] c = open[open.Count - 1];
+                        open.RemoveAt(open.Count - 1);
+                        foreach (int[] n in getNeighbours(c[0], c[1]))
+                        {
+                            if (landmass[n[0]][n[1]] && landmassID[n[0]][n[1]] == -1)
+                            {
+                                landmassID[n[0]][n[1]] = next;
+                                open.Add(n);
+                            }
+                        }
+                    }
+                    next++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Temperature runs from 0.1 at the top and bottom edges to 0.9 along the middle row, give or
+        /// take 0.05. Humidity is 0.2 plus 0.6 times the share of sea within mapGen_maxBrushSize, so
+        /// coasts are damp and the hearts of continents dry. Land hexes then get mountains, hills
+        /// and, where damp, forests.
+        /// </summary>
+        public void assignClimate()
+        {
+            int r = param.mapGen_maxBrushSize;
+            for (int x = 0; x < sx; x++)
+            {
+                for (int y = 0; y < sy; y++)
+                {
+                    double latitude = Math.Abs(2.0 * y / Math.Max(1, sy - 1) - 1);
+                    tempMap[x][y] = (float)(0.1 + 0.8 * (1 - latitude) + (Eleven.random.NextDouble() - 0.5) * 0.1);
+
+                    int nSea = 0;
+                    int nAll = 0;
+                    for (int x2 = Math.Max(0, x - r); x2 <= Math.Min(sx - 1, x + r); x2++)
+                    {
+                        for (int y2 = Math.Max(0, y - r); y2 <= Math.Min(sy - 1, y + r); y2++)
+                        {
+                            nAll++;
+                            if (!landmass[x2][y2])
+                            {
+                                nSea++;
+                            }
+                        }
+                    }
+                    humidityMap[x][y] = (float)(0.2 + 0.6 * nSea / nAll);
+
+                    if (landmass[x][y])
+                    {
+                        Hex h = grid[x][y];
+                        h.isMountain = Eleven.random.Next(12) == 0;
+                        h.isHills = !h.isMountain && Eleven.random.Next(8) == 0;
+                        h.isForest = !h.isMountain && humidityMap[x][y] > 0.45f && Eleven.random.Next(3) == 0;
+                    }
+                }
+            }
+        }
+
         public void assignTerrainFromClimate()
         {
-            throw new NotImplementedException();
+            for (int x = 0; x < grid.Length; x++)
+            {
+                for (int y = 0; y < grid[x].Length; y++)
+                {
+                    assignTerrain(x, y);
+                }
+            }
         }
+
+        /// <summary>
+        /// Sea, volcano where volcanic damage remains, highland under mountains and hills, otherwise
+        /// by temperature band (cold below 0.3, hot above 0.75) and humidity.
+        /// </summary>
         public void assignTerrain(int n, int n2)
         {
-            throw new NotImplementedException();
+            Hex h = grid[n][n2];
+            if (!landmass[n][n2])
+            {
+                h.terrain = Hex.terrainType.SEA;
+                return;
+            }
+            if (h.volcanicDamage > 0)
+            {
+                h.terrain = Hex.terrainType.VOLCANO;
+                return;
+            }
+            if (h.isMountain || h.isHills)
+            {
+                h.terrain = Hex.terrainType.HIGHLAND;
+                return;
+            }
+            double t = h.getTemperature();
+            float w = humidityMap[n][n2];
+            if (t < 0.15)
+            {
+                h.terrain = Hex.terrainType.ARCTIC;
+            }
+            else if (t < 0.3)
+            {
+                h.terrain = w < 0.4f ? Hex.terrainType.DRYCOLD : (w > 0.6f ? Hex.terrainType.SNOW : Hex.terrainType.TUNDRA);
+            }
+            else if (t > 0.75)
+            {
+                h.terrain = w < 0.35f ? Hex.terrainType.DESERT : (w < 0.5f ? Hex.terrainType.ARID : Hex.terrainType.JUNGLE);
+            }
+            else
+            {
+                h.terrain = w < 0.35f ? Hex.terrainType.DRY : (w > 0.7f ? Hex.terrainType.SWAMP : (w > 0.5f ? Hex.terrainType.GRASS : Hex.terrainType.PLAINS));
+            }
         }
-        public void placeTomb()
+
+        /// <summary>
+        /// Visits every hex in random order and founds a location on it when no location stands
+        /// within 3 hexes (5 for one at sea).
+        /// </summary>
+        public void placeLocations()
         {
-            throw new NotImplementedException();
+            List<Hex> order = new List<Hex>();
+            foreach (Hex[] row in grid)
+            {
+                order.AddRange(row);
+            }
+            shuffle(order);
+            foreach (Hex h in order)
+            {
+                bool isOcean = !landmass[h.x][h.y];
+                double spacing = isOcean ? 5 : 3;
+                bool tooClose = false;
+                foreach (Location other in locations)
+                {
+                    if (getSqrDist(h, other.hex) < spacing * spacing)
+                    {
+                        tooClose = true;
+                        break;
+                    }
+                }
+                if (tooClose)
+                {
+                    continue;
+                }
+                Location loc = new Location(this, h, isOcean);
+                loc.name = TextStore.getLocName(this, landmassID[h.x][h.y]);
+                loc.shortName = loc.name;
+                locations.Add(loc);
+                h.location = loc;
+            }
         }
+
+        /// <summary>
+        /// Gives every hex to the nearest location of its kind (land or sea; any kind when there is
+        /// none of its own), ties to the lower index, and rebuilds each territory.
+        /// </summary>
         public void assignTerritory()
         {
-            throw new NotImplementedException();
+            foreach (Location loc in locations)
+            {
+                loc.territory.Clear();
+            }
+            foreach (Hex[] row in grid)
+            {
+                foreach (Hex h in row)
+                {
+                    bool isSea = !landmass[h.x][h.y];
+                    Location best = null;
+                    double bestDist = 0;
+                    bool bestSameKind = false;
+                    foreach (Location loc in locations)
+                    {
+                        bool sameKind = loc.isOcean == isSea;
+                        double d = getSqrDist(h, loc.hex);
+                        if (best == null || (sameKind && !bestSameKind) || (sameKind == bestSameKind && d < bestDist))
+                        {
+                            best = loc;
+                            bestDist = d;
+                            bestSameKind = sameKind;
+                        }
+                    }
+                    h.locationIndex = -1;
+                    if (best != null)
+                    {
+                        h.locationIndex = best.index;
+                        best.territory.Add(h);
+                    }
+                }
+            }
         }
-        public double getDist(Location rory, Location location)
+
+        /// <summary>
+        /// Links two locations whose territories touch, as a pair of one-way links the way the map
+        /// editor does; a land location linked to one at sea is coastal.
+        /// </summary>
+        public void linkLocations()
         {
-            throw new NotImplementedException();
+            foreach (Hex[] row in grid)
+            {
+                foreach (Hex h in row)
+                {
+                    if (h.locationIndex == -1)
+                    {
+                        continue;
+                    }
+                    Location a = locations[h.locationIndex];
+                    foreach (int[] n in getNeighbours(h.x, h.y))
+                    {
+                        int bi = grid[n[0]][n[1]].locationIndex;
+                        if (bi == -1 || bi == a.index)
+                        {
+                            continue;
+                        }
+                        Location b = locations[bi];
+                        bool linked = false;
+                        foreach (Link link in a.links)
+                        {
+                            if (link.other(a) == b)
+                            {
+                                linked = true;
+                                break;
+                            }
+                        }
+                        if (!linked)
+                        {
+                            a.links.Add(new Link(this, a, b));
+                            b.links.Add(new Link(this, b, a));
+                        }
+                    }
+                }
+            }
+            foreach (Location loc in locations)
+            {
+                foreach (Location other in loc.getNeighbours())
+                {
+                    if (!loc.isOcean && other.isOcean)
+                    {
+                        loc.isCoastal = true;
+                    }
+                }
+            }
         }
-        public List<int[]> getNeighbours(int n, int n2)
-        {
-            throw new NotImplementedException();
-        }
-        public double getSqrDist(Hex hex, Hex hex2)
-        {
-            throw new NotImplementedException();
-        }
+
+        /// <summary>
+        /// Rebuilds stepDistMap by a breadth-first walk over the links from every location.
+        /// </summary>
         public void recomputeStepDistMap()
         {
-            throw new NotImplementedException();
+            stepDistMap = new int[locations.Count][];
+            for (int a = 0; a < locations.Count; a++)
+            {
+                int[] dists = new int[locations.Count];
+                for (int b = 0; b < dists.Length; b++)
+                {
+                    dists[b] = STEP_DIST_NONE;
+                }
+                dists[a] = 0;
+                Queue<Location> open = new Queue<Location>();
+                open.Enqueue(locations[a]);
+                while (open.Count > 0)
+                {
+                    Location loc = open.Dequeue();
+                    foreach (Location n in loc.getNeighbours())
+                    {
+                        if (dists[n.index] == STEP_DIST_NONE)
+                        {
+                            dists[n.index] = dists[loc.index] + 1;
+                            open.Enqueue(n);
+                        }
+                    }
+                }
+                stepDistMap[a] = dists;
+            }
+        }
+
+        /// <summary>
+        /// Groups the land locations into provinces of about six by k-means on their positions. Each
+        /// province's capital, the location nearest its centre, is major.
+        /// </summary>
+        public void makeProvinces()
+        {
+            List<Location> land = new List<Location>();
+            List<int[]> points = new List<int[]>();
+            foreach (Location loc in locations)
+            {
+                if (!loc.isOcean)
+                {
+                    land.Add(loc);
+                    points.Add(new int[] { loc.hex.x, loc.hex.y });
+                }
+            }
+            if (land.Count == 0)
+            {
+                return;
+            }
+            double[][] means = Kmeans.run(points, Math.Max(1, land.Count / 6));
+            Province[] byMean = new Province[means.Length];
+            double[] capitalDist = new double[means.Length];
+            foreach (Location loc in land)
+            {
+                int m = Kmeans.getClosest(loc.hex.x, loc.hex.y, means);
+                if (byMean[m] == null)
+                {
+                    int cx = Math.Max(0, Math.Min(sx - 1, (int)Math.Round(means[m][0])));
+                    int cy = Math.Max(0, Math.Min(sy - 1, (int)Math.Round(means[m][1])));
+                    byMean[m] = new Province(grid[cx][cy]);
+                    byMean[m].index = provinces.Count;
+                    provinces.Add(byMean[m]);
+                }
+                Province p = byMean[m];
+                loc.province = p;
+                p.locations.Add(loc.index);
+                double dx = loc.hex.x - means[m][0];
+                double dy = loc.hex.y - means[m][1];
+                if (p.capital == -1 || dx * dx + dy * dy < capitalDist[m])
+                {
+                    p.capital = loc.index;
+                    capitalDist[m] = dx * dx + dy * dy;
+                }
+            }
+            foreach (Province p in provinces)
+            {
+                locations[p.capital].isMajor = true;
+                majorLocations.Add(locations[p.capital]);
+            }
+        }
+
+        /// <summary>
+        /// Provinces whose capital is habitable (mapGen_minHabitabilityForHumans), in random order,
+        /// become kingdoms until humans hold mapGen_proportionOfMapForHumans of the land locations:
+        /// a city at the capital, minor settlements on the habitable rest, a ruler in each. Returns
+        /// the provinces left wild.
+        /// </summary>
+        public List<Province> placeHumans()
+        {
+            int nLand = 0;
+            foreach (Location loc in locations)
+            {
+                if (!loc.isOcean)
+                {
+                    nLand++;
+                }
+            }
+            List<Province> order = new List<Province>(provinces);
+            shuffle(order);
+            List<Province> wild = new List<Province>();
+            int nHuman = 0;
+            foreach (Province p in order)
+            {
+                Location cap = locations[p.capital];
+                if (nHuman >= param.mapGen_proportionOfMapForHumans * nLand || cap.hex.getHabilitability() < param.mapGen_minHabitabilityForHumans)
+                {
+                    wild.Add(p);
+                    continue;
+                }
+                Society soc = new Society(this, cap);
+                List<Location> settled = new List<Location>();
+                cap.soc = soc;
+                cap.settlement = new Set_City(cap);
+                settled.Add(cap);
+                foreach (int i in p.locations)
+                {
+                    Location loc = locations[i];
+                    if (loc != cap && loc.hex.getHabilitability() >= param.mapGen_minHabitabilityForHumans)
+                    {
+                        loc.soc = soc;
+                        loc.settlement = new Set_MinorHuman(loc);
+                        settled.Add(loc);
+                    }
+                }
+                foreach (Location loc in settled)
+                {
+                    loc.isForSocieties = true;
+                    SettlementHuman sh = (SettlementHuman)loc.settlement;
+                    sh.population = param.city_popMin;
+                    Person ruler = new Person(soc);
+                    soc.people.Add(ruler.index);
+                    sh.ruler = ruler;
+                    ruler.rulerOf = loc.index;
+                    ruler.gold = param.society_mapGenStartingGold;
+                    ruler.embedIntoSociety();
+                }
+                nHuman += settled.Count;
+            }
+            return wild;
+        }
+
+        /// <summary>
+        /// Each wild province's capital holds an orc horde's first camp (half of them, unless the
+        /// options forbid orcs, and only where orcs can live) or the ruins of a city, and one other
+        /// empty location in it holds ancient ruins. Witch covens (mapGen_nWitches) go to empty land
+        /// beside human settlements, then each wonder to an empty land location, a deep one city to
+        /// an empty sea location unless forbidden, and a geomantic locus to one location in every
+        /// province.
+        /// </summary>
+        public void placeWilds(List<Province> wild)
+        {
+            foreach (Province p in wild)
+            {
+                Location cap = locations[p.capital];
+                if (!options.noOrcs && Eleven.random.Next(2) == 0 && cap.hex.getHabilitability() >= 0.05)
+                {
+                    cap.soc = new SG_Orc(this, cap);
+                    cap.settlement = new Set_OrcCamp(cap);
+                }
+                else
+                {
+                    cap.settlement = new Set_CityRuins(cap);
+                }
+                List<Location> empty = new List<Location>();
+                foreach (int i in p.locations)
+                {
+                    if (locations[i].settlement == null)
+                    {
+                        empty.Add(locations[i]);
+                    }
+                }
+                if (empty.Count > 0)
+                {
+                    Location loc = empty[Eleven.random.Next(empty.Count)];
+                    loc.settlement = new Set_AncientRuins(loc);
+                }
+            }
+
+            List<Location> emptyLand = new List<Location>();
+            List<Location> emptySea = new List<Location>();
+            foreach (Location loc in locations)
+            {
+                if (loc.settlement == null && loc.soc == null)
+                {
+                    if (loc.isOcean)
+                    {
+                        emptySea.Add(loc);
+                    }
+                    else
+                    {
+                        emptyLand.Add(loc);
+                    }
+                }
+            }
+            shuffle(emptyLand);
+            shuffle(emptySea);
+
+            int nWitches = 0;
+            foreach (Location loc in emptyLand)
+            {
+                if (nWitches >= param.mapGen_nWitches)
+                {
+                    break;
+                }
+                foreach (Location other in loc.getNeighbours())
+                {
+                    if (other.settlement is SettlementHuman)
+                    {
+                        Set_MinorOther coven = placeMinorOther(loc);
+                        coven.subs.Add(new Sub_WitchCoven(coven));
+                        nWitches++;
+                        break;
+                    }
+                }
+            }
+            List<Location> stillEmpty = new List<Location>();
+            foreach (Location loc in emptyLand)
+            {
+                if (loc.settlement == null)
+                {
+                    stillEmpty.Add(loc);
+                }
+            }
+            if (stillEmpty.Count > 0)
+            {
+                Set_MinorOther wonder = placeMinorOther(stillEmpty[0]);
+                wonder.subs.Add(new Sub_Wonder_DeathIsland(wonder));
+            }
+            if (stillEmpty.Count > 1)
+            {
+                Set_MinorOther wonder = placeMinorOther(stillEmpty[1]);
+                wonder.subs.Add(new Sub_Wonder_Doorway(wonder));
+            }
+            if (stillEmpty.Count > 2)
+            {
+                Set_MinorOther wonder = placeMinorOther(stillEmpty[2]);
+                wonder.subs.Add(new Sub_Wonder_PrimalFont(wonder));
+            }
+
+            if (!options.noDeepOnes && emptySea.Count > 0)
+            {
+                Location loc = emptySea[0];
+                loc.soc = new SG_DeepOnes(this, loc);
+                Set_DeepOneAbyssalCity city = new Set_DeepOneAbyssalCity(loc);
+                city.population = 25;
+                loc.settlement = city;
+            }
+
+            foreach (Province p in provinces)
+            {
+                Location loc = locations[p.locations[Eleven.random.Next(p.locations.Count)]];
+                loc.properties.Add(new Pr_GeomanticLocus(loc));
+            }
+        }
+
+        /// <summary>
+        /// An empty non-human settlement at the location, ready for the point of interest that
+        /// names it.
+        /// </summary>
+        public Set_MinorOther placeMinorOther(Location loc)
+        {
+            Set_MinorOther set = new Set_MinorOther(loc);
+            set.subs.Clear();
+            loc.settlement = set;
+            return set;
+        }
+
+        public void shuffle<T>(List<T> list)
+        {
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                int j = Eleven.random.Next(i + 1);
+                T t = list[i];
+                list[i] = list[j];
+                list[j] = t;
+            }
+        }
+
+        /// <summary>
+        /// Picks an empty, unowned land location beside a human nation (uniformly), failing that any
+        /// empty land location, failing that the first location; raises the god's tomb on a mountain
+        /// there with the supplicant beside it, and turns the view to it.
+        /// </summary>
+        public void placeTomb()
+        {
+            Location tomb = null;
+            Location anyEmpty = null;
+            int nBeside = 0;
+            int nEmpty = 0;
+            foreach (Location loc in locations)
+            {
+                if (loc.isOcean || loc.soc != null || loc.settlement != null)
+                {
+                    continue;
+                }
+                nEmpty++;
+                if (Eleven.random.Next(nEmpty) == 0)
+                {
+                    anyEmpty = loc;
+                }
+                foreach (Location other in loc.getNeighbours())
+                {
+                    if (other.settlement is SettlementHuman && other.soc is Society)
+                    {
+                        nBeside++;
+                        if (Eleven.random.Next(nBeside) == 0)
+                        {
+                            tomb = loc;
+                        }
+                        break;
+                    }
+                }
+            }
+            if (tomb == null)
+            {
+                tomb = anyEmpty;
+            }
+            if (tomb == null)
+            {
+                tomb = locations[0];
+            }
+            tomb.settlement = new Set_TombOfGods(tomb);
+            tomb.hex.isMountain = true;
+            assignTerrain(tomb.hex.x, tomb.hex.y);
+            UAE_Supplicant supplicant = new UAE_Supplicant(tomb, soc_dark);
+            tomb.units.Add(supplicant);
+            units.Add(supplicant);
+            GraphicalMap.panTo(tomb.hex.x, tomb.hex.y);
+        }
+
+        /// <summary>
+        /// Straight-line distance between the locations' hexes, in grid steps.
+        /// </summary>
+        public double getDist(Location rory, Location location)
+        {
+            return Math.Sqrt(getSqrDist(rory.hex, location.hex));
+        }
+
+        /// <summary>
+        /// The six hexes around (x, y) that lie on the map. Odd rows sit half a hex to the right of
+        /// even ones.
+        /// </summary>
+        public List<int[]> getNeighbours(int n, int n2)
+        {
+            List<int[]> reply = new List<int[]>();
+            int shift = (n2 % 2 == 0) ? -1 : 0;
+            int[][] candidates = new int[][]
+            {
+                new int[] { n - 1, n2 },
+                new int[] { n + 1, n2 },
+                new int[] { n + shift, n2 - 1 },
+                new int[] { n + shift + 1, n2 - 1 },
+                new int[] { n + shift, n2 + 1 },
+                new int[] { n + shift + 1, n2 + 1 },
+            };
+            foreach (int[] c in candidates)
+            {
+                if (c[0] >= 0 && c[0] < grid.Length && c[1] >= 0 && c[1] < grid[0].Length)
+                {
+                    reply.Add(c);
+                }
+            }
+            return reply;
+        }
+
+        public double getSqrDist(Hex hex, Hex hex2)
+        {
+            double dx = hex.x - hex2.x;
+            double dy = hex.y - hex2.y;
+            return dx * dx + dy * dy;
         }
 
         // The turn and its messages
