@@ -4,23 +4,32 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class AudioStore
+    /// <summary>
+    /// The interface sounds, played once each on the store's source.
+    /// </summary>
+    public class AudioStore : MonoBehaviour
     {
+        public AudioSource source;
+        public AudioClip click;
+        public AudioClip clickInfo;
+        public AudioClip clickSelect;
+        public AudioClip activate;
+
         public void playClick()
         {
-            throw new NotImplementedException();
+            source.PlayOneShot(click);
         }
         public void playClickInfo()
         {
-            throw new NotImplementedException();
+            source.PlayOneShot(clickInfo);
         }
         public void playActivate()
         {
-            throw new NotImplementedException();
+            source.PlayOneShot(activate);
         }
         public void playClickSelect()
         {
-            throw new NotImplementedException();
+            source.PlayOneShot(clickSelect);
         }
     }
 }

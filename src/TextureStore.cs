@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class TextureStore
+    public class TextureStore : MonoBehaviour
     {
         public Sprite clear;
         public List<Sprite> flagSigils;

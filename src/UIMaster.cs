@@ -4,32 +4,92 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class UIMaster
+    /// <summary>
+    /// The interface: the game's panels, the main menu, and the popups. One popup at a time is the
+    /// blocker; popups opened while one is up wait hidden in blockerQueue, in the order they came.
+    /// </summary>
+    public class UIMaster : MonoBehaviour
     {
         public World world;
-        public void removeBlocker(GameObject gameObject)
-        {
-            throw new NotImplementedException();
-        }
-        public void checkData()
-        {
-            throw new NotImplementedException();
-        }
-        public UIScrollableRight uiScrollables;
-        public MonoBehaviour blocker;
-        public void addBlocker(GameObject gameObject)
-        {
-            throw new NotImplementedException();
-        }
+        public GameObject blocker;
+        public List<GameObject> blockerQueue = new List<GameObject>();
+
+        public UITopLeft uiTopLeft;
         public UITopRight uiTopRight;
-        public List<GameObject> blockerQueue;
         public UILeftPrimary uiLeftPrimary;
-        public void setToMainMenu()
-        {
-            throw new NotImplementedException();
-        }
+        public UIScrollableRight uiScrollables;
+        public UIMainMenu uiMainMenu;
         public UiInputs uiInputs;
         public UiMusic uiMusic;
-        public UITopLeft uiTopLeft;
+
+        public void addBlocker(GameObject popup)
+        {
+            if (blocker == null)
+            {
+                blocker = popup;
+                popup.SetActive(true);
+            }
+            else
+            {
+                popup.SetActive(false);
+                blockerQueue.Add(popup);
+            }
+        }
+
+        /// <summary>
+        /// Destroys the popup. If it was the blocker, the first queued popup takes its place.
+        /// </summary>
+        public void removeBlocker(GameObject popup)
+        {
+            Destroy(popup);
+            if (popup != blocker)
+            {
+                blockerQueue.Remove(popup);
+                return;
+            }
+            blocker = null;
+            if (blockerQueue.Count > 0)
+            {
+                GameObject next = blockerQueue[0];
+                blockerQueue.RemoveAt(0);
+                addBlocker(next);
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the game's panels. They are hidden at the main menu, where there is no game to show.
+        /// </summary>
+        public void checkData()
+        {
+            if (uiTopLeft.gameObject.activeSelf) uiTopLeft.checkData();
+            if (uiTopRight.gameObject.activeSelf) uiTopRight.checkData();
+            if (uiLeftPrimary.gameObject.activeSelf) uiLeftPrimary.checkData();
+            if (uiScrollables.gameObject.activeSelf) uiScrollables.checkData();
+        }
+
+        public void setToMainMenu()
+        {
+            uiTopLeft.gameObject.SetActive(false);
+            uiTopRight.gameObject.SetActive(false);
+            uiLeftPrimary.gameObject.SetActive(false);
+            uiScrollables.gameObject.SetActive(false);
+            uiMainMenu.gameObject.SetActive(true);
+            uiMainMenu.populate();
+        }
+
+        /// <summary>
+        /// The dismiss key closes the blocker the way its own dismiss does, if it is a popup that can be dismissed.
+        /// </summary>
+        public void Update()
+        {
+            if (blocker != null && !uiInputs.disable && Input.GetKeyDown(UIKeybinds.mappings[UIKeybinds.Action.DISMISS_POPUP]))
+            {
+                UI_Dismissable popup = blocker.GetComponent<UI_Dismissable>();
+                if (popup != null)
+                {
+                    popup.dismissKeyHit();
+                }
+            }
+        }
     }
 }

@@ -4,7 +4,10 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class UiInputs
+    /// <summary>
+    /// The game's key input. Popups that read keys themselves (key binding) set disable while open.
+    /// </summary>
+    public class UiInputs : MonoBehaviour
     {
         public bool disable;
     }

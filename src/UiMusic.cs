@@ -4,11 +4,15 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class UiMusic
+    public class UiMusic : MonoBehaviour
     {
+        public AudioSource source;
+        public MusicBundleAsset music;
+
         public void playTest()
         {
-            throw new NotImplementedException();
+            source.clip = music.clips[0];
+            source.Play();
         }
     }
 }

@@ -220,6 +220,15 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Plays nothing: sound is absent.</summary>
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+
+        public void Play() { }
+        public void PlayOneShot(AudioClip clip) { }
+    }
+
     public sealed class Font : Object { }
 
     public enum EventType { KeyDown, KeyUp, MouseDown, MouseUp }

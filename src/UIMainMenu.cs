@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Code
+{
+    /// <summary>
+    /// The main menu: the gods a game can be played as (the tutorial, the scenario and the map editor are
+    /// gods too), key bindings, mods and quit. A locked god says what unlocks it.
+    /// </summary>
+    public class UIMainMenu : MonoBehaviour
+    {
+        public UIMaster ui;
+        public Text title;
+        public RectTransform godList;
+        public Text godTitle;
+        public Text godFlavour;
+        public Text godMechanics;
+        public Button bStart;
+        public Button bKeyBindings;
+        public Button bMods;
+        public Button bQuit;
+
+        public God chosen;
+
+        public void populate()
+        {
+            foreach (Transform t in godList)
+            {
+                Destroy(t.gameObject);
+            }
+            title.text = "Choose a God";
+            chosen = null;
+            godTitle.text = "";
+            godFlavour.text = "";
+            godMechanics.text = "";
+            bStart.gameObject.SetActive(false);
+
+            God[] gods = { new God_SimpleKing(), new God_Snake(), new God_LaughingKing(), new God_Vinerva(), new God_Ophanim(), new God_Mammon(), new God_ScenarioDarkEmpire(), new God_MapGen() };
+            foreach (God god in gods)
+            {
+                Button entry = ui.world.prefabStore.button(godList, god.GetType().Name, god.getName());
+                entry.onClick.AddListener(delegate { pick(god); });
+            }
+        }
+
+        public void pick(God god)
+        {
+            ui.world.audioStore.playClick();
+            if (!god.selectable())
+            {
+                ui.world.prefabStore.popMsg(god.lockMessage());
+                return;
+            }
+            chosen = god;
+            godTitle.text = god.getName();
+            godFlavour.text = god.getDescFlavour();
+            godMechanics.text = god.getDescMechanics();
+            bStart.gameObject.SetActive(true);
+        }
+
+        public void startGame()
+        {
+            ui.world.audioStore.playClick();
+            ui.world.prefabStore.popMsg("Starting a game as " + chosen.getName() + " is not written yet: the new-game set-up comes in a later part.");
+        }
+
+        public void keyBindings()
+        {
+            ui.world.audioStore.playClick();
+            ui.world.prefabStore.popKeybinds();
+        }
+
+        public void mods()
+        {
+            ui.world.audioStore.playClickInfo();
+            ui.world.prefabStore.popWorkshop();
+        }
+
+        public void quit()
+        {
+            Application.Quit();
+        }
+    }
+}
