@@ -63,7 +63,7 @@ namespace Assets.Code
         public void startGame()
         {
             ui.world.audioStore.playClick();
-            ui.world.prefabStore.popMsg("Starting a game as " + chosen.getName() + " is not written yet: the new-game set-up comes in a later part.");
+            ui.world.prefabStore.popMsg("Starting a game as " + chosen.getName() + " is not available yet.");
         }
 
         public void keyBindings()
