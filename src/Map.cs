@@ -75,6 +75,7 @@ namespace Assets.Code
         {
             this.world = world;
             this.options = options;
+            world.map = this;
             World.staticMap = this;
             param = new Params();
             param.loadFromFile();
