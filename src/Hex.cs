@@ -74,6 +74,27 @@ namespace Assets.Code
             return Math.Max(0, Math.Min(1, hab));
         }
 
+        /// <summary>
+        /// The temporary temperature shift fades back towards 0 by map_tempTemperatureReversion a
+        /// turn.
+        /// </summary>
+        public void turnTick()
+        {
+            float step = (float)map.param.map_tempTemperatureReversion;
+            if (transientTempDelta > step)
+            {
+                transientTempDelta -= step;
+            }
+            else if (transientTempDelta < -step)
+            {
+                transientTempDelta += step;
+            }
+            else
+            {
+                transientTempDelta = 0;
+            }
+        }
+
         public string getName()
         {
             if (location != null)
