@@ -104,9 +104,13 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// A defeat ends the game: the one way out is the main menu.
+        /// </summary>
         public void popDefeatBox(string text)
         {
-            throw new NotImplementedException();
+            PopupVictory popup = endBox("Defeat", text);
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// While the popup is open its rows take the keys, so game input is off until its dismiss.
@@ -164,9 +168,25 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// img asks for a god's own victory picture (Mammon's passes 1); that art is absent, so every victory
+        /// shows the god's background. The player may go back to the main menu or play on.
+        /// </summary>
         public void popVictoryBox(string msg, int img)
         {
-            throw new NotImplementedException();
+            PopupVictory popup = endBox("Victory", msg);
+            button(popup.transform, "bPlayOn", "Keep Playing").onClick.AddListener(popup.dismiss);
+            world.ui.addBlocker(popup.gameObject);
+        }
+
+        private PopupVictory endBox(string title, string msg)
+        {
+            PopupVictory popup = view<PopupVictory>(world.ui.transform);
+            popup.setMessage(msg == "" ? title : title + "\n\n" + msg);
+            popup.image.sprite = world.map.overmind.god.getGodBackground(world);
+            popup.bDismiss.GetComponentInChildren<Text>().text = "Main Menu";
+            popup.bDismiss.onClick.AddListener(popup.dismissMainMenu);
+            return popup;
         }
         public GameObject uieActionPerception;
         public GameObject uieAgentRoster;
