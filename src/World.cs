@@ -99,6 +99,7 @@ namespace Assets.Code
         {
             self = this;
             saveFolder = Path.Combine(Application.persistentDataPath, "saves") + Path.DirectorySeparatorChar;
+            PopupIOOptions.loadState();
 
             textureStore = gameObject.AddComponent<TextureStore>();
             iconStore = gameObject.AddComponent<IconStore>();
