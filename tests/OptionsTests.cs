@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Code;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The options state kept between runs, in a fresh folder for the player's data.</summary>
+    public class OptionsTests : IDisposable
+    {
+        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid());
+        private readonly Dictionary<UIKeybinds.Action, KeyCode> defaults = new Dictionary<UIKeybinds.Action, KeyCode>(UIKeybinds.mappings);
+        private World world;
+
+        public OptionsTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            start();
+        }
+
+        private void start()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            world = new GameObject("World").AddComponent<World>();
+            Runtime.frame();
+        }
+
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            Directory.Delete(dataPath, true);
+            foreach (KeyValuePair<UIKeybinds.Action, KeyCode> binding in defaults)
+            {
+                UIKeybinds.mappings[binding.Key] = binding.Value;
+            }
+            World.victory_snake = false;
+        }
+
+        [Fact]
+        public void aKeyBoundInThePopup_andAnUnlock_areThereAfterARestart()
+        {
+            world.ui.uiMainMenu.bKeyBindings.onClick.Invoke();
+            PopupKeybindsANW popup = world.ui.blocker.GetComponent<PopupKeybindsANW>();
+            popup.content.GetChild(9).GetComponent<Button>().onClick.Invoke();
+            Event.current = new Event { type = EventType.KeyDown, keyCode = KeyCode.K };
+            Runtime.frame();
+            World.victory_snake = true;
+            popup.bDismiss.onClick.Invoke();
+            Assert.Null(world.ui.blocker);
+            Assert.False(world.ui.uiInputs.disable);
+
+            // A hand-edited line that cannot be read is skipped; the rest of the file still loads.
+            File.AppendAllText(World.saveFolder + PopupIOOptions.fileName, "PAN_UP: NoSuchKey\n");
+            UIKeybinds.mappings[UIKeybinds.Action.DISMISS_POPUP] = KeyCode.Escape;
+            World.victory_snake = false;
+            start();
+
+            Assert.Equal(KeyCode.K, UIKeybinds.mappings[UIKeybinds.Action.DISMISS_POPUP]);
+            Assert.Equal(KeyCode.W, UIKeybinds.mappings[UIKeybinds.Action.PAN_UP]);
+            Assert.True(World.victory_snake);
+        }
+    }
+}
