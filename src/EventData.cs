@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Assets.Code
 {
+    /// <summary>
+    /// One event as read from an event file (README, "Event data").
+    /// </summary>
     public class EventData
     {
         public enum Type { MOVE, INERT, MIDCHALLENGE, DEATH }
@@ -12,7 +14,24 @@ namespace Assets.Code
             public string command;
             public string argument;
         }
-        public double probability;
-        public List<string> id;
+
+        /// <summary>
+        /// A choice offered to the player: its effects run in order, then its variables are set
+        /// on the context's person.
+        /// </summary>
+        public class Option
+        {
+            public string text;
+            public List<Effect> effects = new List<Effect>();
+            public Dictionary<string, string> variables = new Dictionary<string, string>();
+        }
+        public string id;
+        public Type type = Type.INERT;
+        public double probability = 1;
+        public string conditional = "true";
+        public string title = "";
+        public string description = "";
+        public string image;
+        public List<Option> options = new List<Option>();
     }
 }
