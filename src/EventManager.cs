@@ -86,7 +86,6 @@ namespace Assets.Code
                     loadFolder(folder);
                 }
             }
-            World.log("Events loaded: " + events.Count + ", mod images: " + loadedModImages.Count);
         }
 
         /// <summary>
@@ -134,7 +133,7 @@ namespace Assets.Code
                     }
                     catch (Exception e)
                     {
-                        World.log("Event " + d.id + " (" + file + ") not loaded: its condition has an error: " + e.Message);
+                        World.log("Event " + d.id + " (" + file + ") not loaded: " + e.Message);
                     }
                 }
             }
