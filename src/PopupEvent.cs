@@ -47,7 +47,6 @@ namespace Assets.Code
                 b.GetComponentInChildren<Text>().text = opt.text;
                 b.onClick.AddListener(() => choose(opt));
             }
-            bCompress.onClick.AddListener(compress);
         }
 
         public void compress()
@@ -56,6 +55,7 @@ namespace Assets.Code
             text.gameObject.SetActive(!compressed);
             img.gameObject.SetActive(!compressed);
             options.SetActive(!compressed);
+            bCompress.GetComponentInChildren<Text>().text = compressed ? "Expand" : "Compress";
         }
 
         /// <summary>
