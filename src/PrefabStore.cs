@@ -36,7 +36,10 @@ namespace Assets.Code
         }
         public void popEvent(EventData data, EventContext context, string description = null, bool flag = false)
         {
-            throw new NotImplementedException();
+            PopupEvent popup = view<PopupEvent>(world.ui.transform);
+            popup.bCompress.onClick.AddListener(popup.compress);
+            popup.setTo(data, context, description);
+            world.ui.addBlocker(popup.gameObject);
         }
         public GameObject uieKeybinds;
         public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = 0, int n2 = 0)
