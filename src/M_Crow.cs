@@ -1,45 +1,52 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Assets.Code
 {
-    public class M_Crow : Minion
-    {
-        public M_Crow(Map map) : base(map)
-        {
-        }
-            public override int getAttack()
-        {
-            throw new NotImplementedException();
-        }
-        public override Minion getClone()
-        {
-            throw new NotImplementedException();
-        }
-        public override int getCommandCost()
-        {
-            throw new NotImplementedException();
-        }
-        public override Sprite getIcon()
-        {
-            throw new NotImplementedException();
-        }
-        public override Sprite getIconBack()
-        {
-            throw new NotImplementedException();
-        }
-        public override int getMaxDefence()
-        {
-            throw new NotImplementedException();
-        }
-        public override int getMaxHP()
-        {
-            throw new NotImplementedException();
-        }
-        public override string getName()
-        {
-            throw new NotImplementedException();
-        }
-    }
+// Crows from a witches' coven, which harry the enemy side of a battle their unit commands
+public class M_Crow : Minion
+{
+    public M_Crow(Map map) : base(map)
+	{
+		traits.Add (new Mt_SummonCrows ());
+	}
+
+	override public string getName()
+	{
+		return "Crows";
+	}
+
+	override public Sprite getIcon()
+	{
+		return map.world.iconStore.murder_of_crows;
+	}
+	override public Sprite getIconBack()
+	{
+		return map.world.textureStore.clear;
+	}
+
+	override public int getCommandCost()
+	{
+		return 1;
+	}
+
+	override public int getAttack()
+	{
+		return 1;
+	}
+
+	override public int getMaxDefence()
+	{
+		return 1;
+	}
+
+	override public int getMaxHP()
+	{
+		return 1;
+	}
+
+	override public Minion getClone()
+	{
+		return new M_Crow(map);
+	}
+}
 }
