@@ -141,14 +141,47 @@ namespace Assets.Code
         }
 
         // War and peace
-        public List<War> wars;
-        public War declareWar(SocialGroup society, SocialGroup soc, bool flag)
+        public List<War> wars = new List<War>();
+        /// <summary>
+        /// Starts a war unless the two are already at war, in which case that war is returned.
+        /// With callAllies, the defender's allies join the defence.
+        /// </summary>
+        public War declareWar(SocialGroup society, SocialGroup soc, bool callAllies)
         {
-            throw new NotImplementedException();
+            DipRel rel = society.getRel(soc);
+            if (rel.state == DipRel.dipState.war)
+            {
+                return rel.war;
+            }
+            War war = new War(this, society, soc);
+            rel.state = DipRel.dipState.war;
+            rel.war = war;
+            wars.Add(war);
+            World.log(society.getName() + " declares war on " + soc.getName());
+            addUnifiedMessage(society, soc, "War", society.getName() + " declares war on " + soc.getName() + ". The war will last until turn " + war.turnOfEnd(), UnifiedMessage.messageType.WAR);
+            if (callAllies)
+            {
+                foreach (DipRel allyRel in soc.getAllRelations())
+                {
+                    SocialGroup ally = allyRel.other(soc);
+                    if (allyRel.state == DipRel.dipState.alliance && ally != society)
+                    {
+                        declareWar(ally, society, false);
+                    }
+                }
+            }
+            return war;
         }
-        public void declarePeace(SG_Orc orcs, SocialGroup def)
+        public void declarePeace(SocialGroup orcs, SocialGroup def)
         {
-            throw new NotImplementedException();
+            DipRel rel = orcs.getRel(def);
+            if (rel.war != null)
+            {
+                wars.Remove(rel.war);
+            }
+            rel.war = null;
+            rel.state = rel.peaceState();
+            addMessage("Peace between " + orcs.getName() + " and " + def.getName(), 0.5, true, orcs.getCapitalHex());
         }
     }
 }

@@ -4,35 +4,21 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class MonsterAction
+    /// <summary>
+    /// An action a monster group takes on its own; SG_ActionTakingMonster picks, advances and
+    /// completes it.
+    /// </summary>
+    public abstract class MonsterAction
     {
-        public Sprite getIconFore()
+        public abstract Sprite getIconFore();
+        public abstract string getName();
+        public virtual Sprite getIconBack()
         {
-            throw new NotImplementedException();
+            return null;
         }
-        public string getName()
-        {
-            throw new NotImplementedException();
-        }
-        public Sprite getIconBack()
-        {
-            throw new NotImplementedException();
-        }
-        public string getShortDesc()
-        {
-            throw new NotImplementedException();
-        }
-        public int getTurnsRequired()
-        {
-            throw new NotImplementedException();
-        }
-        public double getUtility(List<ReasonMsg> msgs)
-        {
-            throw new NotImplementedException();
-        }
-        public void complete()
-        {
-            throw new NotImplementedException();
-        }
+        public abstract string getShortDesc();
+        public abstract int getTurnsRequired();
+        public abstract double getUtility(List<ReasonMsg> msgs);
+        public abstract void complete();
     }
 }

@@ -37,53 +37,193 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
-        public void takeLocationFromOther(SocialGroup soc, Location location)
-        {
-            throw new NotImplementedException();
-        }
 
         // Relations, war and the turn
         public double currentMilitary;
         public double menace;
         public double maxMilitary;
         public double data_highestAttackThreat;
-        public Dictionary<int, DipRel> relations;
-        public List<SocialGroup> lastTurnNeighbours;
+        public bool cachedGone;
+        public Dictionary<int, DipRel> relations = new Dictionary<int, DipRel>();
+        public List<SocialGroup> lastTurnNeighbours = new List<SocialGroup>();
+
+        /// <summary>
+        /// One DipRel is shared by both sides, keyed by the other side's index. The relation with
+        /// itself exists too, and is never at war.
+        /// </summary>
         public DipRel getRel(SocialGroup soc)
         {
-            throw new NotImplementedException();
+            if (!relations.ContainsKey(soc.index))
+            {
+                DipRel rel = new DipRel(map, this, soc);
+                relations.Add(soc.index, rel);
+                if (soc != this)
+                {
+                    soc.relations.Add(index, rel);
+                }
+            }
+            return relations[soc.index];
         }
         public bool isGone()
         {
-            throw new NotImplementedException();
+            return cachedGone;
+        }
+        /// <summary>
+        /// A group is gone once it holds no location. Gone is final: the group has then left
+        /// map.socialGroups or will on its turn.
+        /// </summary>
+        public bool checkIsGone()
+        {
+            if (!cachedGone)
+            {
+                cachedGone = true;
+                foreach (Location l in map.locations)
+                {
+                    if (l.soc == this)
+                    {
+                        cachedGone = false;
+                        break;
+                    }
+                }
+            }
+            return cachedGone;
         }
         public bool isAtWar()
         {
-            throw new NotImplementedException();
+            foreach (DipRel rel in relations.Values)
+            {
+                if (rel.state == DipRel.dipState.war)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
+        /// <summary>
+        /// The groups holding a location linked to one of ours, each once.
+        /// </summary>
         public List<SocialGroup> getNeighbours()
         {
-            throw new NotImplementedException();
+            List<SocialGroup> neighbours = new List<SocialGroup>();
+            foreach (Location l in map.locations)
+            {
+                if (l.soc != this)
+                {
+                    continue;
+                }
+                foreach (Location l2 in l.getNeighbours())
+                {
+                    if (l2.soc != null && l2.soc != this && !neighbours.Contains(l2.soc))
+                    {
+                        neighbours.Add(l2.soc);
+                    }
+                }
+            }
+            return neighbours;
         }
+        /// <summary>
+        /// Relations with every other group, as a copy, so callers may declare war or peace while
+        /// they walk it.
+        /// </summary>
         public List<DipRel> getAllRelations()
         {
-            throw new NotImplementedException();
+            List<DipRel> result = new List<DipRel>();
+            foreach (DipRel rel in relations.Values)
+            {
+                if (rel.other(this) != this)
+                {
+                    result.Add(rel);
+                }
+            }
+            return result;
         }
         public virtual bool hasNormalDiplomacy()
         {
-            throw new NotImplementedException();
+            return true;
         }
+        /// <summary>
+        /// Takes the location over; a ruler there changes allegiance, unless The Alliance finds
+        /// them too enshadowed to surrender, and then executes them.
+        /// </summary>
+        public void takeLocationFromOther(SocialGroup soc, Location location)
+        {
+            location.soc = this;
+            Society us = this as Society;
+            Person ruler = location.person();
+            if (us != null && ruler != null)
+            {
+                if (us.isAlliance && ruler.shadow > map.param.society_allianceMaxPermissableShadowForCapturedRuler)
+                {
+                    ruler.die("Executed by " + getName() + " for their enshadowment", true, null);
+                }
+                else
+                {
+                    ruler.society.people.Remove(ruler.index);
+                    ruler.society = us;
+                    us.people.Add(ruler.index);
+                }
+            }
+            map.addMessage(getName() + " takes " + location.getName(true) + " from " + soc.getName(), 0.75, false, location.hex);
+        }
+        /// <summary>
+        /// Each turn: the locations and neighbours as they stand, military from the group's armies,
+        /// menace decay, relations with every group, wars that reach their end turn or lose a side
+        /// end, and a group holding no location ends its wars and leaves map.socialGroups (so the
+        /// map must walk a copy of that list while it ticks the groups).
+        /// </summary>
         public virtual void turnTick()
         {
-            throw new NotImplementedException();
+            lastTurnLocs = new List<Location>();
+            foreach (Location l in map.locations)
+            {
+                if (l.soc == this)
+                {
+                    lastTurnLocs.Add(l);
+                }
+            }
+            lastTurnNeighbours = getNeighbours();
+
+            currentMilitary = 0;
+            maxMilitary = 0;
+            foreach (Unit u in map.units)
+            {
+                if (u.society == this && u is UM)
+                {
+                    currentMilitary += u.hp;
+                    maxMilitary += u.maxHp;
+                }
+            }
+
+            menace *= map.param.socialGroup_menaceDecay;
+
+            foreach (SocialGroup sg in map.socialGroups)
+            {
+                getRel(sg);
+            }
+
+            bool gone = checkIsGone();
+            foreach (DipRel rel in getAllRelations())
+            {
+                if (rel.state == DipRel.dipState.war && (gone || rel.other(this).isGone() || map.turn >= rel.war.turnOfEnd()))
+                {
+                    map.declarePeace(this, rel.other(this));
+                }
+            }
+            if (gone)
+            {
+                map.socialGroups.Remove(this);
+            }
         }
         public virtual bool hasEnthralled()
         {
-            throw new NotImplementedException();
+            return false;
         }
+        /// <summary>
+        /// Units of groups we are at war with.
+        /// </summary>
         public virtual bool hostileTo(Unit u)
         {
-            throw new NotImplementedException();
+            return u.society != null && getRel(u.society).state == DipRel.dipState.war;
         }
     }
 }
