@@ -4,27 +4,17 @@ using UnityEngine;
 
 namespace Assets.Code
 {
-    public class Ability
+    /// <summary>
+    /// Base for abilities a unit can use; AbilityUnit pays the cost and records the cast around
+    /// castInner.
+    /// </summary>
+    public abstract class Ability
     {
-        public Ability()
-        {
-        }
-        public void castInner(Map map, Unit unit)
-        {
-            throw new NotImplementedException();
-        }
-        public double getCost()
-        {
-            throw new NotImplementedException();
-        }
-        public string getName()
-        {
-            throw new NotImplementedException();
-        }
         public int turnLastCast;
-        public virtual void cast(Map map, Unit unit)
-        {
-            throw new NotImplementedException();
-        }
+
+        public abstract string getName();
+        public abstract double getCost();
+        public abstract void castInner(Map map, Unit unit);
+        public abstract void cast(Map map, Unit unit);
     }
 }
