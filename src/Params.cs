@@ -887,6 +887,11 @@ namespace Assets.Code
         public int ua_armyBlockProfile = 30;
         public int ua_flatTimeCostUtility = 10; // everything is about 10
 
+        /// <summary>
+        /// Hp and max hp every unit is built with; armies and creatures set their own after.
+        /// </summary>
+        public int unit_startingHP = 10;
+
         public int um_untamedDeadHPLossPerTurn = 2;
 
         public double um_firstDaughterTempShift = 0.03;
