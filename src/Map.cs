@@ -894,11 +894,6 @@ namespace Assets.Code
 
         // Units, movement and distances
         public List<Unit> units;
-        public ManagerUnit unitManager;
-        /// <summary>
-        /// Steps between every pair of locations, by location index, filled by recomputeStepDistMap.
-        /// </summary>
-        public int[][] stepDistMap;
 
         public int getStepDist(Location location, Location location2)
         {
