@@ -17,6 +17,8 @@ namespace Assets.Code
         public Text godTitle;
         public Text godFlavour;
         public Text godMechanics;
+        public Text godDetails;
+        public Image godPortrait;
         public Button bStart;
         public Button bKeyBindings;
         public Button bMods;
@@ -35,6 +37,8 @@ namespace Assets.Code
             godTitle.text = "";
             godFlavour.text = "";
             godMechanics.text = "";
+            godDetails.text = "";
+            godPortrait.sprite = null;
             bStart.gameObject.SetActive(false);
 
             God[] gods = { new God_SimpleKing(), new God_Snake(), new God_LaughingKing(), new God_Vinerva(), new God_Ophanim(), new God_Mammon(), new God_ScenarioDarkEmpire(), new God_MapGen() };
@@ -57,13 +61,46 @@ namespace Assets.Code
             godTitle.text = god.getName();
             godFlavour.text = god.getDescFlavour();
             godMechanics.text = god.getDescMechanics();
+            godDetails.text = god.getDetailedMechanics();
+            godPortrait.sprite = god.getGodPortrait(ui.world);
             bStart.gameObject.SetActive(true);
         }
 
+        /// <summary>
+        /// On to the chosen god's game options; their start comes back to newGame.
+        /// </summary>
         public void startGame()
         {
             ui.world.audioStore.playClick();
-            ui.world.prefabStore.popMsg("Starting a game as " + chosen.getName() + " is not available yet.");
+            gameObject.SetActive(false);
+            ui.world.prefabStore.view<UIGameOptions>(ui.transform).setTo(chosen);
+        }
+
+        /// <summary>
+        /// Makes the world for the god with the options, and shows its first turn: the panels, the map
+        /// turned to the god's tomb, and the hints the start pops.
+        /// </summary>
+        public void newGame(God god, GameOptions options)
+        {
+            GraphicalMap.purge();
+            GraphicalMap.selectedHex = null;
+            GraphicalMap.selectedUnit = null;
+            MapMaskManager.group = null;
+            ui.world.selector = null;
+            ui.uiScrollables.scrollable_threats.updatedForTurn = -1;
+
+            Map map = new Map(ui.world, god, options);
+            GraphicalMap.map = map;
+            GraphicalMap.world = ui.world;
+            map.gen();
+
+            gameObject.SetActive(false);
+            ui.uiTopLeft.gameObject.SetActive(true);
+            ui.uiTopRight.gameObject.SetActive(true);
+            ui.uiLeftPrimary.gameObject.SetActive(true);
+            ui.uiScrollables.gameObject.SetActive(true);
+            GraphicalMap.checkLoaded();
+            ui.checkData();
         }
 
         public void keyBindings()
