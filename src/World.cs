@@ -39,9 +39,17 @@ namespace Assets.Code
         public static bool deepFreeze;
         public static bool meteors;
         public static bool allowAllAgents;
+        /// <summary>
+        /// Plays a hundred turns at once, then shows where they led.
+        /// </summary>
         public void b100Turns()
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < 100; i++)
+            {
+                map.turnTick();
+            }
+            ui.checkData();
+            GraphicalMap.checkData();
         }
         public static bool checkSaveFolder()
         {
