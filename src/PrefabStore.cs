@@ -135,18 +135,141 @@ namespace Assets.Code
             popup.bDismiss.onClick.AddListener(popup.dismiss);
             world.ui.addBlocker(popup.gameObject);
         }
+        /// <summary>
+        /// The seal popup once the god is awake: setTo then titles it "The God Awakens".
+        /// </summary>
         public void popMsgGodAwakens()
         {
-            throw new NotImplementedException();
+            popMsgSeal();
         }
+        /// <summary>
+        /// What the broken seal brings: more power, maybe an agent slot, the powers it unlocks.
+        /// </summary>
         public void popMsgSeal()
         {
-            throw new NotImplementedException();
+            PopupMsgSeal popup = view<PopupMsgSeal>(world.ui.transform);
+            popup.title.text = "A Seal Breaks";
+            popup.text.text = "Another of the seals holding your God back has broken.";
+            popup.agentUnlock.AddComponent<Text>().text = "A new agent slot is open";
+            popup.powerUnlockTitle.AddComponent<Text>().text = "New Powers";
+            popup.power1Icon.transform.SetParent(popup.power1.transform);
+            popup.power1Title.transform.SetParent(popup.power1.transform);
+            popup.power1Desc.transform.SetParent(popup.power1.transform);
+            popup.power2Icon.transform.SetParent(popup.power2.transform);
+            popup.power2Title.transform.SetParent(popup.power2.transform);
+            popup.power2Desc.transform.SetParent(popup.power2.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.setTo(world.map);
+            world.ui.addBlocker(popup.gameObject);
         }
+        /// <summary>
+        /// A message about one or two things (units, locations, persons, nations): a button for each
+        /// goes to it, and one stops messages of this type. The second argument is passed by the alert
+        /// rows reopening a message; what it asked for is not known, and it changes nothing here.
+        /// </summary>
         public void popMsgUnified(UnifiedMessage msg, bool flag)
         {
-            throw new NotImplementedException();
+            PopupMsgUnified popup = view<PopupMsgUnified>(world.ui.transform);
+            popup.bDismissAgentB.transform.SetParent(popup.goToButtonB.transform);
+            labelled(popup.transform, popup, "dismissNoRepeats", popup.dismissTypeText);
+            popup.flag1.SetActive(false);
+            popup.flag2.SetActive(false);
+            popup.locationIconA.gameObject.SetActive(false);
+            popup.locationIconB.gameObject.SetActive(false);
+            popup.setTo(msg);
+            popup.bDismissAgentA.GetComponentInChildren<Text>().text = "Go to " + popup.agentATitle.text;
+            popup.bDismissAgentB.GetComponentInChildren<Text>().text = "Go to " + popup.agentBTitle.text;
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.bDismissAgentA.onClick.AddListener(popup.dismissAgentA);
+            popup.bDismissAgentB.onClick.AddListener(popup.dismissAgentB);
+            world.ui.addBlocker(popup.gameObject);
         }
+
+        /// <summary>
+        /// The buttons the scene wires to the panels' handlers: end turn, the map views, the tabs of the
+        /// right-hand lists, and what the left-hand panels offer for the selected place or unit.
+        /// </summary>
+        public void panelButtons(UIMaster ui)
+        {
+            handler(ui.uiTopRight.transform, ui.uiInputs, "endTurn", "End Turn");
+
+            UIScrollableRight right = ui.uiScrollables;
+            string[] views = { "View: Nation", "View: Profile", "View: Diplomacy", "View: Awareness", "View: Infiltration", "View: Modifiers", "View: Points of Interest", "View: Heroes", "Close View" };
+            for (int i = 0; i < views.Length; i++)
+            {
+                handler(right.transform, right, "bView" + (i + 1), views[i]);
+            }
+            string[] filters = { "Command", "Lore", "Other", "Intrigue", "Might", "All" };
+            for (int i = 0; i < filters.Length; i++)
+            {
+                handler(right.transform, right, "bFilter" + (i + 1), filters[i]);
+            }
+            handler(right.scrollable_threats.transform, right.scrollable_threats, "bToThreats", "Threats");
+            handler(right.scrollable_threats.transform, right.scrollable_threats, "bToEvents", "Events");
+            handler(right.scrollable_threats.transform, right.scrollable_threats, "bToAlerts", "Messages");
+            handler(right.scrollable_locs.transform, right.scrollable_locs, "bToChallenges", "Challenges");
+            handler(right.scrollable_locs.transform, right.scrollable_locs, "bToQuests", "Quests");
+            handler(right.scrollable_locs.transform, right.scrollable_locs, "bToProperties", "Modifiers");
+            handler(right.scrollable_locs.transform, right.scrollable_locs, "bToLocalActions", "Local Actions");
+            handler(right.scrollable_locs.transform, right.scrollable_locs, "bToNationalActions", "National Actions");
+            handler(right.scrollable_unit.transform, right.scrollable_unit, "bToChallenges", "Challenges");
+            handler(right.scrollable_unit.transform, right.scrollable_unit, "bToPerception", "Perception");
+            labelled(right.scrollable_unit.transform, right.scrollable_unit, "bToggleMode", right.scrollable_unit.modeToggle);
+
+            UILeftPrimary left = ui.uiLeftPrimary;
+            handler(left.transform, left, "bFlagButton", "Nation");
+            UILeftLocation loc = left.uiLocation;
+            handler(loc.internationalView.transform, loc, "bInternationalView", "International View");
+            wire(loc.rulerPortrait.gameObject.AddComponent<Button>(), loc, "bClickRuler");
+            wire(loc.heirPortrait.gameObject.AddComponent<Button>(), loc, "bClickHeir");
+            handler(loc.transform, loc, "bWatch", "Watch");
+            handler(loc.transform, loc, "bFamily", "Family");
+            UILeftUnit unit = left.uiUnit;
+            wire(unit.buttonLevelUp, unit, "bLevelUp");
+            unit.buttonLevelUp.GetComponentInChildren<Text>().text = "Level Up";
+            handler(unit.transform, unit, "bGoTo", "Go To");
+            handler(unit.transform, unit, "bGoToHomeLocation", "Home Location");
+            handler(unit.transform, unit, "bRename", "Rename");
+            handler(unit.transform, unit, "bWatch", "Watch");
+            handler(unit.transform, unit, "bFamilyView", "Family");
+            handler(left.uiArmy.buttonSeeBattle.transform, left.uiArmy, "bSeeBattle", "See Battle");
+            handler(unit.personPopout.transform, unit.personPopout, "bGoTo", "Go To");
+        }
+
+        public Button handler(Transform parent, Component view, string name, string label)
+        {
+            Button b = button(parent, name, label);
+            wire(b, view, name);
+            return b;
+        }
+
+        /// <summary>
+        /// A button whose label is a text the view writes itself.
+        /// </summary>
+        private Button labelled(Transform parent, Component view, string name, Text label)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent);
+            Button b = go.AddComponent<Button>();
+            b.image = go.AddComponent<Image>();
+            label.transform.SetParent(go.transform);
+            wire(b, view, name);
+            return b;
+        }
+
+        /// <summary>
+        /// A hex of the map, named for the host to click ("hex 12 30"); it draws with a sprite.
+        /// </summary>
+        public PopupBaseHex baseHex(Hex hex, Transform parent)
+        {
+            GameObject go = new GameObject("hex " + hex.x + " " + hex.y);
+            go.transform.SetParent(parent);
+            PopupBaseHex h = go.AddComponent<PopupBaseHex>();
+            h.sprite = go.AddComponent<SpriteRenderer>();
+            return h;
+        }
+
+
         public void popRename(Person person)
         {
             throw new NotImplementedException();
@@ -329,16 +452,62 @@ namespace Assets.Code
                     Array parts = Array.CreateInstance(t.GetElementType(), arrayLength);
                     for (int i = 0; i < arrayLength; i++)
                     {
-                        parts.SetValue(part(t.GetElementType(), f.Name + (i + 1), go.transform, arrayLength, built), i);
+                        parts.SetValue(part(t.GetElementType(), childName(type, f.Name) + (i + 1), go.transform, arrayLength, built), i);
                     }
                     f.SetValue(component, parts);
                 }
                 else if (isPart(t))
                 {
-                    f.SetValue(component, part(t, f.Name, go.transform, arrayLength, built));
+                    f.SetValue(component, part(t, childName(type, f.Name), go.transform, arrayLength, built));
                 }
             }
             return component;
+        }
+
+        /// <summary>
+        /// The panels' hover code knows some children by their object's name, not their field's.
+        /// </summary>
+        private static Dictionary<string, string> hoverNames = new Dictionary<string, string>
+        {
+            { "UITopLeft.enthrallments", "TextEnthrallments" },
+            { "UITopLeft.agents", "TextAgents" },
+            { "UITopLeft.sealText", "TextSeals" },
+            { "UITopLeft.sealProgressText", "TextProgress" },
+            { "UITopLeft.titleText", "TextPower" },
+            { "UITopRight.worldPanicValue", "TextPanic" },
+            { "UITopRight.victoryText", "textVictory" },
+            { "UILeftUnit.personPortrait", "UnitPortrait" },
+            { "UILeftUnit.itemsFore", "ItemFore" },
+            { "UILeftUnit.minionsFore", "MinionFore" },
+            { "UILeftUnit.textProfile", "tStatProfile" },
+            { "UILeftUnit.textMenace", "tStatMenace" },
+            { "UILeftUnit.textHomeLocation", "tHomeLocation" },
+            { "UILeftUnit.textSanity", "tStatWill" },
+            { "UILeftUnit.textStatAttack", "tStatAttack" },
+            { "UILeftUnit.textStatDefence", "tStatDef" },
+            { "UILeftUnit.textStatMight", "tStatMight" },
+            { "UILeftUnit.textStatLore", "tStatLore" },
+            { "UILeftUnit.textStatIntrigue", "tStatIntrigue" },
+            { "UILeftUnit.textStatCommand", "tStatCommand" },
+            { "UISidePerson.itemsFore", "ItemFore" },
+            { "UILeftLocation.rulerPortrait", "RulerPortrait" },
+            { "UILeftLocation.heirPortrait", "HeirPortrait" },
+            { "UILeftLocation.stat_defence", "tStatDefence" },
+            { "UILeftLocation.stat_food", "tStatFood" },
+            { "UILeftLocation.stat_pop", "tStatPop" },
+            { "UILeftLocation.stat_habitability", "tStatHabitability" },
+            { "UILeftLocation.stat_infiltration", "tInfiltration" },
+            { "UILeftLocation.stat_shadow", "tShadow" },
+            { "UILeftLocation.stat_treasury", "tStatTreasury" },
+            { "UILeftLocation.stat_temperature", "tStatTemp" },
+            { "UILeftLocation.stat_prosperity", "tStatProsperity" },
+            { "UILeftLocation.stat_security", "tStatSec" },
+        };
+
+        private static string childName(Type type, string field)
+        {
+            string key = type.Name + "." + field;
+            return hoverNames.ContainsKey(key) ? hoverNames[key] : field;
         }
 
         private static bool isPart(Type t)
