@@ -133,6 +133,7 @@ namespace Assets.Code
             ui.uiMusic.source = ui.uiMusic.gameObject.AddComponent<AudioSource>();
             ui.uiMusic.music = ui.uiMusic.gameObject.AddComponent<MusicBundleAsset>();
             blankAssets(ui.uiMusic.music);
+            prefabStore.panelButtons(ui);
 
             UIMainMenu menu = prefabStore.view<UIMainMenu>(canvas.transform);
             menu.bStart.onClick.AddListener(menu.startGame);
