@@ -107,6 +107,39 @@ namespace Assets.Code
             return settlement.shadow;
         }
 
+        /// <summary>
+        /// Each property's pending influences become its change for the turn: summed into
+        /// deltaCharge and added to charge, then kept as lastTurnInfluences while a new list
+        /// gathers the next turn's. A property left at or below zero goes, unless it holds on at
+        /// zero (deleteOnZero false).
+        /// </summary>
+        public void applyPropertyInfluences()
+        {
+            foreach (Property p in new List<Property>(properties))
+            {
+                p.deltaCharge = 0;
+                foreach (ReasonMsg r in p.influences)
+                {
+                    p.deltaCharge += r.value;
+                }
+                p.charge += p.deltaCharge;
+                p.lastTurnInfluences = p.influences;
+                p.influences = new List<ReasonMsg>();
+                if (p.charge <= 0)
+                {
+                    if (p.deleteOnZero())
+                    {
+                        properties.Remove(p);
+                        p.endProperty();
+                    }
+                    else
+                    {
+                        p.charge = 0;
+                    }
+                }
+            }
+        }
+
         public List<Challenge> GetChallenges()
         {
             return challenges;

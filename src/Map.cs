@@ -134,7 +134,7 @@ namespace Assets.Code
         /// Builds the world: land, climate and terrain, locations with their territory, links and
         /// provinces, then the dark, the wanderers, the human nations with their rulers, and the
         /// wilds (ruins, orcs, witches, wonders, deep ones, geomantic loci); last the trade manager
-        /// and the god's setup. Burn-in is the turn's.
+        /// and the god's setup, and burn-in.
         /// </summary>
         public void gen()
         {
@@ -192,6 +192,7 @@ namespace Assets.Code
             tradeManager = new ManagerTrade(this);
             overmind.god.setup(this);
             overmind.addDefaultElements();
+            burnIn();
         }
 
         /// <summary>
@@ -879,17 +880,189 @@ namespace Assets.Code
         public List<UnifiedMessage.messageType> suppressedMessageTypes;
         public List<UnifiedMessage> turnUnifiedMessages;
         public int data_nSafeSocietyLocations;
-        public void addUnifiedMessage(object assignedTo, object location, string text, string text2, UnifiedMessage.messageType mt, bool flag = false, bool flag2 = false, bool flag3 = false)
+        /// <summary>
+        /// Kept with this turn's messages, and popped up once burn-in is over while messages are
+        /// displayed (not in automatic play) and the type is not suppressed, when it concerns the
+        /// player (one of its two objects is the player's unit, or a watched person or location)
+        /// or force is set. No surviving caller gives the last two flags a meaning of their own.
+        /// </summary>
+        public void addUnifiedMessage(object objA, object objB, string title, string msg, UnifiedMessage.messageType type, bool force = false, bool flag2 = false, bool flag3 = false)
         {
-            throw new NotImplementedException();
+            if (!burnInComplete)
+            {
+                return;
+            }
+            UnifiedMessage um = new UnifiedMessage(objA, objB, title, msg, type);
+            turnUnifiedMessages.Add(um);
+            if (automatic || !world.displayMessages || suppressedMessageTypes.Contains(type))
+            {
+                return;
+            }
+            if (force || concernsPlayer(objA) || concernsPlayer(objB))
+            {
+                world.prefabStore.popMsgUnified(um, false);
+            }
         }
-        public void addMessage(string text, double weight = 0, bool pos = false, Hex hex = null)
+
+        private bool concernsPlayer(object o)
         {
-            throw new NotImplementedException();
+            Unit u = o as Unit;
+            if (u != null)
+            {
+                return u.isCommandable() || (u.person != null && u.person.isWatched());
+            }
+            Person p = o as Person;
+            if (p != null)
+            {
+                return p.isWatched() || (p.unit != null && p.unit.isCommandable());
+            }
+            Location l = o as Location;
+            if (l != null)
+            {
+                return l.isWatched;
+            }
+            return false;
         }
+
+        /// <summary>
+        /// A line for this turn's events list; none are kept during burn-in.
+        /// </summary>
+        public void addMessage(string text, double priority = 0, bool positive = false, Hex hex = null)
+        {
+            if (!burnInComplete)
+            {
+                return;
+            }
+            turnMessages.Add(new MsgEvent(text, priority, positive, hex));
+        }
+
+        /// <summary>
+        /// The world's history before play: mapGen_burnInSteps turns counting up to turn 0, the
+        /// last turn before the player's first, with hints held back. Then burn-in is complete and
+        /// the overmind starts the game.
+        /// </summary>
+        public void burnIn()
+        {
+            bool hintsDisabled = hintSystem.disabled;
+            hintSystem.disabled = true;
+            turn = -param.mapGen_burnInSteps;
+            while (turn < 0)
+            {
+                turnTick();
+            }
+            hintSystem.disabled = hintsDisabled;
+            turnMessages.Clear();
+            burnInComplete = true;
+            overmind.startedComplete();
+        }
+
+        /// <summary>
+        /// Ends a turn. The turn counter moves first, so what happens during the tick belongs to
+        /// the new turn and last turn's messages make way. Then persons, groups, properties (all
+        /// tick before any influence applies), settlements, battles, units (moves spent in the
+        /// player's phase are cleared after each unit's tick), the managers, the overmind (which
+        /// may end the game), the climate, panic, challenges and the playback record.
+        /// </summary>
         public void turnTick()
         {
-            throw new NotImplementedException();
+            turn++;
+            turnMessages.Clear();
+            turnUnifiedMessages.Clear();
+
+            foreach (Person p in new List<Person>(persons))
+            {
+                if (!p.isDead)
+                {
+                    p.turnTick();
+                }
+            }
+
+            foreach (SocialGroup sg in new List<SocialGroup>(socialGroups))
+            {
+                sg.turnTick();
+            }
+
+            // Properties may remove themselves or others, or move, while they tick.
+            List<Property> ticking = new List<Property>();
+            foreach (Location l in locations)
+            {
+                ticking.AddRange(l.properties);
+            }
+            foreach (Property p in ticking)
+            {
+                if (p.location.properties.Contains(p))
+                {
+                    p.turnTick();
+                }
+            }
+            foreach (Location l in locations)
+            {
+                l.applyPropertyInfluences();
+            }
+            foreach (Location l in locations)
+            {
+                if (l.settlement != null)
+                {
+                    l.settlement.turnTick();
+                }
+            }
+
+            cycleBattles();
+            foreach (Unit u in new List<Unit>(units))
+            {
+                if (u.isDead)
+                {
+                    continue;
+                }
+                u.turnTick(this);
+                u.movesTaken = 0;
+            }
+
+            tradeManager.turnTick();
+            unitManager.turnTick();
+            if (tutorial)
+            {
+                tutorialManager.turnTick();
+            }
+
+            overmind.turnTick();
+
+            // A moving cloud must tick once, so the clouds are gathered first.
+            List<Hex> cloudy = new List<Hex>();
+            foreach (Hex[] row in grid)
+            {
+                foreach (Hex h in row)
+                {
+                    h.turnTick();
+                    data_globalTempSum += h.getTemperature();
+                    if (h.locationIndex != -1)
+                    {
+                        Location l = locations[h.locationIndex];
+                        h.owner = l.soc;
+                        h.purity = (float)(1 - l.getShadow());
+                    }
+                    if (h.cloud != null)
+                    {
+                        cloudy.Add(h);
+                    }
+                }
+            }
+            foreach (Hex h in cloudy)
+            {
+                h.cloud.turnTick(h);
+            }
+
+            worldPanic = overmind.computeWorldPanic(new List<ReasonMsg>());
+
+            foreach (Location l in locations)
+            {
+                l.populateStandardChallenges();
+            }
+
+            if (burnInComplete)
+            {
+                statRecorder.turnTick();
+            }
         }
 
         // Units, movement and distances
