@@ -24,9 +24,21 @@ namespace Assets.Code
             return chosenOne as UA;
         }
 
+        /// <summary>
+        /// Heroes' levels are capped at 1, and each panic effect the world's panic has reached
+        /// raises the cap by one, so heroes grow stronger as the world wakes to the threat.
+        /// </summary>
         public int heroLevelCap()
         {
-            throw new NotImplementedException();
+            int cap = 1;
+            foreach (ReasonMsg effect in map.overmind.panicEffects())
+            {
+                if (map.worldPanic >= effect.value)
+                {
+                    cap++;
+                }
+            }
+            return cap;
         }
     }
 }
