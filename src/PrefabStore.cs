@@ -68,9 +68,12 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The flash of combat between two hexes. It is art only, which is absent, so nothing
+        /// shows.
+        /// </summary>
         public void particleCombat(Hex hex, Hex hex2)
         {
-            throw new NotImplementedException();
         }
         public GameObject uieAgentCreate;
         public PopupInternationalView getInternationalView(Society society)
