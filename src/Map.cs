@@ -53,13 +53,16 @@ namespace Assets.Code
         public int sx;
         public int sy;
         public ManagerTutorial tutorialManager;
+        public ManagerUnit unitManager;
         public StatRecorder statRecorder;
         public GameOptions options;
         public List<Province> provinces = new List<Province>();
         public int socialGroupIndexCount;
         /// <summary>
-        /// The step distance between locations no chain of links joins.
+        /// stepDistMap[a][b] is the fewest links between locations a and b, STEP_DIST_NONE where no
+        /// chain of links joins them. recomputeStepDistMap rebuilds it.
         /// </summary>
+        public int[][] stepDistMap;
         public static int STEP_DIST_NONE = 100000;
 
         /// <summary>
