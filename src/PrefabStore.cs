@@ -69,11 +69,17 @@ namespace Assets.Code
             throw new NotImplementedException();
         }
         /// <summary>
-        /// The flash of combat between two hexes. It is art only, which is absent, so nothing
-        /// shows.
+        /// The flash of combat between two hexes: a ParticleCombat on the map, which grows, fades and
+        /// removes itself.
         /// </summary>
         public void particleCombat(Hex hex, Hex hex2)
         {
+            GameObject go = new GameObject("particleCombat");
+            ParticleCombat particle = go.AddComponent<ParticleCombat>();
+            particle.sRend = go.AddComponent<SpriteRenderer>();
+            particle.a = hex;
+            particle.b = hex2;
+            particle.map = world.map;
         }
         public GameObject uieAgentCreate;
         public PopupInternationalView getInternationalView(Society society)
