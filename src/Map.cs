@@ -1020,7 +1020,8 @@ namespace Assets.Code
 
             tradeManager.turnTick();
             unitManager.turnTick();
-            if (tutorial)
+            // The tutorial's steps follow the player's, so they wait for burn-in to end.
+            if (tutorial && burnInComplete)
             {
                 tutorialManager.turnTick();
             }
