@@ -922,7 +922,7 @@ namespace Assets.Code
                     if (best == -1 || d < best) best = d;
                 }
             }
-            if (best == -1) return locations.Count;
+            if (best == -1) return STEP_DIST_NONE;
             return best;
         }
 
@@ -937,7 +937,7 @@ namespace Assets.Code
                     if (best == -1 || d < best) best = d;
                 }
             }
-            if (best == -1) return locations.Count;
+            if (best == -1) return STEP_DIST_NONE;
             return best;
         }
 
