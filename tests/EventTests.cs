@@ -4,12 +4,50 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Assets.Code;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class EventTests
+    public class EventTests : IDisposable
     {
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>
+        /// The game's load, with the save folder in a fresh place holding only the given mods.
+        /// </summary>
+        private static void loadShipped(Dictionary<string, string> modFiles = null)
+        {
+            string before = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+            string dir = Path.Combine(Path.GetTempPath(), "events-" + Guid.NewGuid());
+            try
+            {
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+                if (modFiles != null)
+                {
+                    foreach (KeyValuePair<string, string> f in modFiles)
+                    {
+                        string path = Path.Combine(EventManager.getModsFolder(), f.Key);
+                        Directory.CreateDirectory(Path.GetDirectoryName(path));
+                        File.WriteAllText(path, f.Value);
+                    }
+                }
+                EventManager.load();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", before);
+                Directory.Delete(dir, true);
+            }
+        }
+
         private static bool holds(string condition, EventContext ctx)
         {
             return EventRuntime.evaluate(EventParser.parse(condition), ctx);
@@ -27,8 +65,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void conditionWithSyntaxError_isRejectedByTheParser()
+        public void conditionWithSyntaxError_isReportedAndNotLoaded_whileAModsOtherEventsLoad()
         {
+            Dictionary<string, string> mod = new Dictionary<string, string>();
+            mod["testMod/a.event"] = "id: test.good\nconditional: unit.menace > 3\noption: Fine\n\nid: test.broken\nconditional: unit.menace >\noption: Fine\n"
+                + "id: anw.darkCoronation\ntitle: Overridden\noption: Fine\n";
+            mod["testMod/pic.png"] = "";
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                loadShipped(mod);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("test.broken", log.ToString());
+            Assert.True(EventManager.events.ContainsKey("test.good"));
+            Assert.False(EventManager.events.ContainsKey("test.broken"));
+            Assert.Equal("Overridden", EventManager.events["anw.darkCoronation"].data.title);
+            Assert.True(EventManager.loadedModImages.ContainsKey("testMod.pic.png"));
+
             Assert.ThrowsAny<Exception>(() => EventParser.parse("person.gold >"));
             Assert.ThrowsAny<Exception>(() => EventParser.parse("(1 < 2"));
             Assert.ThrowsAny<Exception>(() => EventParser.parse("1 < 2 3"));
@@ -39,19 +98,7 @@ namespace Game.Tests
         [Fact]
         public void shippedData_holdsEveryEventTheCodeAsksFor_withKnownCommands()
         {
-            string before = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-            string dir = Path.Combine(Path.GetTempPath(), "events-" + Guid.NewGuid());
-            try
-            {
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-                EventManager.load();
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", before);
-                Directory.Delete(dir, true);
-            }
-
+            loadShipped();
             string[] fixedIds = { "anw.modifierMadnessCrisis", "anw.modifierUnrestCrisis", "anw.modifierOphanimCrisis", "anw.modifierDeathCrisis",
                 "anw.deepOneSanctum", "anw.deepOneCurse", "anw.vinervaGiftAccepted", "anw.darkCoronation", "anw.firstDaughter1",
                 "anw.cursedVengeance1", "anw.cursedVengeance2", "anw.harvesterDeath", "anw.postEventTest" };
@@ -90,6 +137,80 @@ namespace Game.Tests
                     }
                 }
             }
+        }
+
+        [Fact]
+        public void locationContext_readsFieldsAndVariables_andEffectsChangeTheWorld()
+        {
+            Map map = MapGenTests.generate(7, new God_Snake());
+            Location loc = map.locations.Find(l => l.person() != null);
+            EventContext ctx = EventContext.withLocation(map, loc);
+            ctx.person.shadow = 0;
+            Assert.True(holds("person.is_ruler && location.location_index == " + loc.index + " && world.turn > -1", ctx));
+
+            EventRuntime.evaluate(new EventData.Effect { command = "LOCATION_RULER_GAIN_SHADOW", argument = "20" }, ctx);
+            Assert.True(holds("person.shadow == 20", ctx));
+
+            ctx.person.eventState.variables["vow"] = "3";
+            Assert.True(holds("vow + 1 == 4 && vow > 2", ctx));
+            Assert.ThrowsAny<Exception>(() => EventRuntime.evaluate(new EventData.Effect { command = "NO_SUCH_COMMAND" }, ctx));
+        }
+
+        /// <summary>
+        /// A map on a started World (its first frame run), with the shipped events loaded.
+        /// </summary>
+        private static Map newGame()
+        {
+            Map map = MapGenTests.generate(7, new God_Snake());
+            Runtime.frame();
+            loadShipped();
+            return map;
+        }
+
+        private static UAE_Warlock agentAtRuins(Map map)
+        {
+            Location loc = map.locations.Find(l => l.settlement is Set_AncientRuins);
+            UAE_Warlock agent = new UAE_Warlock(loc, map.soc_dark);
+            loc.units.Add(agent);
+            map.units.Add(agent);
+            return agent;
+        }
+
+        [Fact]
+        public void exploringRuins_popsAnExploreEvent_andTheChosenOptionApplies()
+        {
+            Map map = newGame();
+            UAE_Warlock agent = agentAtRuins(map);
+            Sub_AncientRuins ruins = (Sub_AncientRuins)agent.location.settlement.subs[0];
+            int explored = ruins.exploration;
+
+            ruins.explore.complete(agent);
+            PopupEvent popup = map.world.ui.blocker.GetComponent<PopupEvent>();
+            Assert.Contains("exploreGeneric", popup.data.id);
+            popup.options.transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
+            Runtime.frame();
+
+            Assert.Equal(explored + 1, ruins.exploration);
+            Assert.True(map.world.ui.blocker == null);
+        }
+
+        [Fact]
+        public void midChallengeEvent_popsOnTheTenthTurn_onlyWhenTheOptionIsOn()
+        {
+            Map map = newGame();
+            UAE_Warlock agent = agentAtRuins(map);
+            Task_PerformChallenge task = new Task_PerformChallenge(((Sub_AncientRuins)agent.location.settlement.subs[0]).explore);
+            agent.task = task;
+            task.progress = 1;
+            task.turnsTaken = 9;
+            map.opt_evMidCh = false;
+            task.turnTick(agent);
+            Assert.True(map.world.ui.blocker == null);
+
+            task.turnsTaken = 19;
+            map.opt_evMidCh = true;
+            task.turnTick(agent);
+            Assert.Equal(EventData.Type.MIDCHALLENGE, EventManager.events[map.world.ui.blocker.GetComponent<PopupEvent>().data.id].type);
         }
     }
 }
