@@ -69,5 +69,24 @@ namespace Game.Tests
             Assert.Equal(KeyCode.W, UIKeybinds.mappings[UIKeybinds.Action.PAN_UP]);
             Assert.True(World.victory_snake);
         }
+
+        [Fact]
+        public void victory_isRecordedAndSaved_andItsPopupGoesBackToTheMainMenu()
+        {
+            Map map = new Map(world, new God_Snake(), MapGenTests.options(7));
+            map.gen();
+            world.ui.uiMainMenu.gameObject.SetActive(false);
+            map.overmind.victory("The world is eaten");
+
+            PopupVictory popup = world.ui.blocker.GetComponent<PopupVictory>();
+            Assert.Equal("Victory\n\nThe world is eaten", popup.text.text);
+            Assert.True(World.victory_snake);
+            Assert.Contains("victory_snake: True", File.ReadAllLines(World.saveFolder + PopupIOOptions.fileName));
+            Assert.False(new God_Vinerva().selectable());
+
+            popup.bDismiss.onClick.Invoke();
+            Assert.Null(world.ui.blocker);
+            Assert.True(world.ui.uiMainMenu.gameObject.activeSelf);
+        }
     }
 }
