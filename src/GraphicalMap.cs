@@ -6,7 +6,7 @@ namespace Assets.Code
 {
     /// <summary>
     /// The map as the player sees it: one object per hex (named "hex X Y"), a name tag on each
-    /// location and a nation tag on each society's capital, coloured by the map view (map.masker);
+    /// location (named as it reads, so that it is clicked by its name) and a nation tag on each society's capital, coloured by the map view (map.masker);
     /// and what is selected on it. lastMapChange counts the changes of the view.
     /// </summary>
     public static class GraphicalMap
@@ -44,6 +44,7 @@ namespace Assets.Code
             foreach (PopupNameTag tag in nameTags)
             {
                 tag.words.text = hexOf[tag.transform.parent.gameObject].location.getName();
+                tag.gameObject.name = tag.words.text;
             }
             foreach (PopupNationTag tag in nationTags)
             {

@@ -185,9 +185,11 @@ namespace Assets.Code
             popup.flag2.SetActive(false);
             popup.locationIconA.gameObject.SetActive(false);
             popup.locationIconB.gameObject.SetActive(false);
+            Text labelA = popup.bDismissAgentA.GetComponentInChildren<Text>();
+            Text labelB = popup.bDismissAgentB.GetComponentInChildren<Text>();
             popup.setTo(msg);
-            popup.bDismissAgentA.GetComponentInChildren<Text>().text = "Go to " + popup.agentATitle.text;
-            popup.bDismissAgentB.GetComponentInChildren<Text>().text = "Go to " + popup.agentBTitle.text;
+            labelA.text = "Go to " + popup.agentATitle.text;
+            labelB.text = "Go to " + popup.agentBTitle.text;
             popup.bDismiss.onClick.AddListener(popup.dismiss);
             popup.bDismissAgentA.onClick.AddListener(popup.dismissAgentA);
             popup.bDismissAgentB.onClick.AddListener(popup.dismissAgentB);

@@ -93,6 +93,8 @@ namespace Assets.Code
             GraphicalMap.map = map;
             GraphicalMap.world = ui.world;
             map.gen();
+            // The god's start placed its first agents after the overmind last counted them.
+            map.overmind.calculateAgentsUsed();
 
             gameObject.SetActive(false);
             ui.uiTopLeft.gameObject.SetActive(true);

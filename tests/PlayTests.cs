@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Code;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Playing on the map: a new game from the main menu, ending turns, selecting and moving.</summary>
+    public class PlayTests : IDisposable
+    {
+        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid());
+        private readonly World world;
+
+        public PlayTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            world = new GameObject("World").AddComponent<World>();
+            Runtime.frame();
+        }
+
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dataPath))
+            {
+                Directory.Delete(dataPath, true);
+            }
+        }
+
+        /// <summary>
+        /// The clicks a player makes: the god, Start, a seed, Start Game; then the hint is dismissed.
+        /// </summary>
+        private Map newGame()
+        {
+            foreach (Transform t in world.ui.uiMainMenu.godList)
+            {
+                if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
+            }
+            world.ui.uiMainMenu.bStart.onClick.Invoke();
+            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
+            options.seed.text = "7";
+            options.bStartGame.onClick.Invoke();
+            Runtime.frame();
+            return world.map;
+        }
+
+        /// <summary>
+        /// As the host clicks an object on the map: the pointer on it and the button down for a frame.
+        /// </summary>
+        private static void click(Hex hex, int button)
+        {
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(GraphicalMap.hexes[hex.x][hex.y].gameObject);
+            Input.pressMouseButton(button);
+            Runtime.frame();
+        }
+
+        private static UA supplicant(Map map)
+        {
+            return (UA)map.units.Find(u => u.isCommandable());
+        }
+
+        [Fact]
+        public void newGame_fromTheStartButton_reachesItsFirstTurn_withTheStartingSettlementsCounted()
+        {
+            Map map = newGame();
+
+            int nHuman = map.locations.FindAll(l => l.soc is Society && l.settlement != null && l.settlement.isHuman).Count;
+            Assert.True(nHuman > 0);
+            Assert.Equal(nHuman, map.overmind.nStartingHumanSettlements);
+            Assert.Equal(7, map.seed);
+            Assert.False(world.ui.uiMainMenu.gameObject.activeSelf);
+            Assert.Equal("Turn: 0 (Endless)", world.ui.uiTopRight.turnText.text);
+            Assert.Equal("Agents: 1/2", world.ui.uiTopLeft.agents.text);
+            Assert.Equal("Recruitment Points: 2", world.ui.uiTopLeft.enthrallments.text);
+            Assert.Equal("Hint: Basics", world.ui.blocker.GetComponent<PopupMsgHint>().title.text);
+            Assert.Equal(map.locations.Count, GraphicalMap.nameTags.Count);
+        }
+
+        [Fact]
+        public void endTurn_waitsForTheOpenPopup_thenTheButtonAndTheKeyEachPlayATurn()
+        {
+            Map map = newGame();
+            Button endTurn = world.ui.uiTopRight.transform.Find("endTurn").GetComponent<Button>();
+
+            endTurn.onClick.Invoke();
+            Assert.Equal(0, map.turn);
+
+            world.ui.blocker.GetComponent<PopupMsgHint>().bDismiss.onClick.Invoke();
+            Runtime.frame();
+            endTurn.onClick.Invoke();
+            Input.pressKey(UIKeybinds.mappings[UIKeybinds.Action.NEXT_TURN]);
+            Runtime.frame();
+
+            Assert.Equal(2, map.turn);
+            Assert.Equal("Turn: 2 (Endless)", world.ui.uiTopRight.turnText.text);
+            Assert.Equal(UnifiedMessage.messageType.AGENT_IDLE, world.ui.blocker.GetComponent<PopupMsgUnified>().msgType);
+        }
+
+        [Fact]
+        public void clickingAHexAgain_stepsThroughItsUnits_andBackToTheLocation()
+        {
+            Map map = newGame();
+            world.ui.removeBlocker(world.ui.blocker);
+            Runtime.frame();
+            Location loc = supplicant(map).location;
+            UAE_Warlock second = new UAE_Warlock(loc, map.soc_dark);
+            loc.units.Add(second);
+            map.units.Add(second);
+
+            click(loc.hex, 0);
+            Assert.Same(loc.hex, GraphicalMap.selectedHex);
+            Assert.Null(GraphicalMap.selectedUnit);
+            Assert.True(world.ui.uiLeftPrimary.uiLocation.gameObject.activeSelf);
+            foreach (Unit u in loc.units)
+            {
+                click(loc.hex, 0);
+                Assert.Same(u, GraphicalMap.selectedUnit);
+                Assert.Equal(u.getName(), world.ui.uiLeftPrimary.uiUnit.title.text);
+            }
+            click(loc.hex, 0);
+            Assert.Null(GraphicalMap.selectedUnit);
+            Assert.True(world.ui.uiLeftPrimary.uiLocation.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void rightClick_sendsTheSelectedAgent_spendingItsMoveNow_andItArrivesOverTheTurns()
+        {
+            Map map = newGame();
+            world.ui.removeBlocker(world.ui.blocker);
+            Runtime.frame();
+            UA agent = supplicant(map);
+            Location start = agent.location;
+            Location target = map.locations.Find(l => !l.isOcean && map.getStepDist(start, l) == 2 && map.getPathTo(start, l, agent) != null);
+            click(start.hex, 0);
+            click(start.hex, 0);
+
+            click(target.hex, 1);
+
+            Assert.Equal(1, map.getStepDist(agent.location, target));
+            Assert.Equal(1, agent.movesTaken);
+            Assert.IsType<Task_GoToLocation>(agent.task);
+            for (int i = 0; i < 3 && agent.location != target; i++)
+            {
+                world.ui.uiInputs.endTurn();
+                while (world.ui.blocker != null)
+                {
+                    world.ui.removeBlocker(world.ui.blocker);
+                }
+            }
+            Assert.Same(target, agent.location);
+            Assert.Null(agent.task);
+        }
+
+        [Fact]
+        public void aViewKey_setsTheMapView_andItsNameShows()
+        {
+            Map map = newGame();
+            world.ui.removeBlocker(world.ui.blocker);
+            Runtime.frame();
+
+            Input.pressKey(UIKeybinds.mappings[UIKeybinds.Action.MASK_NATION]);
+            Runtime.frame();
+
+            Assert.Equal(MapMaskManager.maskType.NATION, map.masker.mask);
+            Assert.Equal("View: Nation", world.ui.uiLeftPrimary.mapMaskName.text);
+            Hex capital = ((Society)map.socialGroups.Find(sg => sg is Society && ((Society)sg).capital != -1)).getCapitalHex();
+            Assert.Equal(capital.owner.color, GraphicalMap.hexes[capital.x][capital.y].sprite.color);
+        }
+    }
+}
