@@ -469,6 +469,13 @@ namespace Assets.Code
                 }
                 else if (isPart(t))
                 {
+                    if (fixedLabels.ContainsKey(type.Name + "." + f.Name))
+                    {
+                        string[] label = fixedLabels[type.Name + "." + f.Name];
+                        GameObject fixedLabel = new GameObject(label[0]);
+                        fixedLabel.transform.SetParent(go.transform);
+                        fixedLabel.AddComponent<Text>().text = label[1];
+                    }
                     f.SetValue(component, part(t, childName(type, f.Name), go.transform, arrayLength, built));
                 }
             }
@@ -513,6 +520,36 @@ namespace Assets.Code
             { "UILeftLocation.stat_temperature", "tStatTemp" },
             { "UILeftLocation.stat_prosperity", "tStatProsperity" },
             { "UILeftLocation.stat_security", "tStatSec" },
+        };
+
+        /// <summary>
+        /// The fixed labels beside the panels' figures, which the hover code also knows by name.
+        /// </summary>
+        private static Dictionary<string, string[]> fixedLabels = new Dictionary<string, string[]>
+        {
+            { "UILeftUnit.textHp", new[] { "tFixedHp", "HP" } },
+            { "UILeftUnit.textSanity", new[] { "tFixedWillpower", "Sanity" } },
+            { "UILeftUnit.textProfile", new[] { "tFixedProfile", "Profile" } },
+            { "UILeftUnit.textMenace", new[] { "tFixedMenace", "Menace" } },
+            { "UILeftUnit.textStatMight", new[] { "tFixedMight", "Might" } },
+            { "UILeftUnit.textStatLore", new[] { "tFixedLore", "Lore" } },
+            { "UILeftUnit.textStatIntrigue", new[] { "tFixedIntrigue", "Intrigue" } },
+            { "UILeftUnit.textStatCommand", new[] { "tFixedCommand", "Command" } },
+            { "UILeftUnit.textStatAttack", new[] { "tFixedAttack", "Attack" } },
+            { "UILeftUnit.textStatDefence", new[] { "tFixedDef", "Defence" } },
+            { "UILeftUnit.textStatGold", new[] { "tFixedGold", "Gold" } },
+            { "UILeftUnit.textHomeLocation", new[] { "tFixedHome", "Home" } },
+            { "UILeftLocation.stat_food", new[] { "tFixedFood", "Food" } },
+            { "UILeftLocation.stat_pop", new[] { "tFixedPop", "Population" } },
+            { "UILeftLocation.stat_defence", new[] { "tFixedDefence", "Defence" } },
+            { "UILeftLocation.stat_prosperity", new[] { "tFixedProsperity", "Prosperity" } },
+            { "UILeftLocation.stat_security", new[] { "tFixedSec", "Security" } },
+            { "UILeftLocation.stat_habitability", new[] { "tFixedHabitability", "Habitability" } },
+            { "UILeftLocation.stat_shadow", new[] { "tFixedEnshadowment", "Shadow" } },
+            { "UILeftLocation.stat_infiltration", new[] { "tFixedInfiltration", "Infiltration" } },
+            { "UILeftLocation.stat_terrain", new[] { "tFixedTerrain", "Terrain" } },
+            { "UILeftLocation.stat_treasury", new[] { "tFixedTreasury", "Treasury" } },
+            { "UILeftLocation.stat_temperature", new[] { "tFixedTemp", "Temperature" } },
         };
 
         private static string childName(Type type, string field)
