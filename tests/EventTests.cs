@@ -163,6 +163,10 @@ namespace Game.Tests
         {
             Map map = MapGenTests.generate(7, new God_Snake());
             Runtime.frame();
+            while (map.world.ui.blocker != null)
+            {
+                map.world.ui.removeBlocker(map.world.ui.blocker.gameObject);
+            }
             loadShipped();
             return map;
         }

@@ -75,6 +75,10 @@ namespace Game.Tests
         {
             Map map = new Map(world, new God_Snake(), MapGenTests.options(7));
             map.gen();
+            while (world.ui.blocker != null)
+            {
+                world.ui.removeBlocker(world.ui.blocker.gameObject);
+            }
             world.ui.uiMainMenu.gameObject.SetActive(false);
             map.overmind.victory("The world is eaten");
 
