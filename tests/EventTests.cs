@@ -157,12 +157,17 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A map on a started World (its first frame run), with the shipped events loaded.
+        /// A map on a started World (its first frame run, the popups it opened dismissed), with
+        /// the shipped events loaded.
         /// </summary>
         private static Map newGame()
         {
             Map map = MapGenTests.generate(7, new God_Snake());
             Runtime.frame();
+            while (map.world.ui.blocker != null)
+            {
+                map.world.ui.removeBlocker(map.world.ui.blocker);
+            }
             loadShipped();
             return map;
         }
