@@ -157,7 +157,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A map on a started World (its first frame run), with the shipped events loaded.
+        /// A map on a started World (its first frame run, the popups it opened dismissed), with
+        /// the shipped events loaded.
         /// </summary>
         private static Map newGame()
         {
@@ -165,7 +166,7 @@ namespace Game.Tests
             Runtime.frame();
             while (map.world.ui.blocker != null)
             {
-                map.world.ui.removeBlocker(map.world.ui.blocker.gameObject);
+                map.world.ui.removeBlocker(map.world.ui.blocker);
             }
             loadShipped();
             return map;
