@@ -5,9 +5,10 @@ using UnityEngine;
 namespace Assets.Code
 {
     /// <summary>
-    /// The map as the player sees it: one object per hex (named "hex X Y"), a name tag on each
-    /// location (named as it reads, so that it is clicked by its name) and a nation tag on each society's capital, coloured by the map view (map.masker);
-    /// and what is selected on it. lastMapChange counts the changes of the view.
+    /// The map as the player sees it: one object per hex (named "hex X Y"), coloured by the map view
+    /// (map.masker), with a name tag on each location (named as it reads, so that it is clicked by
+    /// its name) and a nation tag on each society's capital; and what is selected on it.
+    /// lastMapChange counts the changes of the view.
     /// </summary>
     public static class GraphicalMap
     {

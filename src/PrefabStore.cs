@@ -247,7 +247,7 @@ namespace Assets.Code
             handler(unit.personPopout.transform, unit.personPopout, "bGoTo", "Go To");
         }
 
-        public Button handler(Transform parent, Component view, string name, string label)
+        private Button handler(Transform parent, Component view, string name, string label)
         {
             Button b = button(parent, name, label);
             wire(b, view, name);
@@ -279,7 +279,6 @@ namespace Assets.Code
             h.sprite = go.AddComponent<SpriteRenderer>();
             return h;
         }
-
 
         public void popRename(Person person)
         {
