@@ -208,7 +208,7 @@ namespace Game.Tests
             Assert.StartsWith("Victory", Assert.Single(popups<PopupVictory>(map)).text.text);
         }
 
-        [Fact(Skip = "The console refreshes the interface after every command, and MapMaskManager.getTitleText is not written yet")]
+        [Fact]
         public void consoleSkip_runsThatManyTurns()
         {
             Map map = newGame();
