@@ -68,6 +68,12 @@ namespace Assets.Code
             return 20;
         }
 
+        // Offered in the tutorial too
+        public override int getSimplificationLevel()
+        {
+            return 0;
+        }
+
         public override Sprite getSprite()
         {
             return map.world.iconStore.raid;

@@ -76,6 +76,12 @@ namespace Assets.Code
             return map.param.ch_wellOfShadowsComplexity;
         }
 
+        // Offered in the tutorial too
+        public override int getSimplificationLevel()
+        {
+            return 0;
+        }
+
         public override Sprite getSprite()
         {
             return map.world.iconStore.wellOfShadows;
