@@ -1025,6 +1025,7 @@ namespace Assets.Code
             {
                 tutorialManager.turnTick();
             }
+            awarenessManager.turnTick();
 
             overmind.turnTick();
 

@@ -96,6 +96,9 @@ namespace Game.Tests
             Assert.True(changed);
             Assert.Contains(map.locations, l => l.settlement is Set_TombOfGods);
             Assert.NotNull(agent(map));
+            UA chosenOne = map.awarenessManager.getChosenOne();
+            Assert.False(chosenOne.isCommandable());
+            Assert.Contains(chosenOne.person.traits, t => t is T_ChosenOne);
             // What happened during burn-in is not news on the first turn.
             Assert.Empty(map.turnMessages);
             Assert.Empty(map.turnUnifiedMessages);
