@@ -67,9 +67,9 @@ namespace Assets.Code
 
         /// <summary>
         /// A new game is new Map(world, god, options) followed by gen(). The constructor sets the game
-        /// up: World.staticMap, the params (defaults, then params.txt), Eleven.random seeded from the
-        /// seed (a fresh seed when the options shuffle it), sizes, difficulty, the options and the
-        /// managers. gen() builds the world and hands it to the god.
+        /// up: World.staticMap and GraphicalMap.map, the params (defaults, then params.txt),
+        /// Eleven.random seeded from the seed (a fresh seed when the options shuffle it), sizes,
+        /// difficulty, the options and the managers. gen() builds the world and hands it to the god.
         /// </summary>
         public Map(World world, God god, GameOptions options)
         {
@@ -77,6 +77,7 @@ namespace Assets.Code
             this.options = options;
             world.map = this;
             World.staticMap = this;
+            GraphicalMap.map = this;
             param = new Params();
             param.loadFromFile();
 
