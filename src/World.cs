@@ -100,6 +100,7 @@ namespace Assets.Code
             self = this;
             saveFolder = Path.Combine(Application.persistentDataPath, "saves") + Path.DirectorySeparatorChar;
             PopupIOOptions.loadState();
+            EventManager.load();
 
             textureStore = gameObject.AddComponent<TextureStore>();
             iconStore = gameObject.AddComponent<IconStore>();
