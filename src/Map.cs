@@ -939,8 +939,8 @@ namespace Assets.Code
 
         /// <summary>
         /// The world's history before play: mapGen_burnInSteps turns counting up to turn 0, the
-        /// last turn before the player's first, with hints held back. Then burn-in is complete and
-        /// the overmind starts the game.
+        /// player's first, with hints held back. Then burn-in is complete and the overmind starts
+        /// the game.
         /// </summary>
         public void burnIn()
         {
