@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using Assets.Code;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Nations, their relations and wars, and the orc hordes, on a seeded new game.</summary>
+    public class SocietyTests : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>
+        /// A new game after burn-in, its nations largest first, with nothing popping up.
+        /// </summary>
+        private static Map newGame(List<Society> nations)
+        {
+            Map map = MapGenTests.generate(7, new God_Snake());
+            map.world.displayMessages = false;
+            foreach (SocialGroup sg in map.socialGroups)
+            {
+                if (sg is Society && sg.hasNormalDiplomacy())
+                {
+                    nations.Add((Society)sg);
+                }
+            }
+            nations.Sort((x, y) => y.lastTurnLocs.Count.CompareTo(x.lastTurnLocs.Count));
+            return map;
+        }
+
+        [Fact]
+        public void aDeclarationOfWar_completingOnItsTurn_putsBothSidesAtWar()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            Society us = nations[0];
+            Society them = nations[1];
+            DipRel rel = us.getRel(them);
+            Assert.NotEqual(DipRel.dipState.war, rel.state);
+            us.actionUnderway = rel.a == us.index ? rel.a_decWar : rel.b_decWar;
+            us.actionProgress = us.actionUnderway.getTurnsRequired() - 1;
+
+            map.turnTick();
+
+            Assert.Equal(DipRel.dipState.war, rel.state);
+            Assert.Same(rel, them.getRel(us));
+            Assert.True(them.isAtWar());
+            Assert.Same(us, rel.war.att);
+            Assert.Equal(War.warType.INVASION, rel.war.attackerObjective);
+            Assert.Contains(rel.war, map.wars);
+            Assert.Equal(DipRel.dipState.none, us.getRel(us).state);
+        }
+
+        [Fact]
+        public void aWar_endsAtItsEndTurn()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            War war = map.declareWar(nations[0], nations[1], true);
+            Assert.Equal(map.turn + map.param.war_defaultWarLength, war.turnOfEnd());
+
+            while (map.turn < war.turnOfEnd() - 1)
+            {
+                map.turnTick();
+            }
+            Assert.Equal(DipRel.dipState.war, nations[0].getRel(nations[1]).state);
+            map.turnTick();
+
+            DipRel rel = nations[0].getRel(nations[1]);
+            Assert.Equal(DipRel.dipState.none, rel.state);
+            Assert.Null(rel.war);
+            Assert.DoesNotContain(war, map.wars);
+        }
+
+        [Fact]
+        public void orcs_chooseAnAction_andCompleteIt()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            SG_Orc orcs = (SG_Orc)map.socialGroups.Find(sg => sg is SG_Orc);
+            while (orcs.actionUnderway == null && map.turn < 60)
+            {
+                map.turnTick();
+            }
+            Assert.IsType<MA_Orc_Expand>(orcs.actionUnderway);
+            Location target = map.locations[orcs.expandTarget];
+            Assert.True(orcs.canSettle(target));
+            int turns = orcs.actionUnderway.getTurnsRequired();
+
+            for (int i = 0; i < turns; i++)
+            {
+                map.turnTick();
+            }
+
+            Assert.Same(orcs, target.soc);
+            Assert.IsType<Set_OrcCamp>(target.settlement);
+            Assert.NotEqual(target.index, orcs.expandTarget);
+        }
+
+        [Fact]
+        public void aNationLeftWithNoLocations_leavesTheWorld_andItsWarsEnd()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            Society lost = nations[nations.Count - 1];
+            War war = map.declareWar(nations[0], lost, true);
+            foreach (Location l in map.locations)
+            {
+                if (l.soc == lost)
+                {
+                    l.soc = nations[0];
+                }
+            }
+
+            map.turnTick();
+
+            Assert.DoesNotContain(lost, map.socialGroups);
+            Assert.True(lost.isGone());
+            Assert.DoesNotContain(war, map.wars);
+            Assert.False(nations[0].isAtWar());
+        }
+
+        [Fact]
+        public void aCivilWar_splitsTheRebelCitiesIntoANationAtWarWithTheOld()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            Location city = map.locations.Find(l => nations.Contains(l.soc as Society) && l.settlement is SettlementHuman
+                && l.index != ((Society)l.soc).capital && l.person() != null);
+            Society old = (Society)city.soc;
+            Person duke = city.person();
+
+            old.triggerCivilWar(new List<Location> { city });
+
+            Society rebels = (Society)city.soc;
+            Assert.NotSame(old, rebels);
+            Assert.Contains(rebels, map.socialGroups);
+            Assert.Same(duke, rebels.getSovreign());
+            Assert.Same(rebels, duke.society);
+            Assert.Equal(DipRel.dipState.war, rebels.getRel(old).state);
+            Assert.Same(rebels, rebels.getRel(old).war.att);
+        }
+
+        [Fact]
+        public void friendsBecomeAllies_andAnAllyJoinsTheDefence()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            Society attacker = nations[0];
+            Society defender = nations[1];
+            Society ally = nations[2];
+            defender.getRel(ally).status = 1;
+
+            map.turnTick();
+            Assert.Equal(DipRel.dipState.alliance, defender.getRel(ally).state);
+            map.declareWar(attacker, defender, true);
+
+            Assert.Equal(DipRel.dipState.war, ally.getRel(attacker).state);
+            Assert.Same(ally, ally.getRel(attacker).war.att);
+        }
+    }
+}
