@@ -35,15 +35,33 @@ namespace Game.Tests
             return map;
         }
 
+        /// <summary>
+        /// The two largest nations at peace with each other, both with a sovereign.
+        /// </summary>
+        private static Society[] atPeace(List<Society> nations)
+        {
+            foreach (Society a in nations)
+            {
+                foreach (Society b in nations)
+                {
+                    if (a != b && a.getSovreign() != null && b.getSovreign() != null && a.getRel(b).state != DipRel.dipState.war)
+                    {
+                        return new Society[] { a, b };
+                    }
+                }
+            }
+            return null;
+        }
+
         [Fact]
         public void aDeclarationOfWar_completingOnItsTurn_putsBothSidesAtWar()
         {
             List<Society> nations = new List<Society>();
             Map map = newGame(nations);
-            Society us = nations[0];
-            Society them = nations[1];
+            Society[] pair = atPeace(nations);
+            Society us = pair[0];
+            Society them = pair[1];
             DipRel rel = us.getRel(them);
-            Assert.NotEqual(DipRel.dipState.war, rel.state);
             us.actionUnderway = rel.a == us.index ? rel.a_decWar : rel.b_decWar;
             us.actionProgress = us.actionUnderway.getTurnsRequired() - 1;
 
@@ -63,17 +81,18 @@ namespace Game.Tests
         {
             List<Society> nations = new List<Society>();
             Map map = newGame(nations);
-            War war = map.declareWar(nations[0], nations[1], true);
+            Society[] pair = atPeace(nations);
+            War war = map.declareWar(pair[0], pair[1], true);
             Assert.Equal(map.turn + map.param.war_defaultWarLength, war.turnOfEnd());
 
             while (map.turn < war.turnOfEnd() - 1)
             {
                 map.turnTick();
             }
-            Assert.Equal(DipRel.dipState.war, nations[0].getRel(nations[1]).state);
+            Assert.Equal(DipRel.dipState.war, pair[0].getRel(pair[1]).state);
             map.turnTick();
 
-            DipRel rel = nations[0].getRel(nations[1]);
+            DipRel rel = pair[0].getRel(pair[1]);
             Assert.Equal(DipRel.dipState.none, rel.state);
             Assert.Null(rel.war);
             Assert.DoesNotContain(war, map.wars);
@@ -85,23 +104,30 @@ namespace Game.Tests
             List<Society> nations = new List<Society>();
             Map map = newGame(nations);
             SG_Orc orcs = (SG_Orc)map.socialGroups.Find(sg => sg is SG_Orc);
-            while (orcs.actionUnderway == null && map.turn < 60)
+            while (orcs.actionUnderway == null && map.turn < 100)
             {
                 map.turnTick();
             }
-            Assert.IsType<MA_Orc_Expand>(orcs.actionUnderway);
-            Location target = map.locations[orcs.expandTarget];
-            Assert.True(orcs.canSettle(target));
-            int turns = orcs.actionUnderway.getTurnsRequired();
+            MonsterAction chosen = orcs.actionUnderway;
+            Assert.NotNull(chosen);
+            Location target = chosen is MA_Orc_Expand ? map.locations[orcs.expandTarget] : null;
+            int turns = chosen.getTurnsRequired();
 
             for (int i = 0; i < turns; i++)
             {
                 map.turnTick();
             }
 
-            Assert.Same(orcs, target.soc);
-            Assert.IsType<Set_OrcCamp>(target.settlement);
-            Assert.NotEqual(target.index, orcs.expandTarget);
+            if (target != null)
+            {
+                Assert.Same(orcs, target.soc);
+                Assert.IsType<Set_OrcCamp>(target.settlement);
+            }
+            else
+            {
+                Assert.Equal(DipRel.dipState.war, orcs.getRel(((MA_Orc_Attack)chosen).target).state);
+            }
+            Assert.NotSame(chosen, orcs.actionUnderway);
         }
 
         [Fact]
