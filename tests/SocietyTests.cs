@@ -99,35 +99,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void orcs_chooseAnAction_andCompleteIt()
+        public void orcs_withRoomToGrow_chooseToExpand_andFoundACamp()
         {
             List<Society> nations = new List<Society>();
             Map map = newGame(nations);
             SG_Orc orcs = (SG_Orc)map.socialGroups.Find(sg => sg is SG_Orc);
-            while (orcs.actionUnderway == null && map.turn < 100)
+            Location camp = map.locations.Find(l => l.soc == orcs && l.settlement is Set_OrcCamp);
+            Location wild = Array.Find(camp.getNeighbours(), l => !l.isOcean && l.soc == null && l.hex.getHabilitability() >= 0.05);
+            wild.settlement = null;
+            orcs.suppression = 0;
+
+            while (orcs.actionUnderway == null && map.turn < 30)
             {
                 map.turnTick();
             }
-            MonsterAction chosen = orcs.actionUnderway;
-            Assert.NotNull(chosen);
-            Location target = chosen is MA_Orc_Expand ? map.locations[orcs.expandTarget] : null;
-            int turns = chosen.getTurnsRequired();
-
+            Assert.IsType<MA_Orc_Expand>(orcs.actionUnderway);
+            Location target = map.locations[orcs.expandTarget];
+            int turns = orcs.actionUnderway.getTurnsRequired();
             for (int i = 0; i < turns; i++)
             {
                 map.turnTick();
             }
 
-            if (target != null)
-            {
-                Assert.Same(orcs, target.soc);
-                Assert.IsType<Set_OrcCamp>(target.settlement);
-            }
-            else
-            {
-                Assert.Equal(DipRel.dipState.war, orcs.getRel(((MA_Orc_Attack)chosen).target).state);
-            }
-            Assert.NotSame(chosen, orcs.actionUnderway);
+            Assert.Same(orcs, target.soc);
+            Assert.IsType<Set_OrcCamp>(target.settlement);
+            Assert.False(orcs.actionUnderway is MA_Orc_Expand);
         }
 
         [Fact]
