@@ -1109,7 +1109,7 @@ namespace Assets.Code
 
         public ThreatItem getGreatestThreat()
         {
-            processThreats();
+            threatEvaluations = processThreats();
 
             ThreatItem result = null;
             double maxThreat = 0;
