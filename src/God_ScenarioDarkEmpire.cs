@@ -115,6 +115,7 @@ namespace Assets.Code
             // awaken centres the eruption on a Set_TombOfGods location when one exists, and
             // otherwise on the first location.
             map.placeTomb();
+            map.hintSystem.popHint(HintSystem.hintType.SCENARIO_DARK_EMPIRE);
         }
         public override string getAwakenMessage() { return "She Who Will Feast will one day grow to devour the entire world, but newly born she is weak, and can be killed by mortal hands. She will grow constantly, and can be used to assault human forces, but be warned, you will lose if she is killed."; }
     }

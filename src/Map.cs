@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Assets.Code
@@ -134,8 +135,9 @@ namespace Assets.Code
         /// <summary>
         /// Builds the world: land, climate and terrain, locations with their territory, links and
         /// provinces, then the dark, the wanderers, the human nations with their rulers, and the
-        /// wilds (ruins, orcs, witches, wonders, deep ones, geomantic loci); last the trade manager
-        /// and the god's setup, and burn-in.
+        /// wilds (ruins, orcs, witches, wonders, deep ones, geomantic loci), or for the map editor and
+        /// the Dark Empire scenario a blank map (genBlank); last the trade manager and the god's setup,
+        /// and burn-in.
         /// </summary>
         public void gen()
         {
@@ -160,20 +162,28 @@ namespace Assets.Code
                 }
             }
 
-            paintLandmass();
-            assignLandmassIDs();
-            assignClimate();
-            assignTerrainFromClimate();
-            placeLocations();
-            assignTerritory();
-            linkLocations();
-            recomputeStepDistMap();
-            makeProvinces();
+            bool blank = overmind.god is God_MapGen || overmind.god is God_ScenarioDarkEmpire;
+            if (blank)
+            {
+                genBlank();
+            }
+            else
+            {
+                paintLandmass();
+                assignLandmassIDs();
+                assignClimate();
+                assignTerrainFromClimate();
+                placeLocations();
+                assignTerritory();
+                linkLocations();
+                recomputeStepDistMap();
+                makeProvinces();
 
-            soc_dark = new SG_AgentDark(this);
-            soc_neutral = new SG_AgentWanderers(this);
-            List<Province> wild = placeHumans();
-            placeWilds(wild);
+                soc_dark = new SG_AgentDark(this);
+                soc_neutral = new SG_AgentWanderers(this);
+                List<Province> wild = placeHumans();
+                placeWilds(wild);
+            }
 
             foreach (Hex[] row in grid)
             {
@@ -193,7 +203,29 @@ namespace Assets.Code
             tradeManager = new ManagerTrade(this);
             overmind.god.setup(this);
             overmind.addDefaultElements();
-            burnIn();
+            // A map built by the editor's commands starts as it was built, with no history run on it.
+            burnIn(blank ? 0 : param.mapGen_burnInSteps);
+        }
+
+        /// <summary>
+        /// The map editor's start: a world of sea alone, with the climate generation gives it and no
+        /// locations, for the editor's commands to build on. The Dark Empire scenario's map is such
+        /// commands, shipped as data/scenarios/darkEmpire.mapsv and replayed here.
+        /// </summary>
+        public void genBlank()
+        {
+            assignClimate();
+            assignTerrainFromClimate();
+            soc_dark = new SG_AgentDark(this);
+            soc_neutral = new SG_AgentWanderers(this);
+            if (overmind.god is God_ScenarioDarkEmpire)
+            {
+                foreach (string command in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "scenarios", "darkEmpire.mapsv")))
+                {
+                    God_MapGen.executeCommand(this, command, false);
+                }
+            }
+            recomputeStepDistMap();
         }
 
         /// <summary>
@@ -938,15 +970,15 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// The world's history before play: mapGen_burnInSteps turns counting up to turn 0, the
+        /// The world's history before play: steps turns counting up to turn 0, the
         /// player's first, with hints held back. Then burn-in is complete and the overmind starts
         /// the game.
         /// </summary>
-        public void burnIn()
+        public void burnIn(int steps)
         {
             bool hintsDisabled = hintSystem.disabled;
             hintSystem.disabled = true;
-            turn = -param.mapGen_burnInSteps;
+            turn = -steps;
             while (turn < 0)
             {
                 turnTick();
