@@ -284,9 +284,18 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The map editor's commands, to save under the name typed; the warning shows while the name
+        /// has a character a map's name can't hold.
+        /// </summary>
         public void popSaveMap(List<string> list)
         {
-            throw new NotImplementedException();
+            PopupSaveMap popup = view<PopupSaveMap>(world.ui.transform);
+            popup.commandList = list;
+            popup.warningMsg.text = "A map's name may hold only letters, numbers and spaces";
+            popup.bSave.onClick.AddListener(popup.save);
+            popup.bCancel.onClick.AddListener(popup.cancel);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popScrollSetMapSaves()
         {
