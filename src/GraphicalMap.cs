@@ -195,7 +195,16 @@ namespace Assets.Code
         {
             if (map.overmind.god is God_MapGen gen && gen.interceptLeftClick())
             {
+                int nLocations = map.locations.Count;
                 gen.leftClick(hex);
+                // A location the edit adds gets its tags.
+                if (map.locations.Count != nLocations)
+                {
+                    purge();
+                    checkLoaded();
+                }
+                // The mode may have moved on (the second end of a link), which the panel shows.
+                world.ui.checkData();
                 checkData();
                 return;
             }
