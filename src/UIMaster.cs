@@ -37,7 +37,8 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// Destroys the popup. If it was the blocker, the first queued popup takes its place.
+        /// Destroys the popup. If it was the blocker, the first queued popup takes its place, and the panels
+        /// show what the popup changed (a selection its go-to made, an agent it recruited, a selector it set).
         /// </summary>
         public void removeBlocker(GameObject popup)
         {
@@ -54,6 +55,7 @@ namespace Assets.Code
                 blockerQueue.RemoveAt(0);
                 addBlocker(next);
             }
+            checkData();
         }
 
         /// <summary>
