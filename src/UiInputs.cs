@@ -123,6 +123,23 @@ namespace Assets.Code
         }
 
         /// <summary>
+        /// The selector box's Confirm: the selector gets the target the box shows (the selected unit, else the
+        /// selected hex) and ends.
+        /// </summary>
+        public void confirmSelector()
+        {
+            world.selector.onClick(GraphicalMap.selectedHex, GraphicalMap.selectedUnit);
+            world.ui.checkData();
+            GraphicalMap.checkData();
+        }
+
+        public void cancelSelector()
+        {
+            world.selector.cancel();
+            world.ui.checkData();
+        }
+
+        /// <summary>
         /// Ends the player's turn: the world takes its turn, then the panels and the map show the new
         /// one. A popup still open has to be dealt with first.
         /// </summary>
