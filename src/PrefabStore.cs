@@ -94,9 +94,35 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The unit's portrait beside what it completed; one button closes, the other goes to the unit.
+        /// </summary>
         public void popChallengeCompletion(Unit unit, Challenge challenge, int n, string savedMsg, string text)
         {
-            throw new NotImplementedException();
+            PopupChallengeComplete popup = view<PopupChallengeComplete>(world.ui.transform);
+            button(popup.transform, "bGoTo", "Go To").onClick.AddListener(popup.dismissGoto);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate(unit, challenge, n, savedMsg, text);
+            world.ui.addBlocker(popup.gameObject);
+        }
+        /// <summary>
+        /// The agents the player may recruit, opened by the Create Agent button; the portrait and stats show
+        /// for the row under the pointer.
+        /// </summary>
+        public void popAgentCreation()
+        {
+            PopupAgentCreation popup = view<PopupAgentCreation>(world.ui.transform);
+            popup.img.transform.SetParent(popup.boxImg.transform);
+            Transform[] hero = { popup.heroFore.transform, popup.heroBack.transform, popup.transform.Find("tFixedMight"), popup.statMight.transform,
+                popup.transform.Find("tFixedLore"), popup.statLore.transform, popup.transform.Find("tFixedIntrigue"), popup.statIntr.transform,
+                popup.transform.Find("tFixedCommand"), popup.statCommand.transform };
+            foreach (Transform part in hero)
+            {
+                part.SetParent(popup.heroBox.transform);
+            }
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate();
+            world.ui.addBlocker(popup.gameObject);
         }
         public GameObject uieANPerception;
         public GameObject uieModifierViewer;
@@ -203,6 +229,13 @@ namespace Assets.Code
         public void panelButtons(UIMaster ui)
         {
             handler(ui.uiTopRight.transform, ui.uiInputs, "endTurn", "End Turn");
+            UITopRight top = ui.uiTopRight;
+            foreach (Component part in new Component[] { top.selectorTitle, top.selectorTarget, top.selectorDesc, top.selectConfirm.transform })
+            {
+                part.transform.SetParent(top.selectorBox.transform);
+            }
+            handler(top.selectConfirm.transform, ui.uiInputs, "confirmSelector", "Confirm");
+            handler(top.selectorBox.transform, ui.uiInputs, "cancelSelector", "Cancel");
 
             UIScrollableRight right = ui.uiScrollables;
             string[] views = { "View: Nation", "View: Profile", "View: Diplomacy", "View: Awareness", "View: Infiltration", "View: Modifiers", "View: Points of Interest", "View: Heroes", "Close View" };
@@ -229,6 +262,7 @@ namespace Assets.Code
 
             UILeftPrimary left = ui.uiLeftPrimary;
             handler(left.transform, left, "bFlagButton", "Nation");
+            handler(left.transform, this, "popAgentCreation", "Create Agent");
             UILeftLocation loc = left.uiLocation;
             handler(loc.internationalView.transform, loc, "bInternationalView", "International View");
             wire(loc.rulerPortrait.gameObject.AddComponent<Button>(), loc, "bClickRuler");
@@ -549,6 +583,10 @@ namespace Assets.Code
             { "UILeftLocation.stat_terrain", new[] { "tFixedTerrain", "Terrain" } },
             { "UILeftLocation.stat_treasury", new[] { "tFixedTreasury", "Treasury" } },
             { "UILeftLocation.stat_temperature", new[] { "tFixedTemp", "Temperature" } },
+            { "PopupAgentCreation.statMight", new[] { "tFixedMight", "Might" } },
+            { "PopupAgentCreation.statLore", new[] { "tFixedLore", "Lore" } },
+            { "PopupAgentCreation.statIntr", new[] { "tFixedIntrigue", "Intrigue" } },
+            { "PopupAgentCreation.statCommand", new[] { "tFixedCommand", "Command" } },
         };
 
         private static string childName(Type type, string field)

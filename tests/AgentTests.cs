@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Code;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Agents: recruiting one from the Create Agent popup, and ordering a challenge from its list.</summary>
+    public class AgentTests : IDisposable
+    {
+        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "agents-" + Guid.NewGuid());
+        private readonly World world;
+        private readonly Map map;
+        private readonly Location city;
+
+        public AgentTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            world = new GameObject("World").AddComponent<World>();
+            Runtime.frame();
+            foreach (Transform t in world.ui.uiMainMenu.godList)
+            {
+                if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
+            }
+            world.ui.uiMainMenu.bStart.onClick.Invoke();
+            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
+            options.seed.text = "7";
+            options.bStartGame.onClick.Invoke();
+            Runtime.frame();
+            map = world.map;
+            world.ui.removeBlocker(world.ui.blocker);
+            Runtime.frame();
+            city = map.locations.Find(l => l.settlement is SettlementHuman);
+        }
+
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dataPath))
+            {
+                Directory.Delete(dataPath, true);
+            }
+        }
+
+        private static void clickHex(Hex hex)
+        {
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(GraphicalMap.hexes[hex.x][hex.y].gameObject);
+            Input.pressMouseButton(0);
+            Runtime.frame();
+        }
+
+        /// <summary>The location selected, Create Agent, the agent's row: the selector box is then up.</summary>
+        private UIE_AgentSelect pickAgent(Location loc, int code)
+        {
+            clickHex(loc.hex);
+            world.ui.uiLeftPrimary.transform.Find("popAgentCreation").GetComponent<Button>().onClick.Invoke();
+            UIE_AgentSelect row = Array.Find(world.ui.blocker.GetComponentsInChildren<UIE_AgentSelect>(), r => r.abstraction.code == code);
+            row.button.onClick.Invoke();
+            Runtime.frame();
+            return row;
+        }
+
+        private UA recruitCursed()
+        {
+            pickAgent(city, UAE_Abstraction.CODE_CURSED);
+            world.ui.uiTopRight.selectConfirm.GetComponentInChildren<Button>().onClick.Invoke();
+            Runtime.frame();
+            return (UA)city.units.Find(u => u is UAE_Cursed);
+        }
+
+        private UIE_Challenge row(Func<Challenge, bool> which)
+        {
+            return Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge));
+        }
+
+        [Fact]
+        public void recruiting_atASelectedLocation_spendsAPoint_andTheAgentJoinsTheRoster()
+        {
+            int points = map.overmind.availableEnthrallments;
+
+            UA cursed = recruitCursed();
+
+            Assert.NotNull(cursed);
+            Assert.True(cursed.isCommandable());
+            Assert.Null(world.selector);
+            Assert.Equal(points - 1, map.overmind.availableEnthrallments);
+            Assert.Equal("Agents: 2/2", world.ui.uiTopLeft.agents.text);
+            Assert.Contains(world.ui.uiLeftPrimary.uiAgentRoster.rosterElements, r => r.agent == cursed);
+            Assert.DoesNotContain(map.overmind.agentsUnique, a => a.code == UAE_Abstraction.CODE_CURSED);
+        }
+
+        [Fact]
+        public void withoutARecruitmentPoint_theRowsAreMasked_andTheTargetIsInvalid()
+        {
+            map.overmind.availableEnthrallments = 0;
+
+            UIE_AgentSelect row = pickAgent(city, UAE_Abstraction.CODE_WARLOCK);
+
+            Assert.True(row.disabledMask.gameObject.activeSelf);
+            Assert.True(world.ui.uiTopRight.selectorBox.activeSelf);
+            Assert.StartsWith("INVALID: ", world.ui.uiTopRight.selectorDesc.text);
+            Assert.False(world.ui.uiTopRight.selectConfirm.activeSelf);
+            world.ui.uiTopRight.selectorBox.transform.Find("cancelSelector").GetComponent<Button>().onClick.Invoke();
+            Assert.Null(world.selector);
+            Assert.DoesNotContain(city.units, u => u is UAE_Warlock);
+        }
+
+        [Fact]
+        public void aChallengeFromTheAgentsList_isRefusedWithItsReason_orCompletesOverItsTurns()
+        {
+            UA cursed = recruitCursed();
+            world.ui.removeBlocker(world.ui.blocker);
+            world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == cursed).bAgent.onClick.Invoke();
+            Runtime.frame();
+
+            row(c => c is Ch_BribeGuards).button.onClick.Invoke();
+            Assert.Equal(cursed.getName() + " does not meet the requirements to start challenge Bribe Guards", world.ui.blocker.GetComponent<PopupMsg>().text.text);
+            Assert.Null(cursed.task);
+            world.ui.removeBlocker(world.ui.blocker);
+            Runtime.frame();
+
+            row(c => c is Ch_Rest).button.onClick.Invoke();
+            Assert.IsType<Task_PerformChallenge>(cursed.task);
+            PopupChallengeComplete done = null;
+            for (int turn = 0; turn < 3; turn++)
+            {
+                world.ui.uiInputs.endTurn();
+                while (world.ui.blocker != null && done == null)
+                {
+                    done = world.ui.blocker.GetComponent<PopupChallengeComplete>();
+                    if (done == null) world.ui.removeBlocker(world.ui.blocker);
+                }
+            }
+            Assert.Equal(3, map.turn);
+            Assert.StartsWith(cursed.getName() + " completes: Rest and Resupply", done.textBody.text);
+            Assert.Null(cursed.task);
+
+            GraphicalMap.selectedUnit = null;
+            done.transform.Find("bGoTo").GetComponent<Button>().onClick.Invoke();
+            Assert.Same(cursed, GraphicalMap.selectedUnit);
+            Assert.Equal(cursed.getName(), world.ui.uiLeftPrimary.uiUnit.title.text);
+        }
+    }
+}
