@@ -556,7 +556,7 @@ namespace Assets.Code
         };
 
         /// <summary>
-        /// The fixed labels beside the panels' figures, which the hover code also knows by name.
+        /// The fixed labels beside the views' figures; the panels' hover code also knows them by name.
         /// </summary>
         private static Dictionary<string, string[]> fixedLabels = new Dictionary<string, string[]>
         {
