@@ -27,6 +27,10 @@ namespace Assets.Code
         }
         public void popMsgHint(string text, string text2, bool flag)
         {
+            if (!world.displayMessages)
+            {
+                return;
+            }
             PopupMsgHint popup = view<PopupMsgHint>(world.ui.transform);
             popup.text.text = text;
             popup.title.text = text2;
@@ -36,6 +40,10 @@ namespace Assets.Code
         }
         public void popEvent(EventData data, EventContext context, string description = null, bool flag = false)
         {
+            if (!world.displayMessages)
+            {
+                return;
+            }
             PopupEvent popup = view<PopupEvent>(world.ui.transform);
             popup.bCompress.onClick.AddListener(popup.compress);
             popup.setTo(data, context, description);
@@ -94,9 +102,19 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// Shown only while messages are on (the console's automatic and silence turn them off).
+        /// </summary>
         public void popChallengeCompletion(Unit unit, Challenge challenge, int n, string savedMsg, string text)
         {
-            throw new NotImplementedException();
+            if (!world.displayMessages)
+            {
+                return;
+            }
+            PopupChallengeComplete popup = view<PopupChallengeComplete>(world.ui.transform);
+            popup.populate(unit, challenge, n, savedMsg, text);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            world.ui.addBlocker(popup.gameObject);
         }
         public GameObject uieANPerception;
         public GameObject uieModifierViewer;
@@ -156,6 +174,10 @@ namespace Assets.Code
         /// </summary>
         public void popMsgSeal()
         {
+            if (!world.displayMessages)
+            {
+                return;
+            }
             PopupMsgSeal popup = view<PopupMsgSeal>(world.ui.transform);
             popup.title.text = "A Seal Breaks";
             popup.text.text = "Another of the seals holding your God back has broken.";
