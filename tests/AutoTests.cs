@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Code;
+using Assets.Code.Intents;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The console's automatic play: the game plays the god's agents.</summary>
+    public class AutoTests : IDisposable
+    {
+        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "auto-" + Guid.NewGuid());
+
+        public AutoTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        }
+
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dataPath))
+            {
+                Directory.Delete(dataPath, true);
+            }
+        }
+
+        /// <summary>
+        /// A new game with the popups of its start dismissed, turned automatic from the console,
+        /// with the console's own confirmation dismissed too.
+        /// </summary>
+        private static Map automaticGame()
+        {
+            Map map = MapGenTests.generate(7, new God_Snake());
+            while (map.world.ui.blocker != null)
+            {
+                map.world.ui.removeBlocker(map.world.ui.blocker);
+            }
+            Cheat.takeCommand(map, "automatic");
+            Assert.True(map.automatic);
+            Assert.False(map.world.displayMessages);
+            map.world.ui.removeBlocker(map.world.ui.blocker);
+            return map;
+        }
+
+        [Fact]
+        public void automatic_recruitsAgentsAndSetsThemToChallenges_withoutPopups_untilTurnedOff()
+        {
+            Map map = automaticGame();
+            int agents = map.units.FindAll(u => u.isCommandable()).Count;
+
+            Cheat.takeCommand(map, "skip 50");
+
+            Assert.Equal(50, map.turn);
+            // Recruited up to the slots the seals allow, with a point still in the bank.
+            Assert.True(map.overmind.agents.Count > agents);
+            Assert.True(map.overmind.availableEnthrallments > 0);
+            Assert.Equal(map.overmind.getAgentCap(), map.overmind.nEnthralled);
+            Assert.Contains(map.overmind.agents, u => u is UAE && u.task is Task_PerformChallenge);
+            Assert.Null(map.world.ui.blocker);
+            Assert.Empty(map.world.ui.blockerQueue);
+
+            Cheat.takeCommand(map, "automatic");
+            Assert.True(map.world.displayMessages);
+            map.world.ui.removeBlocker(map.world.ui.blocker);
+            UA idle = (UA)map.overmind.agents.Find(u => u is UA);
+            idle.task = null;
+            map.turnTick();
+            Assert.Null(idle.task);
+        }
+
+        [Fact]
+        public void aFullyEnshadowedMage_isCorruptedBeforeAnyNewAgent_andTheSideTurnsToMagic()
+        {
+            Map map = automaticGame();
+            UAG mage = (UAG)map.units.Find(u => u is UAG_Mage && !u.isDead);
+            mage.person.shadow = 1;
+            int points = map.overmind.availableEnthrallments;
+
+            map.turnTick();
+
+            Assert.True(mage.corrupted);
+            Assert.Equal(points - 1, map.overmind.availableEnthrallments);
+            Assert.Contains(mage, map.overmind.agents);
+            Assert.Equal(Overmind_Automatic.aiMode.MAGIC, map.overmind.autoAI.currentMode);
+        }
+    }
+}
