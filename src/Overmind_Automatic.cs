@@ -42,6 +42,16 @@ namespace Assets.Code.Intents
             chooseTarget();
             recruit();
             currentMode = chooseMode();
+
+            // Hiding lasts until the player calls the agent out, so the side does once the agent's
+            // menace and profile are down to their minimum.
+            foreach (Unit u in overmind.agents)
+            {
+                if (u.task is Task_InHiding && u.menace <= u.inner_menaceMin && u.profile <= u.inner_profileMin)
+                {
+                    u.task = null;
+                }
+            }
         }
 
         /// <summary>
