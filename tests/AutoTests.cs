@@ -76,18 +76,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void aFullyEnshadowedMage_isCorruptedBeforeAnyNewAgent_andTheSideTurnsToMagic()
+        public void aFullyEnshadowedHero_isCorruptedBeforeAnyNewAgent_andArcaneKnowledgeTurnsTheSideToMagic()
         {
             Map map = automaticGame();
-            UAG mage = (UAG)map.units.Find(u => u is UAG_Mage && !u.isDead);
-            mage.person.shadow = 1;
+            // Not the Chosen One, whose shadow is cleared every turn.
+            UAG hero = (UAG)map.units.Find(u => u is UAG && !u.isDead && !u.person.traits.Exists(t => t is T_ChosenOne));
+            hero.person.shadow = 1;
+            // As a secret learnt gives it.
+            hero.person.receiveTrait(new T_ArcaneKnowledge());
             int points = map.overmind.availableEnthrallments;
 
             map.turnTick();
 
-            Assert.True(mage.corrupted);
+            Assert.True(hero.corrupted);
             Assert.Equal(points - 1, map.overmind.availableEnthrallments);
-            Assert.Contains(mage, map.overmind.agents);
+            Assert.Contains(hero, map.overmind.agents);
             Assert.Equal(Overmind_Automatic.aiMode.MAGIC, map.overmind.autoAI.currentMode);
         }
     }
