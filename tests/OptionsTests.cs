@@ -70,17 +70,23 @@ namespace Game.Tests
             Assert.True(World.victory_snake);
         }
 
+        /// <summary>A new game with a turn limit started from the main menu, its start's popups dismissed.</summary>
+        private Map newGame()
+        {
+            GameOptions options = MapGenTests.options(7);
+            options.turnLimit = true;
+            world.ui.uiMainMenu.newGame(new God_Snake(), options);
+            while (world.ui.blocker != null)
+            {
+                world.ui.removeBlocker(world.ui.blocker);
+            }
+            return world.map;
+        }
+
         [Fact]
         public void victory_isRecordedAndSaved_andItsPopupGoesBackToTheMainMenu()
         {
-            Map map = new Map(world, new God_Snake(), MapGenTests.options(7));
-            map.gen();
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker.gameObject);
-            }
-            world.ui.uiMainMenu.gameObject.SetActive(false);
-            map.overmind.victory("The world is eaten");
+            newGame().overmind.victory("The world is eaten");
 
             PopupVictory popup = world.ui.blocker.GetComponent<PopupVictory>();
             Assert.Equal("Victory\n\nThe world is eaten", popup.text.text);
@@ -91,6 +97,19 @@ namespace Game.Tests
             popup.bDismiss.onClick.Invoke();
             Assert.Null(world.ui.blocker);
             Assert.True(world.ui.uiMainMenu.gameObject.activeSelf);
+            Assert.False(world.ui.uiTopLeft.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void passingTheTurnLimit_showsTheDefeatPopup_withNoPlayingOn()
+        {
+            Map map = newGame();
+            map.turn = map.overmind.god.getMaxTurns() + 1;
+            map.overmind.computeVictoryProgress();
+
+            PopupVictory popup = world.ui.blocker.GetComponent<PopupVictory>();
+            Assert.StartsWith("Defeat", popup.text.text);
+            Assert.Null(popup.transform.Find("bPlayOn"));
         }
     }
 }
