@@ -208,13 +208,13 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// The map editor's start: a world of sea alone, with the climate generation gives it and no
-        /// locations, for the editor's commands to build on. The Dark Empire scenario's map is such
-        /// commands, shipped as data/scenarios/darkEmpire.mapsv and replayed here.
+        /// The map editor's start: a world of sea alone, cold and dry, with no locations. The editor's
+        /// commands make the land, warm and damp it and build on it, so replaying a saved map's
+        /// commands rebuilds it. The Dark Empire scenario's map is such commands, shipped as
+        /// data/scenarios/darkEmpire.mapsv and replayed here.
         /// </summary>
         public void genBlank()
         {
-            assignClimate();
             assignTerrainFromClimate();
             soc_dark = new SG_AgentDark(this);
             soc_neutral = new SG_AgentWanderers(this);
