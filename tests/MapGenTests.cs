@@ -35,6 +35,7 @@ namespace Game.Tests
         public static Map generate(God god, GameOptions options)
         {
             World world = new GameObject("World").AddComponent<World>();
+            Runtime.frame();
             Map map = new Map(world, god, options);
             map.gen();
             return map;
