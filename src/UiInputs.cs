@@ -123,6 +123,22 @@ namespace Assets.Code
         }
 
         /// <summary>
+        /// The selector's Confirm: it takes what the map has selected as its target, a unit before its hex.
+        /// </summary>
+        public void confirmSelector()
+        {
+            world.selector.onClick(GraphicalMap.selectedHex, GraphicalMap.selectedUnit);
+            world.ui.checkData();
+            GraphicalMap.checkData();
+        }
+
+        public void cancelSelector()
+        {
+            world.selector.cancel();
+            world.ui.checkData();
+        }
+
+        /// <summary>
         /// Ends the player's turn: the world takes its turn, then the panels and the map show the new
         /// one. A popup still open has to be dealt with first.
         /// </summary>
