@@ -41,6 +41,22 @@ namespace Assets.Code
             popup.setTo(data, context, description);
             world.ui.addBlocker(popup.gameObject);
         }
+        /// <summary>
+        /// The god's powers. The row of a power the god can't pay for is under its mask, which takes the
+        /// click; picking one starts its targeting, which the panel above shows.
+        /// </summary>
+        public void popGodPowers()
+        {
+            PopupGodPowers popup = view<PopupGodPowers>(world.ui.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate();
+            foreach (UIE_GodPower row in popup.content.gameObject.GetComponentsInChildren<UIE_GodPower>())
+            {
+                row.button.interactable = row.castable;
+                row.button.onClick.AddListener(world.ui.checkData);
+            }
+            world.ui.addBlocker(popup.gameObject);
+        }
         public GameObject uieKeybinds;
         public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = 0, int n2 = 0)
         {
@@ -59,9 +75,29 @@ namespace Assets.Code
         public GameObject uieDivider;
         public GameObject uieHeroViewer;
         public GameObject textLineNarrow;
+        /// <summary>
+        /// A list of choices for the receiver, titled text and asking text2; the caller opens it as a blocker.
+        /// What the flag asked for is not known (every caller passes false); it changes nothing here.
+        /// </summary>
         public MonoBehaviour getScrollSetText(List<string> choices, bool flag, SelectClickReceiver sel, string text, string text2)
         {
-            throw new NotImplementedException();
+            PopupScrollSet popup = view<PopupScrollSet>(world.ui.transform);
+            popup.title.text = text;
+            popup.body.text = text2;
+            popup.receiver = sel;
+            popup.bDismiss.GetComponentInChildren<Text>().text = "Cancel";
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            for (int i = 0; i < choices.Count; i++)
+            {
+                UIE_SelectableText entry = view<UIE_SelectableText>(popup.content);
+                entry.title.gameObject.SetActive(false);
+                entry.mover = entry.gameObject;
+                entry.setTo(choices[i], i);
+                entry.clickReceiver = sel;
+                popup.add(entry);
+                entry.gameObject.AddComponent<Button>().onClick.AddListener(delegate { popup.choose(entry); });
+            }
+            return popup;
         }
         public GameObject uiePersonView;
         public PopupFamilyView getFamilyView(Person person)
@@ -204,6 +240,15 @@ namespace Assets.Code
         {
             handler(ui.uiTopRight.transform, ui.uiInputs, "endTurn", "End Turn");
 
+            UITopRight top = ui.uiTopRight;
+            foreach (Component part in new Component[] { top.selectorTitle, top.selectorTarget, top.selectorDesc })
+            {
+                part.transform.SetParent(top.selectorBox.transform);
+            }
+            Destroy(top.selectConfirm);
+            top.selectConfirm = handler(top.selectorBox.transform, ui.uiInputs, "confirmSelector", "Confirm").gameObject;
+            handler(top.selectorBox.transform, ui.uiInputs, "cancelSelector", "Cancel");
+
             UIScrollableRight right = ui.uiScrollables;
             string[] views = { "View: Nation", "View: Profile", "View: Diplomacy", "View: Awareness", "View: Infiltration", "View: Modifiers", "View: Points of Interest", "View: Heroes", "Close View" };
             for (int i = 0; i < views.Length; i++)
@@ -229,6 +274,8 @@ namespace Assets.Code
 
             UILeftPrimary left = ui.uiLeftPrimary;
             handler(left.transform, left, "bFlagButton", "Nation");
+            left.powerButton.GetComponentInChildren<Text>().text = "Powers";
+            left.powerButton.onClick.AddListener(popGodPowers);
             UILeftLocation loc = left.uiLocation;
             handler(loc.internationalView.transform, loc, "bInternationalView", "International View");
             wire(loc.rulerPortrait.gameObject.AddComponent<Button>(), loc, "bClickRuler");
