@@ -14,6 +14,8 @@ namespace Game.Tests
     {
         private readonly string dataPath = Path.Combine(Path.GetTempPath(), "powers-" + Guid.NewGuid());
         private readonly World world;
+        private readonly bool demo = World.demo;
+        private readonly bool victorySnake = World.victory_snake;
 
         public PowerTests()
         {
@@ -24,8 +26,8 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            World.demo = true;
-            World.victory_snake = false;
+            World.demo = demo;
+            World.victory_snake = victorySnake;
             foreach (GameObject root in new List<GameObject>(Runtime.roots))
             {
                 UnityEngine.Object.DestroyImmediate(root);
