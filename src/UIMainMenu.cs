@@ -18,6 +18,7 @@ namespace Assets.Code
         public Text godFlavour;
         public Text godMechanics;
         public Button bStart;
+        public Button bLoad;
         public Button bKeyBindings;
         public Button bMods;
         public Button bQuit;
@@ -64,6 +65,15 @@ namespace Assets.Code
         {
             ui.world.audioStore.playClick();
             ui.world.prefabStore.popMsg("Starting a game as " + chosen.getName() + " is not available yet.");
+        }
+
+        public void loadGame()
+        {
+            ui.world.audioStore.playClick();
+            PopupLoadGame popup = ui.world.prefabStore.view<PopupLoadGame>(ui.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate();
+            ui.addBlocker(popup.gameObject);
         }
 
         public void keyBindings()

@@ -72,18 +72,66 @@ namespace Assets.Code
             }
             return true;
         }
-        public void load(string text)
+        /// <summary>
+        /// Puts the game saved in the save folder under fileName in place of the current one. A missing or
+        /// damaged file is reported, and the current game goes on.
+        /// </summary>
+        public void load(string fileName)
         {
-            throw new NotImplementedException();
+            SaveGame game;
+            try
+            {
+                game = SaveGame.read(saveFolder + fileName, this);
+            }
+            catch (Exception e)
+            {
+                log("Loading " + saveFolder + fileName + " failed: " + e);
+                prefabStore.popMsg("The saved game " + fileName + " cannot be loaded: the file is missing or damaged. (" + e.Message + ")", true, false);
+                return;
+            }
+            map = game.map;
+            staticMap = map;
+            Eleven.random = game.random;
+            GraphicalMap.map = map;
+            GraphicalMap.world = this;
+            GraphicalMap.selectedHex = null;
+            GraphicalMap.selectedUnit = null;
+            log("Loaded " + saveFolder + fileName + " at turn " + map.turn);
         }
         public static void Log(string text)
         {
             log(text);
         }
         public bool option_miniChallenges;
-        public void save(string text, bool flag)
+        /// <summary>
+        /// Saves the current game to the save folder under fileName, over any earlier save of that name. A
+        /// failure is always reported; announce also tells the player the save is done.
+        /// </summary>
+        public void save(string fileName, bool announce)
         {
-            throw new NotImplementedException();
+            if (!checkSaveFolder() || !hasWritePermission(saveFolder))
+            {
+                prefabStore.popMsg("Unable to write to directory " + saveFolder + ". Saving cannot proceed without folder access. Aborting save.", true, false);
+                return;
+            }
+            SaveGame game = new SaveGame();
+            game.map = map;
+            game.random = Eleven.random;
+            try
+            {
+                game.write(saveFolder + fileName, this);
+            }
+            catch (Exception e)
+            {
+                log("Saving " + saveFolder + fileName + " failed: " + e);
+                prefabStore.popMsg("The game could not be saved: " + e.Message, true, false);
+                return;
+            }
+            log("Saved the game at turn " + map.turn + " to " + saveFolder + fileName);
+            if (announce)
+            {
+                prefabStore.popMsg("Game saved as " + fileName + ".", true, false);
+            }
         }
         public static bool victory_iastur;
         public static bool victory_mammon;

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Code;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SaveTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "saves-" + Guid.NewGuid()) + Path.DirectorySeparatorChar;
+
+        public void Dispose()
+        {
+            quit();
+            Directory.Delete(folder, true);
+        }
+
+        private static void quit()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>
+        /// The program's start, as the host runs it, with the saves in a folder of the test's own.
+        /// </summary>
+        private World start()
+        {
+            World world = new GameObject("World").AddComponent<World>();
+            Runtime.frame();
+            World.saveFolder = folder;
+            return world;
+        }
+
+        private Map newGame(World world)
+        {
+            Map map = new Map(world, new God_Snake(), MapGenTests.options(7));
+            map.gen();
+            return map;
+        }
+
+        [Fact]
+        public void testsave_thenLoadFromTheMainMenuAfterARestart_givesBackTheGameAndItsRandomSequence()
+        {
+            World world = start();
+            Map map = newGame(world);
+            Cheat.takeCommand(map, "testsave");
+            string saved = File.ReadAllText(folder + "testSave.sv");
+            int next = Eleven.random.Next();
+
+            quit();
+            World.staticMap = null;
+            Eleven.random = new System.Random();
+            world = start();
+            world.ui.uiMainMenu.bLoad.onClick.Invoke();
+            PopupLoadGame popup = world.ui.blocker.GetComponent<PopupLoadGame>();
+            Assert.Equal(1, popup.list.childCount);
+            popup.list.GetChild(0).GetComponent<Button>().onClick.Invoke();
+            Runtime.frame();
+
+            Assert.Null(world.ui.blocker);
+            Map loaded = world.map;
+            Assert.Same(loaded, World.staticMap);
+            Assert.Same(loaded, GraphicalMap.map);
+            Assert.Same(world, loaded.world);
+            Assert.Equal(map.turn, loaded.turn);
+            Assert.Equal(map.locations[3].getName(), loaded.locations[3].getName());
+            Assert.Same(loaded.locations[3].hex, loaded.grid[loaded.locations[3].hex.x][loaded.locations[3].hex.y]);
+            world.save("again.sv", false);
+            Assert.Equal(saved, File.ReadAllText(folder + "again.sv"));
+            Assert.Equal(next, Eleven.random.Next());
+        }
+
+        [Fact]
+        public void load_aDamagedFile_saysSoAndKeepsTheCurrentGame()
+        {
+            World world = start();
+            Map map = newGame(world);
+            world.save("broken.sv", false);
+            string text = File.ReadAllText(folder + "broken.sv");
+            File.WriteAllText(folder + "broken.sv", text.Substring(0, text.Length / 2));
+
+            world.load("broken.sv");
+
+            Assert.Same(map, world.map);
+            Assert.Same(map, World.staticMap);
+            Assert.Contains("damaged", world.ui.blocker.GetComponent<PopupMsg>().text.text);
+        }
+
+        /// <summary>
+        /// A dictionary keyed by objects (a settlement's actions per outpost) keeps its keys: the loaded
+        /// settlement finds its action for the loaded outpost instead of making a second one.
+        /// </summary>
+        [Fact]
+        public void load_keepsDictionariesKeyedByObjects()
+        {
+            World world = start();
+            Map map = newGame(world);
+            SettlementHuman settlement = null;
+            foreach (Location loc in map.locations)
+            {
+                SettlementHuman s = loc.settlement as SettlementHuman;
+                if (s != null && s.ruler != null && loc.soc is Society)
+                {
+                    settlement = s;
+                }
+            }
+            Society soc = (Society)settlement.location.soc;
+            soc.outposts.Add(new Pr_HumanOutpost(settlement.location, soc));
+            settlement.getLocalActions();
+            world.save("outpost.sv", false);
+
+            world.load("outpost.sv");
+
+            Assert.NotSame(map, world.map);
+            SettlementHuman again = (SettlementHuman)world.map.locations[settlement.location.index].settlement;
+            Pr_HumanOutpost outpost = ((Society)again.location.soc).outposts[0];
+            Act_FundOutpost action = again.fundOutpostActions[outpost];
+            Assert.Contains(action, again.getLocalActions());
+            Assert.Single(again.fundOutpostActions);
+        }
+    }
+}
