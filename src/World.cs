@@ -176,6 +176,7 @@ namespace Assets.Code
 
             UIMainMenu menu = prefabStore.view<UIMainMenu>(canvas.transform);
             menu.bStart.onClick.AddListener(menu.startGame);
+            menu.bLoad.onClick.AddListener(menu.loadGame);
             menu.bKeyBindings.onClick.AddListener(menu.keyBindings);
             menu.bMods.onClick.AddListener(menu.mods);
             menu.bQuit.onClick.AddListener(menu.quit);
