@@ -39,9 +39,17 @@ namespace Assets.Code
         public static bool deepFreeze;
         public static bool meteors;
         public static bool allowAllAgents;
+        /// <summary>
+        /// Plays a hundred turns at once, then shows where they led.
+        /// </summary>
         public void b100Turns()
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < 100; i++)
+            {
+                map.turnTick();
+            }
+            ui.checkData();
+            GraphicalMap.checkData();
         }
         public static bool checkSaveFolder()
         {
@@ -148,6 +156,7 @@ namespace Assets.Code
             self = this;
             saveFolder = Path.Combine(Application.persistentDataPath, "saves") + Path.DirectorySeparatorChar;
             PopupIOOptions.loadState();
+            EventManager.load();
 
             textureStore = gameObject.AddComponent<TextureStore>();
             iconStore = gameObject.AddComponent<IconStore>();
@@ -173,6 +182,7 @@ namespace Assets.Code
             ui.uiMusic.source = ui.uiMusic.gameObject.AddComponent<AudioSource>();
             ui.uiMusic.music = ui.uiMusic.gameObject.AddComponent<MusicBundleAsset>();
             blankAssets(ui.uiMusic.music);
+            prefabStore.panelButtons(ui);
 
             UIMainMenu menu = prefabStore.view<UIMainMenu>(canvas.transform);
             menu.bStart.onClick.AddListener(menu.startGame);
