@@ -39,19 +39,25 @@ namespace Game.Tests
 
         private Map newGame(World world)
         {
-            Map map = new Map(world, new God_Snake(), MapGenTests.options(7));
-            map.gen();
-            return map;
+            world.ui.uiMainMenu.newGame(new God_Snake(), MapGenTests.options(7));
+            return world.map;
         }
 
         [Fact]
-        public void testsave_thenLoadFromTheMainMenuAfterARestart_givesBackTheGameAndItsRandomSequence()
+        public void testsave_thenLoadFromTheMainMenuAfterARestart_givesBackTheGame_whichPlaysOnAsTheSavedOneDid()
         {
             World world = start();
             Map map = newGame(world);
+            for (int i = 0; i < 5; i++)
+            {
+                map.turnTick();
+            }
             Cheat.takeCommand(map, "testsave");
             string saved = File.ReadAllText(folder + "testSave.sv");
-            int next = Eleven.random.Next();
+            // Minions draw a debugging id from the unseeded source: both turns get the same draws.
+            Eleven.unseededRandom = new System.Random(1);
+            map.turnTick();
+            world.save("played.sv", false);
 
             quit();
             World.staticMap = null;
@@ -59,21 +65,25 @@ namespace Game.Tests
             world = start();
             world.ui.uiMainMenu.bLoad.onClick.Invoke();
             PopupLoadGame popup = world.ui.blocker.GetComponent<PopupLoadGame>();
-            Assert.Equal(1, popup.list.childCount);
-            popup.list.GetChild(0).GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(2, popup.list.childCount);
+            popup.list.Find("testSave.sv").GetComponent<Button>().onClick.Invoke();
             Runtime.frame();
 
-            Assert.Null(world.ui.blocker);
             Map loaded = world.map;
             Assert.Same(loaded, World.staticMap);
             Assert.Same(loaded, GraphicalMap.map);
             Assert.Same(world, loaded.world);
-            Assert.Equal(map.turn, loaded.turn);
+            Assert.False(world.ui.uiMainMenu.gameObject.activeSelf);
+            Assert.Equal("Turn: 5 (Endless)", world.ui.uiTopRight.turnText.text);
             Assert.Equal(map.locations[3].getName(), loaded.locations[3].getName());
             Assert.Same(loaded.locations[3].hex, loaded.grid[loaded.locations[3].hex.x][loaded.locations[3].hex.y]);
             world.save("again.sv", false);
             Assert.Equal(saved, File.ReadAllText(folder + "again.sv"));
-            Assert.Equal(next, Eleven.random.Next());
+
+            Eleven.unseededRandom = new System.Random(1);
+            loaded.turnTick();
+            world.save("replayed.sv", false);
+            Assert.Equal(File.ReadAllText(folder + "played.sv"), File.ReadAllText(folder + "replayed.sv"));
         }
 
         [Fact]
@@ -89,7 +99,8 @@ namespace Game.Tests
 
             Assert.Same(map, world.map);
             Assert.Same(map, World.staticMap);
-            Assert.Contains("damaged", world.ui.blocker.GetComponent<PopupMsg>().text.text);
+            GameObject told = world.ui.blockerQueue[world.ui.blockerQueue.Count - 1];
+            Assert.Contains("damaged", told.GetComponent<PopupMsg>().text.text);
         }
 
         /// <summary>
