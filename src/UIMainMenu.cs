@@ -20,6 +20,7 @@ namespace Assets.Code
         public Text godDetails;
         public Image godPortrait;
         public Button bStart;
+        public Button bLoad;
         public Button bKeyBindings;
         public Button bMods;
         public Button bQuit;
@@ -103,6 +104,15 @@ namespace Assets.Code
             ui.uiScrollables.gameObject.SetActive(true);
             GraphicalMap.checkLoaded();
             ui.checkData();
+        }
+
+        public void loadGame()
+        {
+            ui.world.audioStore.playClick();
+            PopupLoadGame popup = ui.world.prefabStore.view<PopupLoadGame>(ui.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate();
+            ui.addBlocker(popup.gameObject);
         }
 
         public void keyBindings()
