@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using Assets.Code;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class UnitTests : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
+        private static void place(Unit u)
+        {
+            u.location.units.Add(u);
+            u.map.units.Add(u);
+        }
+
+        private static List<Society> nations(Map map)
+        {
+            List<Society> res = new List<Society>();
+            foreach (SocialGroup sg in map.socialGroups)
+            {
+                Society s = sg as Society;
+                if (s != null && s != map.soc_dark && s != map.soc_neutral && s.getCapital() != null && s.getCapital().settlement is SettlementHuman)
+                {
+                    res.Add(s);
+                }
+            }
+            return res;
+        }
+
+        [Fact]
+        public void anAgentSentAwayArrivesAfterItsStepDistanceInTurns()
+        {
+            Map map = MapGenTests.generate(11, new God_Snake());
+            Location from = null;
+            Location to = null;
+            foreach (Location l in map.locations)
+            {
+                foreach (Location m in map.locations)
+                {
+                    if (from == null && !l.isOcean && !m.isOcean && map.getStepDist(l, m) == 4)
+                    {
+                        from = l;
+                        to = m;
+                    }
+                }
+            }
+            UAE_Warlock agent = new UAE_Warlock(from, map.soc_dark);
+            place(agent);
+            agent.task = new Task_GoToLocation(to);
+
+            for (int turn = 1; turn <= 4; turn++)
+            {
+                map.turnTick();
+                Assert.Equal(4 - turn, map.getStepDist(agent.location, to));
+                Assert.Contains(agent, agent.location.units);
+            }
+            Assert.Same(to, agent.location);
+            Assert.Null(agent.task);
+            Assert.DoesNotContain(agent, from.units);
+        }
+
+        [Fact]
+        public void aUnitThatDiesLeavesTheMap_andAUnitWhosePersonDiedDisbands()
+        {
+            Map map = MapGenTests.generate(11, new God_Snake());
+            Location home = nations(map)[0].getCapital();
+
+            UM_UntamedDead dead = new UM_UntamedDead(home, map.soc_dark, 1);
+            place(dead);
+            UAG_Warrior martyr = new UAG_Warrior(home, (Society)home.soc);
+            place(martyr);
+            martyr.person.traits.Add(new T_Snake_MartyrForTheDark());
+            UAG_Warrior victim = new UAG_Warrior(home, (Society)home.soc);
+            place(victim);
+
+            martyr.die(map, "Struck down");
+            Assert.True(martyr.person.isDead);
+            Assert.NotEmpty(home.settlement.subs);
+            foreach (Subsettlement sub in home.settlement.subs)
+            {
+                Assert.True(sub.infiltrated);
+            }
+            victim.person.die("Killed by an event");
+            map.turnTick();
+
+            foreach (Unit u in new Unit[] { dead, martyr, victim })
+            {
+                Assert.True(u.isDead);
+                Assert.DoesNotContain(u, map.units);
+                Assert.DoesNotContain(u, home.units);
+            }
+        }
+
+        [Fact]
+        public void twoArmiesAtWarAtOneLocationFightUntilASideIsGone()
+        {
+            Map map = MapGenTests.generate(11, new God_Snake());
+            List<Society> socs = nations(map);
+            Location field = socs[0].getCapital();
+            UM_HumanArmy ours = new UM_HumanArmy(field, socs[0]);
+            ours.hp = ours.recomputeMaxHP();
+            place(ours);
+            UM_HumanArmy theirs = new UM_HumanArmy(socs[1].getCapital(), socs[1]);
+            theirs.hp = theirs.recomputeMaxHP();
+            theirs.location = field;
+            place(theirs);
+            map.declareWar(socs[1], socs[0], false);
+
+            BattleArmy battle = null;
+            for (int i = 0; i < 100 && (battle == null || !battle.done); i++)
+            {
+                map.turnTick();
+                Task_InBattle fighting = ours.task as Task_InBattle;
+                if (battle == null && fighting != null)
+                {
+                    battle = fighting.battle;
+                    Assert.True(battle.attackers.Contains(theirs) || battle.defenders.Contains(theirs));
+                }
+            }
+
+            Assert.NotNull(battle);
+            Assert.True(battle.done);
+            Assert.True(battle.attackers.Count == 0 || battle.defenders.Count == 0);
+            Assert.True(ours.isDead || theirs.isDead);
+            Assert.False(ours.task is Task_InBattle || theirs.task is Task_InBattle);
+        }
+    }
+}
