@@ -69,6 +69,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void anAquaphibiousUnitKeepsToSeaAndCoast()
+        {
+            Map map = MapGenTests.generate(11, new God_Snake());
+            Location start = null;
+            foreach (Location l in map.locations)
+            {
+                if (start == null && l.isOcean) start = l;
+            }
+            UAE_Warlock swimmer = new UAE_Warlock(start, map.soc_dark);
+            swimmer.moveType = Unit.MoveType.AQUAPHIBIOUS;
+
+            int routes = 0;
+            int refused = 0;
+            foreach (Location to in map.locations)
+            {
+                Location[] path = map.getPathTo(start, to, swimmer);
+                if (path == null)
+                {
+                    if (map.getStepDist(start, to) != Map.STEP_DIST_NONE) refused++;
+                    continue;
+                }
+                routes++;
+                Assert.Same(start, path[0]);
+                Assert.Same(to, path[path.Length - 1]);
+                foreach (Location step in path)
+                {
+                    Assert.True(step.isOcean || step.isCoastal);
+                }
+            }
+            Assert.True(routes > 1);
+            Assert.True(refused > 0);
+        }
+
+        [Fact]
         public void aUnitThatDiesLeavesTheMap_andAUnitWhosePersonDiedDisbands()
         {
             Map map = MapGenTests.generate(11, new God_Snake());
