@@ -112,7 +112,7 @@ namespace Game.Tests
 
         private void confirm()
         {
-            press(world.ui.uiTopRight.selectConfirm.GetComponent<Button>());
+            press(world.ui.uiTopRight.selectConfirm.GetComponentInChildren<Button>());
         }
 
         [Fact]
