@@ -14,6 +14,8 @@ public static class Program
 {
     private static TextWriter screenOut;
     private static InputField focused;
+    // As the engine's input field does, a field that takes the focus has its text selected, so typing replaces it.
+    private static bool selected;
 
     public static int Main(string[] args)
     {
@@ -67,7 +69,8 @@ public static class Program
         }
         else if (verb == "type" && focused != null)
         {
-            focused.text += arg;
+            focused.text = (selected ? "" : focused.text) + arg;
+            selected = false;
             Runtime.frame();
         }
         else if (verb == "frames" && int.TryParse(arg, out int n))
@@ -103,6 +106,7 @@ public static class Program
         if (mouseButton == 0)
         {
             focused = target.GetComponentInParent<InputField>();
+            selected = true;
             Button button = target.GetComponentInParent<Button>();
             if (button != null && button.enabled && button.interactable)
             {
