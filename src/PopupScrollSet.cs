@@ -34,7 +34,11 @@ namespace Assets.Code
 
         public void dismiss()
         {
-            receiver.cancelled();
+            // A list with no receiver (the saved maps) just closes.
+            if (receiver != null)
+            {
+                receiver.cancelled();
+            }
             ui.removeBlocker(gameObject);
         }
 
