@@ -387,9 +387,29 @@ namespace Assets.Code
             popup.bCancel.onClick.AddListener(popup.cancel);
             world.ui.addBlocker(popup.gameObject);
         }
+        /// <summary>
+        /// The maps saved in the save folder, each a row to load it into the editor. A map's file holds
+        /// only its commands, no version, so no row is marked as from another version.
+        /// </summary>
         public void popScrollSetMapSaves()
         {
-            throw new NotImplementedException();
+            PopupScrollSet popup = view<PopupScrollSet>(world.ui.transform);
+            popup.title.text = "Load map";
+            popup.body.text = "Choose a saved map";
+            popup.bDismiss.GetComponentInChildren<Text>().text = "Cancel";
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            if (World.checkSaveFolder())
+            {
+                foreach (System.IO.FileInfo file in new System.IO.DirectoryInfo(World.saveFolder).GetFiles("*.mapsv"))
+                {
+                    UIE_MapSaveFile entry = view<UIE_MapSaveFile>(popup.content);
+                    entry.mover = entry.gameObject;
+                    entry.setTo(file, null);
+                    popup.add(entry);
+                    entry.gameObject.AddComponent<Button>().onClick.AddListener(delegate { popup.choose(entry); });
+                }
+            }
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popScrollSetSubscribedMods()
         {
