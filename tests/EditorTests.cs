@@ -51,6 +51,128 @@ namespace Game.Tests
             return world.map;
         }
 
+        /// <summary>
+        /// The Powers button, then the row of the named power (of two alike, the last); the editor's
+        /// powers are cast at once.
+        /// </summary>
+        private void cast(string power)
+        {
+            world.ui.uiLeftPrimary.powerButton.onClick.Invoke();
+            UIE_GodPower[] rows = world.ui.blocker.GetComponentsInChildren<UIE_GodPower>();
+            Array.FindLast(rows, r => r.title.text == power).button.onClick.Invoke();
+            Runtime.frame();
+        }
+
+        /// <summary>
+        /// As the host clicks a hex: the pointer on it and the left button down for a frame.
+        /// </summary>
+        private static void click(int x, int y)
+        {
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(GraphicalMap.hexes[x][y].gameObject);
+            Input.pressMouseButton(0);
+            Runtime.frame();
+        }
+
+        /// <summary>
+        /// What the editor's commands set: the land, its terrain, the locations with their links,
+        /// settlements, nations and rulers, and the units.
+        /// </summary>
+        private static string describe(Map map)
+        {
+            string s = "";
+            foreach (Hex[] row in map.grid)
+            {
+                foreach (Hex h in row)
+                {
+                    s += map.landmass[h.x][h.y] ? h.terrain + (h.isForest ? "f" : "") + (h.isHills ? "h" : "") + (h.isMountain ? "m" : "") + "," : ".";
+                }
+            }
+            foreach (Location l in map.locations)
+            {
+                s += "\n" + l.hex.x + " " + l.hex.y + " " + l.getName() + " " + l.links.Count + " " + (l.soc == null ? "" : l.soc.name);
+                if (l.settlement != null)
+                {
+                    s += " " + l.settlement.GetType().Name + " " + l.settlement.shadow + " " + l.settlement.subs.Count + " " + (l.person() == null ? "" : l.person().getName() + " " + l.person().shadow);
+                }
+            }
+            foreach (Unit u in map.units)
+            {
+                s += "\n" + u.getName() + " " + u.location.index + " " + u.hp;
+            }
+            return s;
+        }
+
+        [Fact]
+        public void editor_startsBlank_itsClicksEditTheMap_andASavedMapReplaysInANewSession()
+        {
+            Map map = newGame("Map Gen");
+            Assert.Empty(map.locations);
+            Assert.DoesNotContain(map.landmass, column => column.Contains(true));
+
+            cast("Mode: Toggle Land");
+            for (int x = 10; x < 15; x++)
+            {
+                click(x, 10);
+            }
+            cast("Mode: Terrain Warm Large");
+            for (int i = 0; i < 6; i++)
+            {
+                click(12, 10);
+            }
+            cast("Mode: Toggle Forest");
+            click(13, 10);
+            cast("Mode: Add Location");
+            click(10, 10);
+            click(14, 10);
+            cast("Mode: Link location");
+            click(10, 10);
+            click(14, 10);
+            cast("Mode: Add Human City");
+            click(10, 10);
+            cast("Mode: Add Human Minor Settlement");
+            click(14, 10);
+            cast("Mode: Set Society");
+            world.ui.uiTopRight.mapGenInputField.text = "Kingdom of Tests";
+            click(10, 10);
+            click(14, 10);
+            cast("Mode: Add ruler");
+            click(10, 10);
+            cast("Mode: Set ruler shadow");
+            world.ui.uiTopRight.mapGenInputField.text = "40";
+            click(10, 10);
+            cast("Mode: Place Human Army");
+            click(10, 10);
+
+            Location city = map.locations[0];
+            Assert.Same(city, map.locations[1].getNeighbours()[0]);
+            Assert.IsType<Set_City>(city.settlement);
+            Assert.Equal("Kingdom of Tests", map.locations[1].soc.name);
+            Assert.Equal(0.4, city.person().shadow);
+            Assert.Contains(map.units, u => u is UM_HumanArmy && u.location == city);
+            Assert.Contains(GraphicalMap.nameTags, t => t.words.text == city.getName());
+            string built = describe(map);
+
+            cast("Save map");
+            PopupSaveMap popup = world.ui.blocker.GetComponent<PopupSaveMap>();
+            popup.saveName.text = "my_map";
+            Runtime.frame();
+            Assert.True(popup.warningMsg.gameObject.activeSelf);
+            popup.bSave.onClick.Invoke();
+            Assert.Same(popup.gameObject, world.ui.blocker);
+            popup.saveName.text = "Test Map";
+            popup.bSave.onClick.Invoke();
+            Assert.Equal(((God_MapGen)map.overmind.god).buffer, File.ReadAllLines(World.saveFolder + "Test Map.mapsv"));
+
+            map = newGame("Map Gen");
+            Assert.Empty(map.locations);
+            cast("Load map");
+            UIE_MapSaveFile row = world.ui.blocker.GetComponentInChildren<UIE_MapSaveFile>();
+            Assert.Equal("Test Map.mapsv", row.title.text);
+            row.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(built, describe(map));
+        }
+
         [Fact]
         public void darkEmpireScenario_startsWithItsTwoKingdoms_itsAgentsAndHint_andPlaysTurns()
         {
