@@ -160,20 +160,27 @@ namespace Assets.Code
                 }
             }
 
-            paintLandmass();
-            assignLandmassIDs();
-            assignClimate();
-            assignTerrainFromClimate();
-            placeLocations();
-            assignTerritory();
-            linkLocations();
-            recomputeStepDistMap();
-            makeProvinces();
+            if (overmind.god is God_SimpleKing)
+            {
+                genTutorial();
+            }
+            else
+            {
+                paintLandmass();
+                assignLandmassIDs();
+                assignClimate();
+                assignTerrainFromClimate();
+                placeLocations();
+                assignTerritory();
+                linkLocations();
+                recomputeStepDistMap();
+                makeProvinces();
 
-            soc_dark = new SG_AgentDark(this);
-            soc_neutral = new SG_AgentWanderers(this);
-            List<Province> wild = placeHumans();
-            placeWilds(wild);
+                soc_dark = new SG_AgentDark(this);
+                soc_neutral = new SG_AgentWanderers(this);
+                List<Province> wild = placeHumans();
+                placeWilds(wild);
+            }
 
             foreach (Hex[] row in grid)
             {
@@ -194,6 +201,94 @@ namespace Assets.Code
             overmind.god.setup(this);
             overmind.addDefaultElements();
             burnIn();
+        }
+
+        /// <summary>
+        /// The tutorial's hand-made world in place of a generated one: a round temperate island in
+        /// the middle of the map. The first agent starts at location 0, north-west of the city (3),
+        /// which has the farming village (1) to its south and the fort (2) to its east, all of one
+        /// kingdom; 4 and 5 are empty land and 6 a village of the kingdom, the hero's home. From 5 on
+        /// the locations stay closed until the tutorial's hero stage (ManagerTutorial.blockMovement).
+        /// The minors start at their largest size, which leaves the city exactly fed by them; then
+        /// the tutorial starts and its hint is shown.
+        /// </summary>
+        public void genTutorial()
+        {
+            int cx = sx / 2;
+            int cy = sy / 2;
+            for (int x = 0; x < sx; x++)
+            {
+                for (int y = 0; y < sy; y++)
+                {
+                    landmass[x][y] = (x - cx) * (x - cx) + (y - cy) * (y - cy) <= 100;
+                    tempMap[x][y] = 0.5f;
+                    humidityMap[x][y] = 0.5f;
+                }
+            }
+            assignLandmassIDs();
+            assignTerrainFromClimate();
+            int[][] sites = new int[][]
+            {
+                new int[] { cx - 5, cy + 4 },
+                new int[] { cx - 1, cy - 5 },
+                new int[] { cx + 3, cy + 1 },
+                new int[] { cx - 1, cy },
+                new int[] { cx - 6, cy - 3 },
+                new int[] { cx + 4, cy - 5 },
+                new int[] { cx + 5, cy + 8 },
+            };
+            foreach (int[] site in sites)
+            {
+                Hex h = grid[site[0]][site[1]];
+                Location loc = new Location(this, h, false);
+                loc.name = TextStore.getLocName(this, landmassID[h.x][h.y]);
+                loc.shortName = loc.name;
+                locations.Add(loc);
+                h.location = loc;
+            }
+            assignTerritory();
+            linkLocations();
+            recomputeStepDistMap();
+            makeProvinces();
+
+            soc_dark = new SG_AgentDark(this);
+            soc_neutral = new SG_AgentWanderers(this);
+            Society soc = new Society(this, locations[3]);
+            tutorialManager.minorFarm = new Set_TutorialMinorHuman(locations[1]);
+            tutorialManager.minorFarm.subs.Add(new Sub_TutorialFarms(tutorialManager.minorFarm));
+            tutorialManager.minorFort = new Set_TutorialMinorHuman(locations[2]);
+            tutorialManager.minorFort.subs.Add(new Sub_TutorialFort(tutorialManager.minorFort));
+            tutorialManager.city = new Set_TutorialCity(locations[3]);
+            locations[1].settlement = tutorialManager.minorFarm;
+            locations[2].settlement = tutorialManager.minorFort;
+            locations[3].settlement = tutorialManager.city;
+            locations[6].settlement = new Set_MinorHuman(locations[6]);
+            foreach (int i in new int[] { 1, 2, 3, 6 })
+            {
+                Location loc = locations[i];
+                loc.soc = soc;
+                loc.isForSocieties = true;
+                SettlementHuman sh = (SettlementHuman)loc.settlement;
+                if (sh != tutorialManager.city)
+                {
+                    sh.population = param.city_popMaxMinor;
+                }
+                Person ruler = new Person(soc);
+                soc.people.Add(ruler.index);
+                sh.ruler = ruler;
+                ruler.rulerOf = loc.index;
+                ruler.gold = param.society_mapGenStartingGold;
+                ruler.embedIntoSociety();
+            }
+
+            Location start = locations[0];
+            UAE_Supplicant agent = new UAE_Supplicant(start, soc_dark);
+            start.units.Add(agent);
+            units.Add(agent);
+            tutorialManager.firstAgent = agent;
+            tutorialState = ManagerTutorial.STATE_GOTO_CITY;
+            GraphicalMap.panTo(start.hex.x, start.hex.y);
+            hintSystem.popHint(HintSystem.hintType.TUTORIAL);
         }
 
         /// <summary>
@@ -1021,14 +1116,15 @@ namespace Assets.Code
 
             tradeManager.turnTick();
             unitManager.turnTick();
-            // The tutorial's steps follow the player's, so they wait for burn-in to end.
+            awarenessManager.turnTick();
+
+            overmind.turnTick();
+            // The tutorial's steps follow the player's, so they wait for burn-in to end; they come
+            // after the overmind has recounted the agents, which the recruitment step reads.
             if (tutorial && burnInComplete)
             {
                 tutorialManager.turnTick();
             }
-            awarenessManager.turnTick();
-
-            overmind.turnTick();
 
             // A moving cloud must tick once, so the clouds are gathered first.
             List<Hex> cloudy = new List<Hex>();

@@ -46,9 +46,16 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The tutorial's next instructions. What the two flags asked for is not known; every caller
+        /// passes false.
+        /// </summary>
         public void popMsgTutorial(string text, bool flag, bool flag2)
         {
-            throw new NotImplementedException();
+            PopupTutorialMsg popup = view<PopupTutorialMsg>(world.ui.transform);
+            popup.text.text = text;
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popMinionDismiss(UA ua, Minion minion = null)
         {
