@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Code;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The tutorial ("Tutorial: Basics"): its map, and its steps as the player follows them.</summary>
+    public class TutorialTests : IDisposable
+    {
+        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid());
+        private readonly World world;
+        private readonly Map map;
+        private readonly ManagerTutorial tut;
+        private readonly UA agent;
+        private readonly List<string> messages = new List<string>();
+
+        /// <summary>
+        /// The clicks a player makes: the tutorial, Start, a seed, Start Game.
+        /// </summary>
+        public TutorialTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            world = new GameObject("World").AddComponent<World>();
+            Runtime.frame();
+            foreach (Transform t in world.ui.uiMainMenu.godList)
+            {
+                if (t.GetComponentInChildren<Text>().text == "Tutorial: Basics") t.GetComponent<Button>().onClick.Invoke();
+            }
+            world.ui.uiMainMenu.bStart.onClick.Invoke();
+            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
+            options.seed.text = "7";
+            options.bStartGame.onClick.Invoke();
+            Runtime.frame();
+            map = world.map;
+            tut = map.tutorialManager;
+            agent = tut.firstAgent;
+        }
+
+        public void Dispose()
+        {
+            foreach (GameObject root in new List<GameObject>(Runtime.roots))
+            {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dataPath))
+            {
+                Directory.Delete(dataPath, true);
+            }
+        }
+
+        /// <summary>
+        /// Dismisses the open popups, keeping the tutorial's texts.
+        /// </summary>
+        private void dismiss()
+        {
+            while (world.ui.blocker != null)
+            {
+                PopupTutorialMsg msg = world.ui.blocker.GetComponent<PopupTutorialMsg>();
+                if (msg != null)
+                {
+                    messages.Add(msg.text.text);
+                    msg.bDismiss.onClick.Invoke();
+                }
+                else
+                {
+                    world.ui.removeBlocker(world.ui.blocker);
+                }
+            }
+            Runtime.frame();
+        }
+
+        private void endTurnsUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 30 && !done(); i++)
+            {
+                world.ui.uiInputs.endTurn();
+                dismiss();
+            }
+            Assert.True(done());
+        }
+
+        private void select(UA ua)
+        {
+            world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == ua).bAgent.onClick.Invoke();
+            Runtime.frame();
+        }
+
+        private static void rightClick(Location loc)
+        {
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(GraphicalMap.hexes[loc.hex.x][loc.hex.y].gameObject);
+            Input.pressMouseButton(1);
+            Runtime.frame();
+        }
+
+        private void goTo(Location loc)
+        {
+            select(agent);
+            rightClick(loc);
+            dismiss();
+            endTurnsUntil(() => agent.location == loc);
+        }
+
+        /// <summary>
+        /// Picks the challenge from the selected agent's list, and ends turns until it is done.
+        /// </summary>
+        private void perform(Func<Challenge, bool> which)
+        {
+            select(agent);
+            UIE_Challenge row = Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge));
+            row.button.onClick.Invoke();
+            Assert.IsType<Task_PerformChallenge>(agent.task);
+            endTurnsUntil(() => agent.task == null);
+        }
+
+        [Fact]
+        public void theTutorial_startsOnItsMap_andEachInstructionFollowed_advancesIt()
+        {
+            Assert.Equal("Hint: Basics", world.ui.blocker.GetComponent<PopupMsgHint>().title.text);
+            Assert.Equal("Objective: Move to " + tut.city.getName(), world.ui.uiTopRight.tutorialObjective.text);
+            Assert.Same(map.locations[0], agent.location);
+            Assert.Equal(map.param.mapGen_simpleSizeX, map.sizeX);
+            Assert.Equal(4, map.overmind.nStartingHumanSettlements);
+            dismiss();
+
+            goTo(tut.city.location);
+            Assert.Equal(ManagerTutorial.STATE_INFILTRATE_PERIPHERY, map.tutorialState);
+            Assert.StartsWith("Security too high", messages[0]);
+
+            goTo(tut.minorFarm.location);
+            perform(c => c is Ch_InfiltrateSimplified);
+            goTo(tut.minorFort.location);
+            perform(c => c is Ch_InfiltrateSimplified);
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_RAID_PERIPHERY);
+
+            goTo(tut.minorFarm.location);
+            perform(c => c is Ch_RaidPeriphery);
+            Assert.Equal(ManagerTutorial.STATE_RAID_PERIPHERY, map.tutorialState);
+            perform(c => c is Ch_RaidPeriphery);
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_INFILTRATE_CITY);
+
+            goTo(tut.city.location);
+            perform(c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialLibrary);
+            perform(c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialMarket);
+            perform(c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialCity);
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_ENSHADOW_CITY);
+
+            perform(c => c is Ch_Enshadow);
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_SEE_HERO);
+            Assert.Same(map.locations[6], tut.demoHero.location);
+            Assert.Equal("Objective: Observe and combat hero", world.ui.uiTopRight.tutorialObjective.text);
+        }
+
+        [Fact]
+        public void aMoveBeyondTheTutorialsFirstLands_isRefused_untilTheHeroStage()
+        {
+            dismiss();
+            select(agent);
+
+            rightClick(map.locations[6]);
+
+            Assert.Same(map.locations[0], agent.location);
+            Assert.Null(agent.task);
+            Assert.Equal(0, agent.movesTaken);
+            map.tutorialState = ManagerTutorial.STATE_SEE_HERO;
+            Assert.NotNull(map.getPathTo(agent.location, map.locations[6], agent));
+        }
+    }
+}
