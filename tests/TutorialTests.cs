@@ -20,11 +20,13 @@ namespace Game.Tests
         private readonly List<string> messages = new List<string>();
 
         /// <summary>
-        /// The clicks a player makes: the tutorial, Start, a seed, Start Game.
+        /// The clicks a player makes at the program's start (no map yet): the tutorial, Start, a seed,
+        /// Start Game.
         /// </summary>
         public TutorialTests()
         {
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            World.staticMap = null;
             world = new GameObject("World").AddComponent<World>();
             Runtime.frame();
             foreach (Transform t in world.ui.uiMainMenu.godList)
@@ -99,24 +101,24 @@ namespace Game.Tests
             Runtime.frame();
         }
 
-        private void goTo(Location loc)
+        private void goTo(UA ua, Location loc)
         {
-            select(agent);
+            select(ua);
             rightClick(loc);
             dismiss();
-            endTurnsUntil(() => agent.location == loc);
+            endTurnsUntil(() => ua.location == loc);
         }
 
         /// <summary>
         /// Picks the challenge from the selected agent's list, and ends turns until it is done.
         /// </summary>
-        private void perform(Func<Challenge, bool> which)
+        private void perform(UA ua, Func<Challenge, bool> which)
         {
-            select(agent);
+            select(ua);
             UIE_Challenge row = Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge));
             row.button.onClick.Invoke();
-            Assert.IsType<Task_PerformChallenge>(agent.task);
-            endTurnsUntil(() => agent.task == null);
+            Assert.IsType<Task_PerformChallenge>(ua.task);
+            endTurnsUntil(() => ua.task == null);
         }
 
         [Fact]
@@ -129,29 +131,29 @@ namespace Game.Tests
             Assert.Equal(4, map.overmind.nStartingHumanSettlements);
             dismiss();
 
-            goTo(tut.city.location);
+            goTo(agent, tut.city.location);
             Assert.Equal(ManagerTutorial.STATE_INFILTRATE_PERIPHERY, map.tutorialState);
             Assert.StartsWith("Security too high", messages[0]);
 
-            goTo(tut.minorFarm.location);
-            perform(c => c is Ch_InfiltrateSimplified);
-            goTo(tut.minorFort.location);
-            perform(c => c is Ch_InfiltrateSimplified);
+            goTo(agent, tut.minorFarm.location);
+            perform(agent, c => c is Ch_InfiltrateSimplified);
+            goTo(agent, tut.minorFort.location);
+            perform(agent, c => c is Ch_InfiltrateSimplified);
             endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_RAID_PERIPHERY);
 
-            goTo(tut.minorFarm.location);
-            perform(c => c is Ch_RaidPeriphery);
+            goTo(agent, tut.minorFarm.location);
+            perform(agent, c => c is Ch_RaidPeriphery);
             Assert.Equal(ManagerTutorial.STATE_RAID_PERIPHERY, map.tutorialState);
-            perform(c => c is Ch_RaidPeriphery);
+            perform(agent, c => c is Ch_RaidPeriphery);
             endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_INFILTRATE_CITY);
 
-            goTo(tut.city.location);
-            perform(c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialLibrary);
-            perform(c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialMarket);
-            perform(c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialCity);
+            goTo(agent, tut.city.location);
+            perform(agent, c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialLibrary);
+            perform(agent, c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialMarket);
+            perform(agent, c => c is Ch_InfiltrateSimplified && ((Ch_InfiltrateSimplified)c).sub is Sub_TutorialCity);
             endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_ENSHADOW_CITY);
 
-            perform(c => c is Ch_Enshadow);
+            perform(agent, c => c is Ch_Enshadow);
             endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_SEE_HERO);
             Assert.Same(map.locations[6], tut.demoHero.location);
             Assert.Equal("Objective: Observe and combat hero", world.ui.uiTopRight.tutorialObjective.text);
