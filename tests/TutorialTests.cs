@@ -121,6 +121,25 @@ namespace Game.Tests
             endTurnsUntil(() => ua.task == null);
         }
 
+        /// <summary>
+        /// The city selected, Create Agent, The Cursed's row, Confirm.
+        /// </summary>
+        private UA recruitCursed()
+        {
+            Location city = tut.city.location;
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(GraphicalMap.hexes[city.hex.x][city.hex.y].gameObject);
+            Input.pressMouseButton(0);
+            Runtime.frame();
+            world.ui.uiLeftPrimary.transform.Find("popAgentCreation").GetComponent<Button>().onClick.Invoke();
+            UIE_AgentSelect row = Array.Find(world.ui.blocker.GetComponentsInChildren<UIE_AgentSelect>(), r => r.abstraction.code == UAE_Abstraction.CODE_CURSED);
+            row.button.onClick.Invoke();
+            Runtime.frame();
+            world.ui.uiTopRight.selectConfirm.GetComponentInChildren<Button>().onClick.Invoke();
+            dismiss();
+            return (UA)city.units.Find(u => u is UAE_Cursed);
+        }
+
         [Fact]
         public void theTutorial_startsOnItsMap_andEachInstructionFollowed_advancesIt()
         {
@@ -172,6 +191,30 @@ namespace Game.Tests
             Assert.Equal(0, agent.movesTaken);
             map.tutorialState = ManagerTutorial.STATE_SEE_HERO;
             Assert.NotNull(map.getPathTo(agent.location, map.locations[6], agent));
+        }
+
+        /// <summary>
+        /// The agent falls in the player's phase, as in a duel it loses; the next turn asks for a
+        /// new agent, and the steps after follow the one recruited, not the dead one still counted.
+        /// </summary>
+        [Fact]
+        public void theFirstAgentsDeath_asksForARecruit_andTheRecruitIsTheOneTheStepsFollow()
+        {
+            dismiss();
+            map.tutorialState = ManagerTutorial.STATE_ENSHADOW_CITY;
+            tut.city.shadow = 1;
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_SEE_HERO);
+
+            agent.die(map, "Killed in battle with " + tut.demoHero.getName());
+            dismiss();
+            world.ui.uiInputs.endTurn();
+            dismiss();
+
+            Assert.Equal(ManagerTutorial.STATE_RECRUIT_NEW_HERO, map.tutorialState);
+            Assert.StartsWith("With your agent dead", messages[messages.Count - 1]);
+            UA cursed = recruitCursed();
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_LOOT_VAULT);
+            Assert.Same(cursed, tut.secondAgent);
         }
     }
 }
