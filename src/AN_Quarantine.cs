@@ -139,7 +139,7 @@ namespace Assets.Code {
         /// location. The charge is reset to 25, not added to.
         /// </summary>
         public override void complete() {
-            this.society.getSovreign().addGold(this.map.param.act_quarantineGoldCost);
+            this.society.getSovreign().addGold(-this.map.param.act_quarantineGoldCost);
             foreach (Location location in this.map.locations) {
                 if (location.soc == this.society) {
                     bool flag = location.settlement is SettlementHuman;

@@ -39,7 +39,7 @@ namespace Assets.Code
             // menace 3 with floor 2 and profile already at floor.
             bool wasActive = false;
             if (unit.menace > unit.inner_menaceMin) wasActive = true;
-            if (unit.profile > unit.inner_profile) wasActive = true;
+            if (unit.profile > unit.inner_profileMin) wasActive = true;
             
             //Decrement Profile and menace
             unit.addMenace(-1);
@@ -47,7 +47,7 @@ namespace Assets.Code
 
             bool isActive = false;
             if (unit.menace > unit.inner_menaceMin) isActive = true;
-            if (unit.profile > unit.inner_profile) isActive = true;
+            if (unit.profile > unit.inner_profileMin) isActive = true;
 
             if(wasActive && !isActive)
             {

@@ -187,5 +187,28 @@ namespace Game.Tests
             Assert.Equal(DipRel.dipState.war, ally.getRel(attacker).state);
             Assert.Same(ally, ally.getRel(attacker).war.att);
         }
+
+        [Fact]
+        public void quarantine_costsTheSovereignItsGold()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            Person sovereign = nations[0].getSovreign();
+            sovereign.gold = map.param.act_quarantineGoldCost + 5;
+            new AN_Quarantine(map, nations[0]).complete();
+            Assert.Equal(5, sovereign.gold);
+        }
+
+        [Fact]
+        public void aRulersGreatestThreat_isTheStrongestNeighbourTheyAreNotAlliedTo()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            Person ruler = nations[0].getSovreign();
+            ThreatItem threat = ruler.getGreatestThreat();
+            Assert.NotNull(threat);
+            Assert.Contains(threat, ruler.threatEvaluations);
+            Assert.NotEqual(DipRel.dipState.alliance, nations[0].getRel(threat.group).state);
+        }
     }
 }
