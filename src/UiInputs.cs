@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Assets.Code
 {
@@ -35,6 +36,12 @@ namespace Assets.Code
             { UIKeybinds.Action.MASK_CLEAR_MASKS, MapMaskManager.maskType.NONE },
         };
 
+        public void Start()
+        {
+            world.ui.uiTopRight.cheatField.gameObject.SetActive(false);
+            world.ui.uiTopRight.cheatField.onEndEdit.AddListener(takeCommand);
+        }
+
         public void Update()
         {
             if (disable || world.map == null || !world.ui.uiTopRight.gameObject.activeSelf || world.ui.blocker != null)
@@ -59,6 +66,19 @@ namespace Assets.Code
                 }
             }
 
+            InputField console = world.ui.uiTopRight.cheatField;
+            // The debug console opens and closes on F12; no key binding names it.
+            if (Input.GetKeyDown(KeyCode.F12))
+            {
+                console.text = "";
+                console.gameObject.SetActive(!console.gameObject.activeSelf);
+            }
+            // While the console is open the keys are typed into it, not taken as shortcuts.
+            if (console.gameObject.activeSelf)
+            {
+                return;
+            }
+
             if (pressed(UIKeybinds.Action.PAN_UP)) GraphicalMap.pan(0, 1);
             if (pressed(UIKeybinds.Action.PAN_DOWN)) GraphicalMap.pan(0, -1);
             if (pressed(UIKeybinds.Action.PAN_LEFT)) GraphicalMap.pan(-1, 0);
@@ -79,6 +99,26 @@ namespace Assets.Code
                 }
             }
             if (pressed(UIKeybinds.Action.NEXT_TURN)) endTurn();
+        }
+
+        /// <summary>
+        /// The console's line, when its edit ends: the field empties and stays open for the next one, and the
+        /// map shows what the command changed.
+        /// </summary>
+        public void takeCommand(string command)
+        {
+            world.ui.uiTopRight.cheatField.text = "";
+            if (command == "")
+            {
+                return;
+            }
+            Cheat.takeCommand(world.map, command);
+            if (GraphicalMap.selectedUnit != null && GraphicalMap.selectedUnit.isDead)
+            {
+                GraphicalMap.selectedUnit = null;
+            }
+            world.ui.checkData();
+            GraphicalMap.checkData();
         }
 
         private static bool pressed(UIKeybinds.Action action)
