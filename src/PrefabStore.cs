@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using Newtonsoft.Json;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -108,9 +110,15 @@ namespace Assets.Code
             return popup;
         }
         public GameObject uiePersonView;
+        /// <summary>
+        /// The person's relatives by kind, then their family tree; the caller opens it as a blocker.
+        /// </summary>
         public PopupFamilyView getFamilyView(Person person)
         {
-            throw new NotImplementedException();
+            PopupFamilyView popup = view<PopupFamilyView>(world.ui.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate(person);
+            return popup;
         }
         /// <summary>
         /// The flash of combat between two hexes: a ParticleCombat on the map, which grows, fades and
@@ -126,9 +134,16 @@ namespace Assets.Code
             particle.map = world.map;
         }
         public GameObject uieAgentCreate;
+        /// <summary>
+        /// The society's relations with every other nation, nearest first; the caller opens it as a blocker.
+        /// </summary>
         public PopupInternationalView getInternationalView(Society society)
         {
-            throw new NotImplementedException();
+            PopupInternationalView popup = view<PopupInternationalView>(world.ui.transform);
+            popup.title.text = society.getName();
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate(society);
+            return popup;
         }
         public void popAgentLevelUp(UA ua)
         {
@@ -179,13 +194,33 @@ namespace Assets.Code
         public GameObject uieTextOnly;
         public GameObject uieThreat;
         public GameObject uieTrait;
+        /// <summary>
+        /// The world's history as the map's stat recorder holds it, replayed turn by turn; the caller opens it
+        /// as a blocker.
+        /// </summary>
         public MonoBehaviour getPlayback(World world, Map staticMap)
         {
-            throw new NotImplementedException();
+            PopupPlayback popup = view<PopupPlayback>(world.ui.transform);
+            popup.title.text = "History";
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.setTo(staticMap.statRecorder);
+            return popup;
         }
+        /// <summary>
+        /// The Alliance has formed. What the flag asked for is not known (its one caller passes true); it
+        /// changes nothing here.
+        /// </summary>
         public void popAlliance(bool flag)
         {
-            throw new NotImplementedException();
+            if (!world.displayMessages)
+            {
+                return;
+            }
+            PopupImgMsg popup = view<PopupImgMsg>(world.ui.transform);
+            popup.textFlavour.text = "The Alliance";
+            popup.textBody.text = "Aware at last of the threat the world faces, the nations of humanity have begun to unite against the darkness. The Alliance has formed.";
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popBattleArmy(BattleArmy battle)
         {
@@ -382,17 +417,77 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The storefront's items the user subscribes to, one folder each; choosing one checks it.
+        /// </summary>
         public void popScrollSetSubscribedMods()
         {
-            throw new NotImplementedException();
+            modList(SteamManager.getSubscribedWorkshopItems(), "Subscribed Mods", "");
         }
+        /// <summary>
+        /// The user's own mods: the folders in the mods folder the events are loaded from. Choosing one checks it
+        /// for upload.
+        /// </summary>
         public void popScrollSetUserMods()
         {
-            throw new NotImplementedException();
+            List<string> folders = new List<string>();
+            if (Directory.Exists(EventManager.getModsFolder()))
+            {
+                folders.AddRange(Directory.GetDirectories(EventManager.getModsFolder()));
+                folders.Sort(StringComparer.Ordinal);
+            }
+            modList(folders, "Your Mods", "Each folder in " + EventManager.getModsFolder() + " is a mod. ");
         }
+
+        private void modList(List<string> folders, string title, string body)
+        {
+            List<string> names = new List<string>();
+            foreach (string folder in folders)
+            {
+                names.Add(Path.GetFileName(folder));
+            }
+            body += folders.Count == 0 ? "There are none." : "Choose one to check it for upload.";
+            onTop(getScrollSetText(names, false, new Sel2_Mods(world, folders), title, body).gameObject);
+        }
+
+        /// <summary>
+        /// Checks a mod folder (a folder of the mods folder by name, or a full path) as a candidate upload: its
+        /// modData.json, read as a ModDataWrapper, must validate. The storefront is offline here, so nothing is
+        /// uploaded. What the flag asked for is not known (the console passes true); it changes nothing here.
+        /// </summary>
         public void popTestingWorshopItem(string text, bool flag)
         {
-            throw new NotImplementedException();
+            string file = Path.Combine(EventManager.getModsFolder(), text, "modData.json");
+            ModDataWrapper data = new ModDataWrapper();
+            data.tags = new List<string>();
+            string error = "there is no " + file;
+            if (File.Exists(file))
+            {
+                JsonConvert.PopulateObject(File.ReadAllText(file), data);
+                error = data.validate();
+            }
+            string msg = "Workshop item: " + text + "\n\nTitle: " + data.title + "\nDescription: " + data.description + "\nTags: " + string.Join(", ", data.tags) + "\n\n";
+            msg += error == null ? "Ready to upload, but the storefront is offline: nothing was uploaded." : "Not ready to upload: " + error;
+            PopupMsg popup = view<PopupMsg>(world.ui.transform);
+            popup.text.text = msg;
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            onTop(popup.gameObject);
+        }
+
+        /// <summary>
+        /// The workshop's lists and checks open on top of the workshop popup, which stays open and takes them with
+        /// it when it closes; with no popup up (the console's check), one opens as the blocker.
+        /// </summary>
+        private void onTop(GameObject popup)
+        {
+            if (world.ui.blocker == null)
+            {
+                world.ui.addBlocker(popup);
+            }
+            else
+            {
+                popup.transform.SetParent(world.ui.blocker.transform);
+            }
         }
         /// <summary>
         /// img asks for a god's own victory picture (Mammon's passes 1); that art is absent, so every victory
@@ -466,6 +561,14 @@ namespace Assets.Code
             UIE_FamilyPortrait portrait = uieFamilyPortrait.GetComponent<UIE_FamilyPortrait>();
             wire(portrait.bAgent, portrait, "onClick");
             wire(portrait.bSpouse, portrait, "onClickS");
+            // A portrait is a face: the button reads as the person's name, and the spouse beside it shows
+            // only once addSpouse gives one.
+            portrait.bAgent.transform.Find("Text").gameObject.SetActive(false);
+            portrait.name.transform.SetParent(portrait.bAgent.transform);
+            portrait.bSpouse.transform.Find("Text").gameObject.SetActive(false);
+            portrait.bSpouse.transform.SetParent(portrait.spouseObj.transform);
+            portrait.spouseBack.transform.SetParent(portrait.spouseObj.transform);
+            portrait.spouseObj.SetActive(false);
 
             uieAgentRoster = template(typeof(UIE_AgentRoster), "uieAgentRoster");
             UIE_AgentRoster roster = uieAgentRoster.GetComponent<UIE_AgentRoster>();
