@@ -72,9 +72,16 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The tutorial's next instructions. What the two flags asked for is not known; every caller
+        /// passes false.
+        /// </summary>
         public void popMsgTutorial(string text, bool flag, bool flag2)
         {
-            throw new NotImplementedException();
+            PopupTutorialMsg popup = view<PopupTutorialMsg>(world.ui.transform);
+            popup.text.text = text;
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popMinionDismiss(UA ua, Minion minion = null)
         {
@@ -409,13 +416,42 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The map editor's commands, to save under the name typed; the warning shows while the name
+        /// has a character a map's name can't hold.
+        /// </summary>
         public void popSaveMap(List<string> list)
         {
-            throw new NotImplementedException();
+            PopupSaveMap popup = view<PopupSaveMap>(world.ui.transform);
+            popup.commandList = list;
+            popup.warningMsg.text = "A map's name may hold only letters, numbers and spaces";
+            popup.bSave.onClick.AddListener(popup.save);
+            popup.bCancel.onClick.AddListener(popup.cancel);
+            world.ui.addBlocker(popup.gameObject);
         }
+        /// <summary>
+        /// The maps saved in the save folder, each a row to load it into the editor. A map's file holds
+        /// only its commands, no version, so no row is marked as from another version.
+        /// </summary>
         public void popScrollSetMapSaves()
         {
-            throw new NotImplementedException();
+            PopupScrollSet popup = view<PopupScrollSet>(world.ui.transform);
+            popup.title.text = "Load map";
+            popup.body.text = "Choose a saved map";
+            popup.bDismiss.GetComponentInChildren<Text>().text = "Cancel";
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            if (World.checkSaveFolder())
+            {
+                foreach (System.IO.FileInfo file in new System.IO.DirectoryInfo(World.saveFolder).GetFiles("*.mapsv"))
+                {
+                    UIE_MapSaveFile entry = view<UIE_MapSaveFile>(popup.content);
+                    entry.mover = entry.gameObject;
+                    entry.setTo(file, null);
+                    popup.add(entry);
+                    entry.gameObject.AddComponent<Button>().onClick.AddListener(delegate { popup.choose(entry); });
+                }
+            }
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// The storefront's items the user subscribes to, one folder each; choosing one checks it.
