@@ -66,17 +66,43 @@ namespace Assets.Code
             world.ui.addBlocker(popup.gameObject);
         }
         public GameObject uieKeybinds;
-        public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = 0, int n2 = 0)
+        /// <summary>
+        /// The person's items and gold on the left, the other side's on the right. n caps what the person may
+        /// take, n2 what they may give; -1 is no limit.
+        /// </summary>
+        public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = -1, int n2 = -1)
         {
-            throw new NotImplementedException();
+            PopupItemTrading popup = view<PopupItemTrading>(world.ui.transform);
+            string[] names = { "swapTop", "bTakeAll", "bRotateLeft", "bRotateLeftReverse", "bRotateRight", "bRotateRightReverse" };
+            string[] labels = { "Swap Top Items", "Take All", "Rotate Own Items", "Rotate Own Items Back", "Rotate Their Items", "Rotate Their Items Back" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                handler(popup.transform, popup, names[i], labels[i]);
+            }
+            string[] amounts = { "All", "25", "1" };
+            for (int i = 0; i < amounts.Length; i++)
+            {
+                handler(popup.transform, popup, "bSwapGoldA" + (i + 1), "Take " + amounts[i] + " Gold");
+                handler(popup.transform, popup, "bSwapGoldB" + (i + 1), "Give " + amounts[i] + " Gold");
+            }
+            popup.buttonName.text = "Done";
+            labelled(popup.transform, popup, "dismiss", popup.buttonName);
+            popup.populate(world, person, person2, text, n, n2);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popMsgTutorial(string text, bool flag, bool flag2)
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The agent's minions and the one it would take on, each with Keep and Reject; Accept is the one way out.
+        /// </summary>
         public void popMinionDismiss(UA ua, Minion minion = null)
         {
-            throw new NotImplementedException();
+            PopupMinionDismissal popup = (PopupMinionDismissal)view(typeof(PopupMinionDismissal), "PopupMinionDismissal", world.ui.transform, 4);
+            labelled(popup.transform, popup, "bTryDismiss", popup.buttonName);
+            popup.populate(ua, minion);
+            world.ui.addBlocker(popup.gameObject);
         }
         public GameObject textLine;
         public GameObject uieChallengeBox;
@@ -130,9 +156,15 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// The traits the agent may take, one row each; a click on one spends the skill point.
+        /// </summary>
         public void popAgentLevelUp(UA ua)
         {
-            throw new NotImplementedException();
+            PopupAgentLevelup popup = view<PopupAgentLevelup>(world.ui.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate(ua);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popBattle(BattleAgents battle)
         {
@@ -370,9 +402,18 @@ namespace Assets.Code
             return h;
         }
 
+        /// <summary>
+        /// The name typed in the field is taken when its edit ends (the return key).
+        /// </summary>
         public void popRename(Person person)
         {
-            throw new NotImplementedException();
+            PopupMsgRenameAgent popup = view<PopupMsgRenameAgent>(world.ui.transform);
+            popup.text.text = "Type a new name and press return";
+            popup.field.onEndEdit.AddListener(delegate { popup.onUpdateComplete(); });
+            handler(popup.transform, popup, "resetName", "Reset Name");
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.setTo(person);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popSaveMap(List<string> list)
         {
