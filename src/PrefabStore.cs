@@ -525,7 +525,7 @@ namespace Assets.Code
             uieChallengePerceptionBox = row(typeof(UIE_ChallengePerception), "uieChallengePerceptionBox", "clickGOTO");
             uiePersonView = row(typeof(UIE_PersonFromFamily), "uiePersonView", "bCast");
             uieAgentCreate = row(typeof(UIE_AgentSelect), "uieAgentCreate", "bCast");
-            uieTrait = row(typeof(UIE_Trait), "uieTrait", "bOnClick");
+            uieTrait = template(typeof(UIE_Trait), "uieTrait");
             uieTraitLarge = row(typeof(UIE_Trait), "uieTraitLarge", "bOnClick");
             uieThreat = row(typeof(UIE_Threat), "uieThreat", "bClick");
             uiePropertyBox = template(typeof(UIE_Property), "uiePropertyBox");
