@@ -68,9 +68,29 @@ namespace Assets.Code
             world.ui.addBlocker(popup.gameObject);
         }
         public GameObject uieKeybinds;
-        public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = 0, int n2 = 0)
+        /// <summary>
+        /// The person's items and gold on the left, the other side's on the right. n caps what the person may
+        /// take, n2 what they may give; -1 is no limit.
+        /// </summary>
+        public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = -1, int n2 = -1)
         {
-            throw new NotImplementedException();
+            PopupItemTrading popup = view<PopupItemTrading>(world.ui.transform);
+            string[] names = { "swapTop", "bTakeAll", "bRotateLeft", "bRotateLeftReverse", "bRotateRight", "bRotateRightReverse" };
+            string[] labels = { "Swap Top Items", "Take All", "Rotate Own Items", "Rotate Own Items Back", "Rotate Their Items", "Rotate Their Items Back" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                handler(popup.transform, popup, names[i], labels[i]);
+            }
+            string[] amounts = { "All", "25", "1" };
+            for (int i = 0; i < amounts.Length; i++)
+            {
+                handler(popup.transform, popup, "bSwapGoldA" + (i + 1), "Take " + amounts[i] + " Gold");
+                handler(popup.transform, popup, "bSwapGoldB" + (i + 1), "Give " + amounts[i] + " Gold");
+            }
+            popup.buttonName.text = "Done";
+            labelled(popup.transform, popup, "dismiss", popup.buttonName);
+            popup.populate(world, person, person2, text, n, n2);
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// The tutorial's next instructions. What the two flags asked for is not known; every caller
@@ -83,9 +103,15 @@ namespace Assets.Code
             popup.bDismiss.onClick.AddListener(popup.dismiss);
             world.ui.addBlocker(popup.gameObject);
         }
+        /// <summary>
+        /// The agent's minions and the one it would take on, each with Keep and Reject; Accept is the one way out.
+        /// </summary>
         public void popMinionDismiss(UA ua, Minion minion = null)
         {
-            throw new NotImplementedException();
+            PopupMinionDismissal popup = (PopupMinionDismissal)view(typeof(PopupMinionDismissal), "PopupMinionDismissal", world.ui.transform, 4);
+            labelled(popup.transform, popup, "bTryDismiss", popup.buttonName);
+            popup.populate(ua, minion);
+            world.ui.addBlocker(popup.gameObject);
         }
         public GameObject textLine;
         public GameObject uieChallengeBox;
@@ -152,9 +178,15 @@ namespace Assets.Code
             popup.populate(society);
             return popup;
         }
+        /// <summary>
+        /// The traits the agent may take, one row each; a click on one spends the skill point.
+        /// </summary>
         public void popAgentLevelUp(UA ua)
         {
-            throw new NotImplementedException();
+            PopupAgentLevelup popup = view<PopupAgentLevelup>(world.ui.transform);
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.populate(ua);
+            world.ui.addBlocker(popup.gameObject);
         }
         public void popBattle(BattleAgents battle)
         {
@@ -412,9 +444,18 @@ namespace Assets.Code
             return h;
         }
 
+        /// <summary>
+        /// The name typed in the field is taken when its edit ends (the return key).
+        /// </summary>
         public void popRename(Person person)
         {
-            throw new NotImplementedException();
+            PopupMsgRenameAgent popup = view<PopupMsgRenameAgent>(world.ui.transform);
+            popup.text.text = "Type a new name and press return";
+            popup.field.onEndEdit.AddListener(delegate { popup.onUpdateComplete(); });
+            handler(popup.transform, popup, "resetName", "Reset Name");
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.setTo(person);
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// The map editor's commands, to save under the name typed; the warning shows while the name
@@ -579,7 +620,7 @@ namespace Assets.Code
             uieChallengePerceptionBox = row(typeof(UIE_ChallengePerception), "uieChallengePerceptionBox", "clickGOTO");
             uiePersonView = row(typeof(UIE_PersonFromFamily), "uiePersonView", "bCast");
             uieAgentCreate = row(typeof(UIE_AgentSelect), "uieAgentCreate", "bCast");
-            uieTrait = row(typeof(UIE_Trait), "uieTrait", "bOnClick");
+            uieTrait = template(typeof(UIE_Trait), "uieTrait");
             uieTraitLarge = row(typeof(UIE_Trait), "uieTraitLarge", "bOnClick");
             uieThreat = row(typeof(UIE_Threat), "uieThreat", "bClick");
             uiePropertyBox = template(typeof(UIE_Property), "uiePropertyBox");
