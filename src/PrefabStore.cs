@@ -134,9 +134,28 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// A duel between two agents, stepped by its button to an end, which the same button then applies.
+        /// glow and blood light the two leaders and six minion slots; the retreat buttons' labels are the
+        /// texts the popup rewrites ("Flee", "Retreat").
+        /// </summary>
         public void popBattle(BattleAgents battle)
         {
-            throw new NotImplementedException();
+            PopupBattleAgent popup = view<PopupBattleAgent>(world.ui.transform);
+            popup.glow = longer(popup.glow, "glow", popup.transform, 8);
+            popup.blood = longer(popup.blood, "blood", popup.transform, 8);
+            popup.buttonName.text = "Step";
+            labelled(popup.transform, popup, "bStep", popup.buttonName);
+            popup.retreatButtonLeftText = popup.retreatLeft.GetComponentInChildren<Text>();
+            popup.retreatButtonRightText = popup.retreatRight.GetComponentInChildren<Text>();
+            wire(popup.retreatLeft, popup, "bRetreatLeft");
+            wire(popup.retreatRight, popup, "bRetreatRight");
+            wire(popup.attMoveUp, popup, "bAttMoveUp");
+            wire(popup.attMoveDown, popup, "bAttMoveDown");
+            wire(popup.defMoveUp, popup, "bDefMoveUp");
+            wire(popup.defMoveDown, popup, "bDefMoveDown");
+            popup.populate(battle);
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// The unit's portrait beside what it completed; one button closes, the other goes to the unit.
@@ -187,9 +206,23 @@ namespace Assets.Code
         {
             throw new NotImplementedException();
         }
+        /// <summary>
+        /// What an army battle did this turn: the blows, the commanders, the armies' hp and each side's effect.
+        /// </summary>
         public void popBattleArmy(BattleArmy battle)
         {
-            throw new NotImplementedException();
+            PopupBattleArmy popup = view<PopupBattleArmy>(world.ui.transform);
+            foreach (Component part in new Component[] { popup.effectAttTitle, popup.effectAttDesc, popup.effectAttIcon })
+            {
+                part.transform.SetParent(popup.effectAtt.transform);
+            }
+            foreach (Component part in new Component[] { popup.effectDefTitle, popup.effectDefDesc, popup.effectDefIcon })
+            {
+                part.transform.SetParent(popup.effectDef.transform);
+            }
+            popup.bDismiss.onClick.AddListener(popup.dismiss);
+            popup.setup(battle);
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// A defeat ends the game: the one way out is the main menu.
@@ -474,6 +507,19 @@ namespace Assets.Code
             wire(roster.bLevelUp, roster, "doLevelUp");
         }
 
+        /// <summary>
+        /// An array part of a view lengthened to the count its code indexes, the new parts named on from the last.
+        /// </summary>
+        private T[] longer<T>(T[] parts, string name, Transform parent, int length) where T : Component
+        {
+            T[] all = new T[length];
+            for (int i = 0; i < length; i++)
+            {
+                all[i] = i < parts.Length ? parts[i] : (T)part(typeof(T), name + (i + 1), parent, length, new Dictionary<Type, Component>());
+            }
+            return all;
+        }
+
         private GameObject template(Type type, string name)
         {
             return view(type, name, templates.transform, 3).gameObject;
@@ -639,6 +685,10 @@ namespace Assets.Code
             { "UILeftLocation.stat_terrain", new[] { "tFixedTerrain", "Terrain" } },
             { "UILeftLocation.stat_treasury", new[] { "tFixedTreasury", "Treasury" } },
             { "UILeftLocation.stat_temperature", new[] { "tFixedTemp", "Temperature" } },
+            { "PopupBattleArmy.col_catts", new[] { "tFixedAttCommanders", "Attacking Commanders" } },
+            { "PopupBattleArmy.col_cdefs", new[] { "tFixedDefCommanders", "Defending Commanders" } },
+            { "PopupBattleArmy.col_atts", new[] { "tFixedAttackers", "Attackers" } },
+            { "PopupBattleArmy.col_defs", new[] { "tFixedDefenders", "Defenders" } },
             { "PopupAgentCreation.statMight", new[] { "tFixedMight", "Might" } },
             { "PopupAgentCreation.statLore", new[] { "tFixedLore", "Lore" } },
             { "PopupAgentCreation.statIntr", new[] { "tFixedIntrigue", "Intrigue" } },
