@@ -152,10 +152,10 @@ namespace Assets.Code {
             }
             roundText.text = "Round: " + battle.round;
             if(!battle.def.isDead && !battle.att.isDead && battle.def.isCommandable()) {
-                // Shown only from round 2 and only in state 0. Round 2 offers a flee that costs
+                // Shown only from round 2, in state 0, while undecided. Round 2 offers a flee that costs
                 // all minions; from round 3 it is a safe retreat. Labels are only rewritten while
                 // this side is commandable.
-                retreatRight.gameObject.SetActive(battle.round > 1 && battle.state == 0);
+                retreatRight.gameObject.SetActive(battle.round > 1 && battle.state == 0 && battle.outcome == BattleAgents.OUTCOME_UNRESOLVED);
                 if (battle.round == 1) {
                     retreatDescRightText.text = "Unable to flee until end of round 1";
                 } else if (battle.round == 2) {
@@ -167,7 +167,7 @@ namespace Assets.Code {
                 }
             }
             if (!battle.att.isDead && !battle.def.isDead && battle.att.isCommandable()) {
-                // The left button also requires the outcome to still be unresolved.
+                // Like the right one, it requires the outcome to still be unresolved.
                 retreatLeft.gameObject.SetActive(battle.round > 1 && battle.state == 0 && battle.outcome == BattleAgents.OUTCOME_UNRESOLVED);
                 if (battle.round == 1) {
                     retreatDescLeftText.text = "Unable to flee until end of round 1";
