@@ -647,14 +647,14 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// An array part of a view lengthened to the count its code indexes, the new parts named on from the last.
+        /// An array of a view's images lengthened to the count its code indexes, the new ones named on from the last.
         /// </summary>
-        private T[] longer<T>(T[] parts, string name, Transform parent, int length) where T : Component
+        private Image[] longer(Image[] parts, string name, Transform parent, int length)
         {
-            T[] all = new T[length];
+            Image[] all = new Image[length];
             for (int i = 0; i < length; i++)
             {
-                all[i] = i < parts.Length ? parts[i] : (T)part(typeof(T), name + (i + 1), parent, length, new Dictionary<Type, Component>());
+                all[i] = i < parts.Length ? parts[i] : (Image)part(typeof(Image), name + (i + 1), parent, length, new Dictionary<Type, Component>());
             }
             return all;
         }
