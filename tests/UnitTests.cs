@@ -167,5 +167,22 @@ namespace Game.Tests
             Assert.True(ours.isDead || theirs.isDead);
             Assert.False(ours.task is Task_InBattle || theirs.task is Task_InBattle);
         }
+
+        [Fact]
+        public void hiding_completesWhenMenaceAndProfileReachTheirMinimums()
+        {
+            Map map = MapGenTests.generate(11, new God_Snake());
+            Location loc = map.locations.Find(l => !l.isOcean);
+            UAE_Warlock agent = new UAE_Warlock(loc, map.soc_dark);
+            place(agent);
+            agent.person.traits.Clear();
+            agent.inner_menaceMin = 2;
+            agent.inner_menace = 2;
+            agent.inner_profileMin = 3;
+            agent.inner_profile = 4;
+            new Task_InHiding().turnTick(agent);
+            Assert.Equal(3, agent.profile);
+            Assert.Contains(map.turnUnifiedMessages, m => m.msgType == UnifiedMessage.messageType.HIDING_COMPLETE);
+        }
     }
 }
