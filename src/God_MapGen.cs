@@ -438,6 +438,7 @@ namespace Assets.Code
                     if (soc != null)
                     {
                         sh.ruler = new Person(soc);
+                        sh.ruler.rulerOf = l.index;
                         // The ruler is added to the society's people by index, so the society can
                         // find the person.
                         soc.people.Add(sh.ruler.index);

@@ -186,6 +186,7 @@ namespace Game.Tests
             Assert.True(lightLocs.Count > darkLocs.Count);
             Assert.All(darkLocs, l => Assert.Equal(1.0, l.settlement.shadow));
             Assert.Equal(1.0, dark.getSovreign().shadow);
+            Assert.Equal(dark.capital, dark.getSovreign().rulerOf);
             Assert.IsType<Set_City>(dark.getCapital().settlement);
             Assert.Contains(lightLocs, l => l.settlement.subs.Exists(s => s is Sub_Sewers && s.infiltrated));
             Assert.Contains(map.units, u => u is UM_HumanArmy && u.society == light);
