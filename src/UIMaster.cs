@@ -69,8 +69,22 @@ namespace Assets.Code
             if (uiScrollables.gameObject.activeSelf) uiScrollables.checkData();
         }
 
+        /// <summary>
+        /// Leaving a game for the menu takes its waiting popups and its map view with it.
+        /// </summary>
         public void setToMainMenu()
         {
+            foreach (GameObject popup in blockerQueue)
+            {
+                Destroy(popup);
+            }
+            blockerQueue.Clear();
+            if (blocker != null)
+            {
+                Destroy(blocker);
+                blocker = null;
+            }
+            GraphicalMap.purge();
             uiTopLeft.gameObject.SetActive(false);
             uiTopRight.gameObject.SetActive(false);
             uiLeftPrimary.gameObject.SetActive(false);

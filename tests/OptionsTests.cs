@@ -93,9 +93,12 @@ namespace Game.Tests
             Assert.True(World.victory_snake);
             Assert.Contains("victory_snake: True", File.ReadAllLines(World.saveFolder + PopupIOOptions.fileName));
             Assert.False(new God_Vinerva().selectable());
+            // A message the same turn brings after the victory waits behind it, and ends with the game.
+            world.prefabStore.popMsg("Later that turn");
 
             popup.bDismiss.onClick.Invoke();
             Assert.Null(world.ui.blocker);
+            Assert.Null(GraphicalMap.hexes);
             Assert.True(world.ui.uiMainMenu.gameObject.activeSelf);
             Assert.False(world.ui.uiTopLeft.gameObject.activeSelf);
         }
