@@ -57,11 +57,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Dismisses the open popups, keeping the tutorial's texts.
+        /// Dismisses the open popups, keeping the tutorial's texts, up to a trade or the victory, which the
+        /// player acts in.
         /// </summary>
         private void dismiss()
         {
-            while (world.ui.blocker != null)
+            while (world.ui.blocker != null && world.ui.blocker.GetComponent<PopupItemTrading>() == null && world.ui.blocker.GetComponent<PopupVictory>() == null)
             {
                 PopupTutorialMsg msg = world.ui.blocker.GetComponent<PopupTutorialMsg>();
                 if (msg != null)
@@ -110,15 +111,47 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The rows of the selected agent's list on the right.
+        /// </summary>
+        private UIE_Challenge[] rows(UA ua)
+        {
+            select(ua);
+            return world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>();
+        }
+
+        private void begin(UA ua, Func<Challenge, bool> which)
+        {
+            Array.Find(rows(ua), r => r.challenge != null && which(r.challenge)).button.onClick.Invoke();
+            Assert.IsType<Task_PerformChallenge>(ua.task);
+        }
+
+        /// <summary>
         /// Picks the challenge from the selected agent's list, and ends turns until it is done.
         /// </summary>
         private void perform(UA ua, Func<Challenge, bool> which)
         {
-            select(ua);
-            UIE_Challenge row = Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge));
-            row.button.onClick.Invoke();
-            Assert.IsType<Task_PerformChallenge>(ua.task);
+            begin(ua, which);
             endTurnsUntil(() => ua.task == null);
+        }
+
+        private static void click(Component popup, string name)
+        {
+            popup.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>
+        /// The open duel's Step pressed until it reads End, then End.
+        /// </summary>
+        private BattleAgents fight()
+        {
+            PopupBattleAgent popup = world.ui.blocker.GetComponent<PopupBattleAgent>();
+            for (int i = 0; i < 20 && popup.buttonName.text != "End"; i++)
+            {
+                click(popup, "bStep");
+            }
+            click(popup, "bStep");
+            dismiss();
+            return popup.battle;
         }
 
         /// <summary>
@@ -141,7 +174,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void theTutorial_startsOnItsMap_andEachInstructionFollowed_advancesIt()
+        public void theTutorial_startsOnItsMap_andEachInstructionFollowed_advancesIt_toVictory()
         {
             Assert.Equal("Hint: Basics", world.ui.blocker.GetComponent<PopupMsgHint>().title.text);
             Assert.Equal("Objective: Move to " + tut.city.getName(), world.ui.uiTopRight.tutorialObjective.text);
@@ -176,6 +209,54 @@ namespace Game.Tests
             endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_SEE_HERO);
             Assert.Same(map.locations[6], tut.demoHero.location);
             Assert.Equal("Objective: Observe and combat hero", world.ui.uiTopRight.tutorialObjective.text);
+
+            UIE_AgentRoster row = world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == agent);
+            endTurnsUntil(() => row.bFight.gameObject.activeSelf);
+            row.bFight.onClick.Invoke();
+            Assert.Equal(BattleAgents.OUTCOME_DEATH_DEF, fight().outcome);
+            Assert.True(agent.isDead);
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_RECRUIT_NEW_HERO);
+            Assert.StartsWith("With your agent dead", messages[messages.Count - 1]);
+
+            UA cursed = recruitCursed();
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_LOOT_VAULT);
+            Assert.Same(cursed, tut.secondAgent);
+
+            perform(cursed, c => c is Ch_AccessVault);
+            PopupItemTrading vault = world.ui.blocker.GetComponent<PopupItemTrading>();
+            click(vault, "bSwapGoldA1");
+            click(vault, "dismiss");
+            dismiss();
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_RECRUIT_MINIONS);
+
+            perform(cursed, c => c is Ch_RecruitMinion);
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_ATTACK_HERO);
+
+            // An outmatched hero retreats to a neighbour; the agent follows and attacks again.
+            for (int i = 0; i < 10 && !tut.demoHero.isDead; i++)
+            {
+                if (cursed.location != tut.demoHero.location)
+                {
+                    goTo(cursed, tut.demoHero.location);
+                    continue;
+                }
+                Array.Find(rows(cursed), r => r.title.text == "Attack " + tut.demoHero.getName()).button.onClick.Invoke();
+                fight();
+            }
+            Assert.True(tut.demoHero.isDead);
+            click(world.ui.blocker.GetComponent<PopupItemTrading>(), "dismiss");
+            dismiss();
+            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_VICTORY);
+            Assert.Equal(0, tut.minorFarm.shadow);
+
+            if (cursed.location != tut.city.location)
+            {
+                goTo(cursed, tut.city.location);
+            }
+            perform(cursed, c => c is Ch_WellOfShadows);
+            begin(cursed, c => c is Ch_WellOfShadows);
+            endTurnsUntil(() => world.ui.blocker != null && world.ui.blocker.GetComponent<PopupVictory>() != null);
+            Assert.True(tut.minorFarm.shadow > 0.5);
         }
 
         [Fact]
@@ -191,30 +272,6 @@ namespace Game.Tests
             Assert.Equal(0, agent.movesTaken);
             map.tutorialState = ManagerTutorial.STATE_SEE_HERO;
             Assert.NotNull(map.getPathTo(agent.location, map.locations[6], agent));
-        }
-
-        /// <summary>
-        /// The agent falls in the player's phase, as in a duel it loses; the next turn asks for a
-        /// new agent, and the steps after follow the one recruited, not the dead one still counted.
-        /// </summary>
-        [Fact]
-        public void theFirstAgentsDeath_asksForARecruit_andTheRecruitIsTheOneTheStepsFollow()
-        {
-            dismiss();
-            map.tutorialState = ManagerTutorial.STATE_ENSHADOW_CITY;
-            tut.city.shadow = 1;
-            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_SEE_HERO);
-
-            agent.die(map, "Killed in battle with " + tut.demoHero.getName());
-            dismiss();
-            world.ui.uiInputs.endTurn();
-            dismiss();
-
-            Assert.Equal(ManagerTutorial.STATE_RECRUIT_NEW_HERO, map.tutorialState);
-            Assert.StartsWith("With your agent dead", messages[messages.Count - 1]);
-            UA cursed = recruitCursed();
-            endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_LOOT_VAULT);
-            Assert.Same(cursed, tut.secondAgent);
         }
     }
 }
