@@ -101,8 +101,8 @@ namespace Assets.Code
         public override void complete(UA u)
         {
             // Control is checked again at completion because the trade screen needs a
-            // player-controlled agent.
-            if (u.isCommandable())
+            // player-controlled agent, and automatic play has no trade screen.
+            if (u.isCommandable() && !map.automatic)
             {
                 Pr_ItemCache prop = new Pr_ItemCache(u.location);
                 u.location.properties.Add(prop);

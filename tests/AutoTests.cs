@@ -76,6 +76,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void aCacheDroppedInAutomaticPlay_opensNoTradeScreen()
+        {
+            Map map = automaticGame();
+            UA agent = (UA)map.units.Find(u => u is UAE_Supplicant);
+            agent.person.gold = 10;
+            agent.task = new Task_PerformChallenge(agent.rituals.Find(r => r is Rt_DropCache));
+
+            for (int turn = 0; turn < 3; turn++)
+            {
+                map.turnTick();
+            }
+
+            Assert.Null(agent.task);
+            Assert.Null(map.world.ui.blocker);
+            Assert.Empty(map.world.ui.blockerQueue);
+        }
+
+        [Fact]
         public void aFullyEnshadowedHero_isCorruptedBeforeAnyNewAgent_andArcaneKnowledgeTurnsTheSideToMagic()
         {
             Map map = automaticGame();
