@@ -83,12 +83,7 @@ namespace Assets.Code
         /// </summary>
         public void newGame(God god, GameOptions options)
         {
-            GraphicalMap.purge();
-            GraphicalMap.selectedHex = null;
-            GraphicalMap.selectedUnit = null;
-            MapMaskManager.group = null;
-            ui.world.selector = null;
-            ui.uiScrollables.scrollable_threats.updatedForTurn = -1;
+            ui.clearMapView();
 
             Map map = new Map(ui.world, god, options);
             GraphicalMap.map = map;
@@ -97,13 +92,7 @@ namespace Assets.Code
             // The god's start placed its first agents after the overmind last counted them.
             map.overmind.calculateAgentsUsed();
 
-            gameObject.SetActive(false);
-            ui.uiTopLeft.gameObject.SetActive(true);
-            ui.uiTopRight.gameObject.SetActive(true);
-            ui.uiLeftPrimary.gameObject.SetActive(true);
-            ui.uiScrollables.gameObject.SetActive(true);
-            GraphicalMap.checkLoaded();
-            ui.checkData();
+            ui.setToGame();
         }
 
         public void loadGame()

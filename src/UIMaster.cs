@@ -94,6 +94,33 @@ namespace Assets.Code
         }
 
         /// <summary>
+        /// Before a game (new or loaded) takes the map: the old map's view, the selections and the selector go.
+        /// </summary>
+        public void clearMapView()
+        {
+            GraphicalMap.purge();
+            GraphicalMap.selectedHex = null;
+            GraphicalMap.selectedUnit = null;
+            MapMaskManager.group = null;
+            world.selector = null;
+            uiScrollables.scrollable_threats.updatedForTurn = -1;
+        }
+
+        /// <summary>
+        /// The game's screen in place of the main menu: its panels, and the map's view built for the world's map.
+        /// </summary>
+        public void setToGame()
+        {
+            uiMainMenu.gameObject.SetActive(false);
+            uiTopLeft.gameObject.SetActive(true);
+            uiTopRight.gameObject.SetActive(true);
+            uiLeftPrimary.gameObject.SetActive(true);
+            uiScrollables.gameObject.SetActive(true);
+            GraphicalMap.checkLoaded();
+            checkData();
+        }
+
+        /// <summary>
         /// The dismiss key closes the blocker the way its own dismiss does, if it is a popup that can be dismissed.
         /// </summary>
         public void Update()

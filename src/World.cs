@@ -97,12 +97,7 @@ namespace Assets.Code
                 prefabStore.popMsg("The saved game " + fileName + " cannot be loaded: the file is missing or damaged. (" + e.Message + ")", true, false);
                 return;
             }
-            GraphicalMap.purge();
-            GraphicalMap.selectedHex = null;
-            GraphicalMap.selectedUnit = null;
-            MapMaskManager.group = null;
-            selector = null;
-            ui.uiScrollables.scrollable_threats.updatedForTurn = -1;
+            ui.clearMapView();
 
             map = game.map;
             staticMap = map;
@@ -110,13 +105,7 @@ namespace Assets.Code
             GraphicalMap.map = map;
             GraphicalMap.world = this;
 
-            ui.uiMainMenu.gameObject.SetActive(false);
-            ui.uiTopLeft.gameObject.SetActive(true);
-            ui.uiTopRight.gameObject.SetActive(true);
-            ui.uiLeftPrimary.gameObject.SetActive(true);
-            ui.uiScrollables.gameObject.SetActive(true);
-            GraphicalMap.checkLoaded();
-            ui.checkData();
+            ui.setToGame();
             log("Loaded " + saveFolder + fileName + " at turn " + map.turn);
         }
         public static void Log(string text)
