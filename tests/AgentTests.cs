@@ -10,18 +10,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Agents: recruiting one from the Create Agent popup, and ordering a challenge from its list.</summary>
-    public class AgentTests : IDisposable
+    public class AgentTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "agents-" + Guid.NewGuid());
-        private readonly World world;
         private readonly Map map;
         private readonly Location city;
 
         public AgentTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
+            start();
             foreach (Transform t in world.ui.uiMainMenu.godList)
             {
                 if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
@@ -35,19 +31,6 @@ namespace Game.Tests
             world.ui.removeBlocker(world.ui.blocker);
             Runtime.frame();
             city = map.locations.Find(l => l.settlement is SettlementHuman);
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
         }
 
         private static void clickHex(Hex hex)

@@ -9,28 +9,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The console's automatic play: the game plays the god's agents.</summary>
-    public class AutoTests : IDisposable
+    public class AutoTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "auto-" + Guid.NewGuid());
-
-        public AutoTests()
-        {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
-        }
-
         /// <summary>
         /// A new game with the popups of its start dismissed, turned automatic from the console,
         /// with the console's own confirmation dismissed too.

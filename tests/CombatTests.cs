@@ -9,18 +9,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Combat in the interface: a hero's attack fought through the roster's Fight button, and an army battle watched.</summary>
-    public class CombatTests : IDisposable
+    public class CombatTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "combat-" + Guid.NewGuid());
-        private readonly World world;
         private readonly Map map;
         private readonly UA agent;
 
         public CombatTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
+            start();
             foreach (Transform t in world.ui.uiMainMenu.godList)
             {
                 if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
@@ -32,19 +28,6 @@ namespace Game.Tests
             Runtime.frame();
             map = world.map;
             agent = (UA)map.units.Find(u => u.isCommandable());
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
         }
 
         private void endTurn()

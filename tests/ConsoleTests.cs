@@ -9,29 +9,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The debug console: its key, its line, and commands checked on the map.</summary>
-    public class ConsoleTests : IDisposable
+    public class ConsoleTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid());
-        private readonly World world;
-
         public ConsoleTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
+            start();
         }
 
         /// <summary>A new game, its hint dismissed and the console opened with its key.</summary>

@@ -6,20 +6,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ContentTests : IDisposable
+    public class ContentTests : GameTest
     {
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-        }
-
         /// <summary>
         /// A generated world at the start of play, with its agents counted as a turn counts them.
         /// </summary>
-        static Map world()
+        static Map newGame()
         {
             Map map = MapGenTests.generate(7, new God_Snake());
             map.overmind.calculateAgentsUsed();
@@ -59,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void recruitingAUniqueAgent_spendsAPoint_andPutsItOnTheRoster()
         {
-            Map map = world();
+            Map map = newGame();
             UAE_Abstraction cursed = abstraction(map.overmind.agentsUnique, UAE_Abstraction.CODE_CURSED);
             Location loc = find(map, l => l.settlement is SettlementHuman);
 
@@ -81,7 +73,7 @@ namespace Game.Tests
         [Fact]
         public void recruiting_atTheAgentCap_orOnTheOcean_isRefused()
         {
-            Map map = world();
+            Map map = newGame();
             map.overmind.availableEnthrallments = 3;
             UAE_Abstraction warlock = abstraction(map.overmind.agentsGeneric, UAE_Abstraction.CODE_WARLOCK);
             Location land = find(map, l => !l.isOcean);
@@ -103,7 +95,7 @@ namespace Game.Tests
         [Fact]
         public void corruptingAnEnshadowedHero_makesThemAnAgent()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => l.settlement is SettlementHuman && l.soc is Society);
             UAG_Warrior hero = new UAG_Warrior(loc, loc.soc as Society);
             loc.units.Add(hero);
@@ -124,7 +116,7 @@ namespace Game.Tests
         [Fact]
         public void anOrcWarriorRecruitedAtAnInfiltratedCamp_hasItsStats_andCostsItsGold()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => l.settlement is Set_OrcCamp);
             Set_OrcCamp camp = (Set_OrcCamp)loc.settlement;
             camp.infiltration = 1;
@@ -144,7 +136,7 @@ namespace Game.Tests
         [Fact]
         public void raidingAVillage_twice_takesItPast100Devastation()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => l.settlement is Set_MinorHuman);
             UA warlock = recruit(map, abstraction(map.overmind.agentsGeneric, UAE_Abstraction.CODE_WARLOCK), loc);
             Ch_RaidPeriphery raid = ((Set_MinorHuman)loc.settlement).challenge_raid;
@@ -160,7 +152,7 @@ namespace Game.Tests
         [Fact]
         public void aWellOfShadows_needsAShadowedSettlement_andSpreadsItsShadow()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => l.settlement is SettlementHuman && Array.Exists(l.getNeighbours(), n => n.settlement is SettlementHuman));
             SettlementHuman sh = (SettlementHuman)loc.settlement;
             Location neighbour = Array.Find(loc.getNeighbours(), n => n.settlement is SettlementHuman);
@@ -183,7 +175,7 @@ namespace Game.Tests
         [Fact]
         public void aGhast_enshadowsTheSettlementItIsIn_orHeadsForTheClosestOne()
         {
-            Map map = world();
+            Map map = newGame();
             Location town = find(map, l => l.settlement is SettlementHuman && Array.Exists(l.getNeighbours(), n => !n.isOcean && !(n.settlement is SettlementHuman)));
             Location wild = find(map, l => !l.isOcean && !(l.settlement is SettlementHuman) && Array.IndexOf(l.getNeighbours(), town) >= 0);
             UAEN_Ghast ghast = new UAEN_Ghast(wild, map.soc_dark, new Person(map.soc_dark, null));
@@ -204,7 +196,7 @@ namespace Game.Tests
         [Fact]
         public void eyesInShadow_infiltratesAPointOfInterest_forItsCost()
         {
-            Map map = world();
+            Map map = newGame();
             map.overmind.power = 5;
             P_EyesInShadow eyes = (P_EyesInShadow)map.overmind.god.powers.Find(p => p is P_EyesInShadow);
             Location loc = find(map, l => eyes.validTarget(l));
@@ -218,7 +210,7 @@ namespace Game.Tests
         [Fact]
         public void armingBandits_makesTheQuestAgainstThemDangerous()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => l.settlement is SettlementHuman);
             Pr_Bandity bandits = new Pr_Bandity(loc);
             loc.properties.Add(bandits);
@@ -239,7 +231,7 @@ namespace Game.Tests
         [Fact]
         public void theSoulOfOneWhoDiedHungering_risesAsAVampire()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => l.settlement is SettlementHuman && ((SettlementHuman)l.settlement).ruler != null);
             Person dead = ((SettlementHuman)loc.settlement).ruler;
             Pr_FallenHuman soul = new Pr_FallenHuman(loc, dead);
@@ -259,7 +251,7 @@ namespace Game.Tests
         [Fact]
         public void deathOfTheSun_coolsTheWholeWorld()
         {
-            Map map = world();
+            Map map = newGame();
             Location loc = find(map, l => !l.isOcean);
             Pr_GeomanticLocus locus = new Pr_GeomanticLocus(loc);
             loc.properties.Add(locus);

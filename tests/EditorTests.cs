@@ -10,29 +10,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The map editor (Map Gen) and the Dark Empire scenario its commands build.</summary>
-    public class EditorTests : IDisposable
+    public class EditorTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid());
-        private readonly World world;
-
         public EditorTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
+            start();
         }
 
         /// <summary>

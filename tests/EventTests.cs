@@ -10,16 +10,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class EventTests : IDisposable
+    public class EventTests : GameTest
     {
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-        }
-
         /// <summary>
         /// The game's load, with the save folder in a fresh place holding only the given mods.
         /// </summary>

@@ -6,16 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MapGenTests : IDisposable
+    public class MapGenTests : GameTest
     {
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-        }
-
         /// <summary>
         /// The new-game screen's options with the given seed. They take their sizes from the last
         /// map, so there is none, as at the program's start.

@@ -10,18 +10,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The agent's own popups: minions, item trading, level-up, renaming, and the watch toggles.</summary>
-    public class MinionTests : IDisposable
+    public class MinionTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "minions-" + Guid.NewGuid());
-        private readonly World world;
         private readonly Map map;
         private readonly UA agent;
 
         public MinionTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
+            start();
             foreach (Transform t in world.ui.uiMainMenu.godList)
             {
                 if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
@@ -35,19 +31,6 @@ namespace Game.Tests
             world.ui.removeBlocker(world.ui.blocker);
             agent = (UA)map.units.Find(u => u is UAE_Supplicant);
             select();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
         }
 
         private void select()

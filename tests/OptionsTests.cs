@@ -9,36 +9,18 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The options state kept between runs, in a fresh folder for the player's data.</summary>
-    public class OptionsTests : IDisposable
+    public class OptionsTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid());
         private readonly Dictionary<UIKeybinds.Action, KeyCode> defaults = new Dictionary<UIKeybinds.Action, KeyCode>(UIKeybinds.mappings);
-        private World world;
 
         public OptionsTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
             start();
         }
 
-        private void start()
+        public override void Dispose()
         {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            Directory.Delete(dataPath, true);
+            base.Dispose();
             foreach (KeyValuePair<UIKeybinds.Action, KeyCode> binding in defaults)
             {
                 UIKeybinds.mappings[binding.Key] = binding.Value;
@@ -63,6 +45,7 @@ namespace Game.Tests
             File.AppendAllText(World.saveFolder + PopupIOOptions.fileName, "PAN_UP: NoSuchKey\n");
             UIKeybinds.mappings[UIKeybinds.Action.DISMISS_POPUP] = KeyCode.Escape;
             World.victory_snake = false;
+            quit();
             start();
 
             Assert.Equal(KeyCode.K, UIKeybinds.mappings[UIKeybinds.Action.DISMISS_POPUP]);

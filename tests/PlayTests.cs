@@ -10,29 +10,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Playing on the map: a new game from the main menu, ending turns, selecting and moving.</summary>
-    public class PlayTests : IDisposable
+    public class PlayTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid());
-        private readonly World world;
-
         public PlayTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
+            start();
         }
 
         /// <summary>

@@ -10,33 +10,21 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Casting god powers: the powers popup, the targeting panel, and the choices a power opens.</summary>
-    public class PowerTests : IDisposable
+    public class PowerTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "powers-" + Guid.NewGuid());
-        private readonly World world;
         private readonly bool demo = World.demo;
         private readonly bool victorySnake = World.victory_snake;
 
         public PowerTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
+            start();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             World.demo = demo;
             World.victory_snake = victorySnake;
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
+            base.Dispose();
         }
 
         /// <summary>

@@ -8,35 +8,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class SaveTests : IDisposable
+    /// <summary>Saving and loading, with the saves in the test's own data folder.</summary>
+    public class SaveTests : GameTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "saves-" + Guid.NewGuid()) + Path.DirectorySeparatorChar;
-
-        public void Dispose()
-        {
-            quit();
-            Directory.Delete(folder, true);
-        }
-
-        private static void quit()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-        }
-
-        /// <summary>
-        /// The program's start, as the host runs it, with the saves in a folder of the test's own.
-        /// </summary>
-        private World start()
-        {
-            World world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-            World.saveFolder = folder;
-            return world;
-        }
-
         private Map newGame(World world)
         {
             world.ui.uiMainMenu.newGame(new God_Snake(), MapGenTests.options(7));
@@ -53,7 +27,7 @@ namespace Game.Tests
                 map.turnTick();
             }
             Cheat.takeCommand(map, "testsave");
-            string saved = File.ReadAllText(folder + "testSave.sv");
+            string saved = File.ReadAllText(World.saveFolder + "testSave.sv");
             // Minions draw a debugging id from the unseeded source: both turns get the same draws.
             Eleven.unseededRandom = new System.Random(1);
             map.turnTick();
@@ -78,12 +52,12 @@ namespace Game.Tests
             Assert.Equal(map.locations[3].getName(), loaded.locations[3].getName());
             Assert.Same(loaded.locations[3].hex, loaded.grid[loaded.locations[3].hex.x][loaded.locations[3].hex.y]);
             world.save("again.sv", false);
-            Assert.Equal(saved, File.ReadAllText(folder + "again.sv"));
+            Assert.Equal(saved, File.ReadAllText(World.saveFolder + "again.sv"));
 
             Eleven.unseededRandom = new System.Random(1);
             loaded.turnTick();
             world.save("replayed.sv", false);
-            Assert.Equal(File.ReadAllText(folder + "played.sv"), File.ReadAllText(folder + "replayed.sv"));
+            Assert.Equal(File.ReadAllText(World.saveFolder + "played.sv"), File.ReadAllText(World.saveFolder + "replayed.sv"));
         }
 
         [Fact]
@@ -92,8 +66,8 @@ namespace Game.Tests
             World world = start();
             Map map = newGame(world);
             world.save("broken.sv", false);
-            string text = File.ReadAllText(folder + "broken.sv");
-            File.WriteAllText(folder + "broken.sv", text.Substring(0, text.Length / 2));
+            string text = File.ReadAllText(World.saveFolder + "broken.sv");
+            File.WriteAllText(World.saveFolder + "broken.sv", text.Substring(0, text.Length / 2));
 
             world.load("broken.sv");
 

@@ -7,16 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Nations, their relations and wars, and the orc hordes, on a seeded new game.</summary>
-    public class SocietyTests : IDisposable
+    public class SocietyTests : GameTest
     {
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-        }
-
         /// <summary>
         /// A new game after burn-in, its nations largest first, with nothing popping up.
         /// </summary>

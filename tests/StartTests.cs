@@ -8,22 +8,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The program's start as the host runs it: a World object put in the scene, then frames.</summary>
-    public class StartTests : IDisposable
+    public class StartTests : GameTest
     {
-        private readonly World world;
-
         public StartTests()
         {
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
+            start();
         }
 
         private Button godEntry(string name)

@@ -8,26 +8,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The end of a turn, and burn-in, on a seeded new game.</summary>
-    public class TurnTests : IDisposable
+    public class TurnTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "turn-" + Guid.NewGuid());
-
-        public TurnTests()
+        public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
+            base.Dispose();
             World.victory_snake = false;
         }
 

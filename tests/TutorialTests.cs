@@ -10,10 +10,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The tutorial ("Tutorial: Basics"): its map, and its steps as the player follows them.</summary>
-    public class TutorialTests : IDisposable
+    public class TutorialTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid());
-        private readonly World world;
         private readonly Map map;
         private readonly ManagerTutorial tut;
         private readonly UA agent;
@@ -25,10 +23,8 @@ namespace Game.Tests
         /// </summary>
         public TutorialTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
             World.staticMap = null;
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
+            start();
             foreach (Transform t in world.ui.uiMainMenu.godList)
             {
                 if (t.GetComponentInChildren<Text>().text == "Tutorial: Basics") t.GetComponent<Button>().onClick.Invoke();
@@ -41,19 +37,6 @@ namespace Game.Tests
             map = world.map;
             tut = map.tutorialManager;
             agent = tut.firstAgent;
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
         }
 
         /// <summary>

@@ -6,16 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class UnitTests : IDisposable
+    public class UnitTests : GameTest
     {
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-        }
-
         private static void place(Unit u)
         {
             u.location.units.Add(u);

@@ -10,29 +10,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The views of a ruler's family, a nation's relations, the world's history, the alliance and the mods.</summary>
-    public class ViewTests : IDisposable
+    public class ViewTests : GameTest
     {
-        private readonly string dataPath = Path.Combine(Path.GetTempPath(), "views-" + Guid.NewGuid());
-        private readonly World world;
-
         public ViewTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-            world = new GameObject("World").AddComponent<World>();
-            Runtime.frame();
-        }
-
-        public void Dispose()
-        {
-            foreach (GameObject root in new List<GameObject>(Runtime.roots))
-            {
-                UnityEngine.Object.DestroyImmediate(root);
-            }
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dataPath))
-            {
-                Directory.Delete(dataPath, true);
-            }
+            start();
         }
 
         /// <summary>
