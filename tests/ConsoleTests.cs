@@ -19,15 +19,7 @@ namespace Game.Tests
         /// <summary>A new game, its hint dismissed and the console opened with its key.</summary>
         private Map newGame()
         {
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
-            }
-            world.ui.uiMainMenu.bStart.onClick.Invoke();
-            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
-            options.seed.text = "7";
-            options.bStartGame.onClick.Invoke();
-            Runtime.frame();
+            newGame(godEntry("She Who Will Feast"), "7");
             world.ui.removeBlocker(world.ui.blocker);
             Input.pressKey(KeyCode.F12);
             Runtime.frame();

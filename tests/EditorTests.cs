@@ -23,10 +23,7 @@ namespace Game.Tests
         private Map newGame(string god)
         {
             world.ui.setToMainMenu();
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == god) t.GetComponent<Button>().onClick.Invoke();
-            }
+            godEntry(god).onClick.Invoke();
             world.ui.uiMainMenu.bStart.onClick.Invoke();
             world.ui.GetComponentInChildren<UIGameOptions>().bStartGame.onClick.Invoke();
             Runtime.frame();

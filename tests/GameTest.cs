@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Code;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Game.Tests
 {
@@ -46,6 +47,28 @@ namespace Game.Tests
             world = new GameObject("World").AddComponent<World>();
             Runtime.frame();
             return world;
+        }
+
+        /// <summary>The main menu's entry for a god, found by its label.</summary>
+        protected Button godEntry(string label)
+        {
+            foreach (Transform t in world.ui.uiMainMenu.godList)
+            {
+                if (t.GetComponentInChildren<Text>().text == label) return t.GetComponent<Button>();
+            }
+            return null;
+        }
+
+        /// <summary>The clicks a player makes from the main menu: the god's entry, Start, the seed, Start Game.</summary>
+        protected Map newGame(Button god, string seed)
+        {
+            god.onClick.Invoke();
+            world.ui.uiMainMenu.bStart.onClick.Invoke();
+            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
+            options.seed.text = seed;
+            options.bStartGame.onClick.Invoke();
+            Runtime.frame();
+            return world.map;
         }
     }
 }

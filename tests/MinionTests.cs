@@ -18,16 +18,7 @@ namespace Game.Tests
         public MinionTests()
         {
             start();
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
-            }
-            world.ui.uiMainMenu.bStart.onClick.Invoke();
-            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
-            options.seed.text = "7";
-            options.bStartGame.onClick.Invoke();
-            Runtime.frame();
-            map = world.map;
+            map = newGame(godEntry("She Who Will Feast"), "7");
             world.ui.removeBlocker(world.ui.blocker);
             agent = (UA)map.units.Find(u => u is UAE_Supplicant);
             select();

@@ -17,21 +17,10 @@ namespace Game.Tests
             start();
         }
 
-        /// <summary>
-        /// The clicks a player makes: the god, Start, a seed, Start Game; then the hint is dismissed.
-        /// </summary>
+        /// <summary>A seeded new game with She Who Will Feast; the hint of its start is left open.</summary>
         private Map newGame()
         {
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
-            }
-            world.ui.uiMainMenu.bStart.onClick.Invoke();
-            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
-            options.seed.text = "7";
-            options.bStartGame.onClick.Invoke();
-            Runtime.frame();
-            return world.map;
+            return newGame(godEntry("She Who Will Feast"), "7");
         }
 
         /// <summary>

@@ -38,15 +38,7 @@ namespace Game.Tests
                 World.demo = false;
                 World.victory_snake = true;
             }
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.name == god) t.GetComponent<Button>().onClick.Invoke();
-            }
-            world.ui.uiMainMenu.bStart.onClick.Invoke();
-            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
-            options.seed.text = "7";
-            options.bStartGame.onClick.Invoke();
-            Runtime.frame();
+            newGame(world.ui.uiMainMenu.godList.Find(god).GetComponent<Button>(), "7");
             dismissAll();
             return world.map;
         }

@@ -15,15 +15,6 @@ namespace Game.Tests
             start();
         }
 
-        private Button godEntry(string name)
-        {
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == name) return t.GetComponent<Button>();
-            }
-            return null;
-        }
-
         [Fact]
         public void start_showsTheMainMenuWithEveryGod_andHidesTheGamePanels()
         {

@@ -25,16 +25,7 @@ namespace Game.Tests
         {
             World.staticMap = null;
             start();
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == "Tutorial: Basics") t.GetComponent<Button>().onClick.Invoke();
-            }
-            world.ui.uiMainMenu.bStart.onClick.Invoke();
-            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
-            options.seed.text = "7";
-            options.bStartGame.onClick.Invoke();
-            Runtime.frame();
-            map = world.map;
+            map = newGame(godEntry("Tutorial: Basics"), "7");
             tut = map.tutorialManager;
             agent = tut.firstAgent;
         }

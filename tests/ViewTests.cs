@@ -22,15 +22,7 @@ namespace Game.Tests
         /// </summary>
         private Map newGame()
         {
-            foreach (Transform t in world.ui.uiMainMenu.godList)
-            {
-                if (t.GetComponentInChildren<Text>().text == "She Who Will Feast") t.GetComponent<Button>().onClick.Invoke();
-            }
-            world.ui.uiMainMenu.bStart.onClick.Invoke();
-            UIGameOptions options = world.ui.GetComponentInChildren<UIGameOptions>();
-            options.seed.text = "7";
-            options.bStartGame.onClick.Invoke();
-            Runtime.frame();
+            newGame(godEntry("She Who Will Feast"), "7");
             closeAll();
             return world.map;
         }
