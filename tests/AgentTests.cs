@@ -24,19 +24,11 @@ namespace Game.Tests
             city = map.locations.Find(l => l.settlement is SettlementHuman);
         }
 
-        private static void clickHex(Hex hex)
-        {
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[hex.x][hex.y].gameObject);
-            Input.pressMouseButton(0);
-            Runtime.frame();
-        }
-
         /// <summary>The location selected, Create Agent, the agent's row: the selector box is then up.</summary>
         private UIE_AgentSelect pickAgent(Location loc, int code)
         {
-            clickHex(loc.hex);
-            world.ui.uiLeftPrimary.transform.Find("popAgentCreation").GetComponent<Button>().onClick.Invoke();
+            click(loc.hex, 0);
+            click(world.ui.uiLeftPrimary, "popAgentCreation");
             UIE_AgentSelect row = Array.Find(world.ui.blocker.GetComponentsInChildren<UIE_AgentSelect>(), r => r.abstraction.code == code);
             row.button.onClick.Invoke();
             Runtime.frame();
@@ -49,11 +41,6 @@ namespace Game.Tests
             world.ui.uiTopRight.selectConfirm.GetComponentInChildren<Button>().onClick.Invoke();
             Runtime.frame();
             return (UA)city.units.Find(u => u is UAE_Cursed);
-        }
-
-        private UIE_Challenge row(Func<Challenge, bool> which)
-        {
-            return Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge));
         }
 
         [Fact]
@@ -83,7 +70,7 @@ namespace Game.Tests
             Assert.True(world.ui.uiTopRight.selectorBox.activeSelf);
             Assert.StartsWith("INVALID: ", world.ui.uiTopRight.selectorDesc.text);
             Assert.False(world.ui.uiTopRight.selectConfirm.activeSelf);
-            world.ui.uiTopRight.selectorBox.transform.Find("cancelSelector").GetComponent<Button>().onClick.Invoke();
+            click(world.ui.uiTopRight.selectorBox.transform, "cancelSelector");
             Assert.Null(world.selector);
             Assert.DoesNotContain(city.units, u => u is UAE_Warlock);
         }
@@ -93,16 +80,15 @@ namespace Game.Tests
         {
             UA cursed = recruitCursed();
             world.ui.removeBlocker(world.ui.blocker);
-            world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == cursed).bAgent.onClick.Invoke();
-            Runtime.frame();
+            select(cursed);
 
-            row(c => c is Ch_BribeGuards).button.onClick.Invoke();
+            challengeRow(c => c is Ch_BribeGuards).button.onClick.Invoke();
             Assert.Equal(cursed.getName() + " does not meet the requirements to start challenge Bribe Guards", world.ui.blocker.GetComponent<PopupMsg>().text.text);
             Assert.Null(cursed.task);
             world.ui.removeBlocker(world.ui.blocker);
             Runtime.frame();
 
-            row(c => c is Ch_Rest).button.onClick.Invoke();
+            challengeRow(c => c is Ch_Rest).button.onClick.Invoke();
             Assert.IsType<Task_PerformChallenge>(cursed.task);
             PopupChallengeComplete done = null;
             for (int turn = 0; turn < 3; turn++)
@@ -119,7 +105,7 @@ namespace Game.Tests
             Assert.Null(cursed.task);
 
             GraphicalMap.selectedUnit = null;
-            done.transform.Find("bGoTo").GetComponent<Button>().onClick.Invoke();
+            click(done, "bGoTo");
             Assert.Same(cursed, GraphicalMap.selectedUnit);
             Assert.Equal(cursed.getName(), world.ui.uiLeftPrimary.uiUnit.title.text);
         }

@@ -18,10 +18,7 @@ namespace Game.Tests
         private static Map automaticGame()
         {
             Map map = MapGenTests.generate(7, new God_Snake());
-            while (map.world.ui.blocker != null)
-            {
-                map.world.ui.removeBlocker(map.world.ui.blocker);
-            }
+            dismissAll(map.world.ui);
             Cheat.takeCommand(map, "automatic");
             Assert.True(map.automatic);
             Assert.False(map.world.displayMessages);

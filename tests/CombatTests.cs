@@ -23,15 +23,9 @@ namespace Game.Tests
 
         private void endTurn()
         {
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker);
-            }
+            dismissAll(world.ui);
             world.ui.uiInputs.endTurn();
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker);
-            }
+            dismissAll(world.ui);
         }
 
         /// <summary>A hero hunting the player's agent reaches it in a turn and engages it, to be fought by the player.</summary>
@@ -73,7 +67,7 @@ namespace Game.Tests
             Assert.True(rosterRow().bFight.gameObject.activeSelf);
 
             rosterRow().bAgent.onClick.Invoke();
-            Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null).button.onClick.Invoke();
+            challengeRow(c => true).button.onClick.Invoke();
 
             Assert.Equal(agent.getName() + " is currently being attacked by " + hero.getName() + " and must resolve this combat before taking action.", world.ui.blocker.GetComponent<PopupMsg>().text.text);
             Assert.Null(agent.task);
@@ -91,7 +85,7 @@ namespace Game.Tests
             Assert.Equal(hero.getName() + " attacking " + agent.getName(), popup.title.text);
             Assert.Equal(BattleAgents.OUTCOME_DEATH_DEF, battle.outcome);
             Assert.False(rosterRow().bFight.gameObject.activeSelf);
-            popup.transform.Find("bStep").GetComponent<Button>().onClick.Invoke();
+            click(popup, "bStep");
             Runtime.frame();
             Assert.True(popup == null);
             Assert.Same(hero, battle.victor);
@@ -112,7 +106,7 @@ namespace Game.Tests
             Assert.Equal(BattleAgents.OUTCOME_RETREAT_ATT, popup.battle.outcome);
             Assert.Equal(2, popup.battle.round);
             Assert.False(popup.retreatRight.gameObject.activeSelf);
-            popup.transform.Find("bStep").GetComponent<Button>().onClick.Invoke();
+            click(popup, "bStep");
             Assert.False(agent.isDead);
             Assert.Same(field, agent.location);
             Assert.Contains(hero.location, field.getNeighbours());

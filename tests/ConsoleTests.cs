@@ -52,10 +52,7 @@ namespace Game.Tests
             Assert.Throws<IndexOutOfRangeException>(() => console.onEndEdit.Invoke("takeDmg"));
             Assert.Equal(3, map.turn);
 
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker);
-            }
+            dismissAll(world.ui);
             Input.pressKey(KeyCode.F12);
             Runtime.frame();
             Assert.False(console.gameObject.activeSelf);

@@ -42,15 +42,10 @@ namespace Game.Tests
             Runtime.frame();
         }
 
-        /// <summary>
-        /// As the host clicks a hex: the pointer on it and the left button down for a frame.
-        /// </summary>
-        private static void click(int x, int y)
+        /// <summary>A left click on the map's hex at x, y.</summary>
+        private void click(int x, int y)
         {
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[x][y].gameObject);
-            Input.pressMouseButton(0);
-            Runtime.frame();
+            click(world.map.grid[x][y], 0);
         }
 
         /// <summary>
@@ -183,10 +178,7 @@ namespace Game.Tests
 
             for (int i = 0; i < 5; i++)
             {
-                while (world.ui.blocker != null)
-                {
-                    world.ui.removeBlocker(world.ui.blocker);
-                }
+                dismissAll(world.ui);
                 world.ui.uiInputs.endTurn();
             }
             Assert.Equal(5, map.turn);

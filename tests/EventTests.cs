@@ -156,10 +156,7 @@ namespace Game.Tests
         {
             Map map = MapGenTests.generate(7, new God_Snake());
             Runtime.frame();
-            while (map.world.ui.blocker != null)
-            {
-                map.world.ui.removeBlocker(map.world.ui.blocker);
-            }
+            dismissAll(map.world.ui);
             loadShipped();
             return map;
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Code;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Game.Tests
@@ -69,6 +70,43 @@ namespace Game.Tests
             options.bStartGame.onClick.Invoke();
             Runtime.frame();
             return world.map;
+        }
+
+        /// <summary>Removes the open popup and each one waiting behind it.</summary>
+        protected static void dismissAll(UIMaster ui)
+        {
+            while (ui.blocker != null)
+            {
+                ui.removeBlocker(ui.blocker);
+            }
+        }
+
+        /// <summary>As the host clicks a hex: the pointer on it and the mouse button down for a frame.</summary>
+        protected static void click(Hex hex, int button)
+        {
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(GraphicalMap.hexes[hex.x][hex.y].gameObject);
+            Input.pressMouseButton(button);
+            Runtime.frame();
+        }
+
+        /// <summary>Presses the button of that name among the children.</summary>
+        protected static void click(Component parent, string name)
+        {
+            parent.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>Selects the agent by its row in the roster.</summary>
+        protected void select(UA ua)
+        {
+            world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == ua).bAgent.onClick.Invoke();
+            Runtime.frame();
+        }
+
+        /// <summary>The first row of the selected unit's list that holds a challenge of the kind.</summary>
+        protected UIE_Challenge challengeRow(Func<Challenge, bool> which)
+        {
+            return Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge));
         }
     }
 }

@@ -21,26 +21,15 @@ namespace Game.Tests
             map = newGame(godEntry("She Who Will Feast"), "7");
             world.ui.removeBlocker(world.ui.blocker);
             agent = (UA)map.units.Find(u => u is UAE_Supplicant);
-            select();
-        }
-
-        private void select()
-        {
-            world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == agent).bAgent.onClick.Invoke();
-            Runtime.frame();
-        }
-
-        private static void click(Component popup, string name)
-        {
-            popup.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+            select(agent);
         }
 
         /// <summary>The agent at loc takes up the challenge from its list; turns pass until a popup of type T is up.</summary>
         private T perform<T>(Location loc, Func<Challenge, bool> which) where T : Component
         {
             map.adjacentMoveTo(agent, loc);
-            select();
-            Array.Find(world.ui.uiScrollables.scrollable_unit.listContent.gameObject.GetComponentsInChildren<UIE_Challenge>(), r => r.challenge != null && which(r.challenge)).button.onClick.Invoke();
+            select(agent);
+            challengeRow(which).button.onClick.Invoke();
             Assert.IsType<Task_PerformChallenge>(agent.task);
             for (int turn = 0; turn < 6; turn++)
             {
@@ -130,7 +119,7 @@ namespace Game.Tests
         public void renaming_takesTheTypedName_whenTheEditEnds_andResetGivesTheOldOneBack()
         {
             string name = agent.getName();
-            world.ui.uiLeftPrimary.uiUnit.transform.Find("bRename").GetComponent<Button>().onClick.Invoke();
+            click(world.ui.uiLeftPrimary.uiUnit, "bRename");
             PopupMsgRenameAgent popup = world.ui.blocker.GetComponent<PopupMsgRenameAgent>();
 
             popup.field.text = "Morvain";
@@ -151,20 +140,17 @@ namespace Game.Tests
         public void theWatchButtons_toggleAlertsForTheAgentAndForTheLocation()
         {
             Transform unitPanel = world.ui.uiLeftPrimary.uiUnit.transform;
-            unitPanel.Find("bWatch").GetComponent<Button>().onClick.Invoke();
+            click(unitPanel, "bWatch");
             Assert.True(agent.person.isWatched());
             Assert.StartsWith("You will receive alerts when", world.ui.blocker.GetComponent<PopupMsg>().text.text);
             world.ui.removeBlocker(world.ui.blocker);
-            unitPanel.Find("bWatch").GetComponent<Button>().onClick.Invoke();
+            click(unitPanel, "bWatch");
             Assert.False(agent.person.watched);
             world.ui.removeBlocker(world.ui.blocker);
 
             Location city = map.locations.Find(l => l.settlement is Set_City);
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[city.hex.x][city.hex.y].gameObject);
-            Input.pressMouseButton(0);
-            Runtime.frame();
-            world.ui.uiLeftPrimary.uiLocation.transform.Find("bWatch").GetComponent<Button>().onClick.Invoke();
+            click(city.hex, 0);
+            click(world.ui.uiLeftPrimary.uiLocation, "bWatch");
             Assert.True(city.isWatched);
         }
     }

@@ -59,10 +59,7 @@ namespace Game.Tests
             GameOptions options = MapGenTests.options(7);
             options.turnLimit = true;
             world.ui.uiMainMenu.newGame(new God_Snake(), options);
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker);
-            }
+            dismissAll(world.ui);
             return world.map;
         }
 

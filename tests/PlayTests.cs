@@ -23,17 +23,6 @@ namespace Game.Tests
             return newGame(godEntry("She Who Will Feast"), "7");
         }
 
-        /// <summary>
-        /// As the host clicks an object on the map: the pointer on it and the button down for a frame.
-        /// </summary>
-        private static void click(Hex hex, int button)
-        {
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[hex.x][hex.y].gameObject);
-            Input.pressMouseButton(button);
-            Runtime.frame();
-        }
-
         private static UA supplicant(Map map)
         {
             return (UA)map.units.Find(u => u.isCommandable());
@@ -122,10 +111,7 @@ namespace Game.Tests
             for (int i = 0; i < 3 && agent.location != target; i++)
             {
                 world.ui.uiInputs.endTurn();
-                while (world.ui.blocker != null)
-                {
-                    world.ui.removeBlocker(world.ui.blocker);
-                }
+                dismissAll(world.ui);
             }
             Assert.Same(target, agent.location);
             Assert.Null(agent.task);

@@ -39,17 +39,9 @@ namespace Game.Tests
                 World.victory_snake = true;
             }
             newGame(world.ui.uiMainMenu.godList.Find(god).GetComponent<Button>(), "7");
-            dismissAll();
-            return world.map;
-        }
-
-        private void dismissAll()
-        {
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker);
-            }
+            dismissAll(world.ui);
             Runtime.frame();
+            return world.map;
         }
 
         /// <summary>As the host presses a button: only an interactable one takes the click.</summary>
@@ -83,10 +75,7 @@ namespace Game.Tests
         {
             do
             {
-                EventSystem.underPointer.Clear();
-                EventSystem.underPointer.Add(GraphicalMap.hexes[loc.hex.x][loc.hex.y].gameObject);
-                Input.pressMouseButton(0);
-                Runtime.frame();
+                click(loc.hex, 0);
             } while (GraphicalMap.selectedHex != loc.hex || GraphicalMap.selectedUnit != unit);
         }
 

@@ -62,24 +62,10 @@ namespace Game.Tests
             Assert.True(done());
         }
 
-        private void select(UA ua)
-        {
-            world.ui.uiLeftPrimary.uiAgentRoster.rosterElements.Find(r => r.agent == ua).bAgent.onClick.Invoke();
-            Runtime.frame();
-        }
-
-        private static void rightClick(Location loc)
-        {
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[loc.hex.x][loc.hex.y].gameObject);
-            Input.pressMouseButton(1);
-            Runtime.frame();
-        }
-
         private void goTo(UA ua, Location loc)
         {
             select(ua);
-            rightClick(loc);
+            click(loc.hex, 1);
             dismiss();
             endTurnsUntil(() => ua.location == loc);
         }
@@ -95,7 +81,8 @@ namespace Game.Tests
 
         private void begin(UA ua, Func<Challenge, bool> which)
         {
-            Array.Find(rows(ua), r => r.challenge != null && which(r.challenge)).button.onClick.Invoke();
+            select(ua);
+            challengeRow(which).button.onClick.Invoke();
             Assert.IsType<Task_PerformChallenge>(ua.task);
         }
 
@@ -106,11 +93,6 @@ namespace Game.Tests
         {
             begin(ua, which);
             endTurnsUntil(() => ua.task == null);
-        }
-
-        private static void click(Component popup, string name)
-        {
-            popup.transform.Find(name).GetComponent<Button>().onClick.Invoke();
         }
 
         /// <summary>
@@ -134,11 +116,8 @@ namespace Game.Tests
         private UA recruitCursed()
         {
             Location city = tut.city.location;
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[city.hex.x][city.hex.y].gameObject);
-            Input.pressMouseButton(0);
-            Runtime.frame();
-            world.ui.uiLeftPrimary.transform.Find("popAgentCreation").GetComponent<Button>().onClick.Invoke();
+            click(city.hex, 0);
+            click(world.ui.uiLeftPrimary, "popAgentCreation");
             UIE_AgentSelect row = Array.Find(world.ui.blocker.GetComponentsInChildren<UIE_AgentSelect>(), r => r.abstraction.code == UAE_Abstraction.CODE_CURSED);
             row.button.onClick.Invoke();
             Runtime.frame();
@@ -239,7 +218,7 @@ namespace Game.Tests
             dismiss();
             select(agent);
 
-            rightClick(map.locations[6]);
+            click(map.locations[6].hex, 1);
 
             Assert.Same(map.locations[0], agent.location);
             Assert.Null(agent.task);

@@ -29,27 +29,13 @@ namespace Game.Tests
 
         private void closeAll()
         {
-            while (world.ui.blocker != null)
-            {
-                world.ui.removeBlocker(world.ui.blocker);
-            }
-            Runtime.frame();
-        }
-
-        /// <summary>
-        /// Selects the location as the player's click on its hex does.
-        /// </summary>
-        private static void select(Location loc)
-        {
-            EventSystem.underPointer.Clear();
-            EventSystem.underPointer.Add(GraphicalMap.hexes[loc.hex.x][loc.hex.y].gameObject);
-            Input.pressMouseButton(0);
+            dismissAll(world.ui);
             Runtime.frame();
         }
 
         private void press(Transform parent, string name)
         {
-            parent.Find(name).GetComponent<Button>().onClick.Invoke();
+            click(parent, name);
             Runtime.frame();
         }
 
@@ -64,7 +50,7 @@ namespace Game.Tests
             Map map = newGame();
             Location loc = capital(map, p => p.relations.Count > 0);
             Person ruler = loc.person();
-            select(loc);
+            click(loc.hex, 0);
 
             press(world.ui.uiLeftPrimary.uiLocation.transform, "bFamily");
 
@@ -101,7 +87,7 @@ namespace Game.Tests
             Map map = newGame();
             Location loc = map.locations.Find(l => l.soc is Society && l.settlement is Set_City);
             Society soc = (Society)loc.soc;
-            select(loc);
+            click(loc.hex, 0);
 
             press(world.ui.uiLeftPrimary.uiLocation.internationalView.transform, "bInternationalView");
 
