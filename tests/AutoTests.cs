@@ -1,9 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using Assets.Code;
 using Assets.Code.Intents;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using Assets.Code;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Assets.Code;
 using UnityEngine;
 using Xunit;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Code;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Code;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
