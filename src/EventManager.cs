@@ -250,10 +250,11 @@ namespace Assets.Code
 
         /// <summary>
         /// After each step of a player's agent: every MOVE event whose condition holds there
-        /// fires with its probability.
+        /// fires with its probability, unless the game's Events option is off.
         /// </summary>
         public static void onEnthralledUnitMove(Map map, Unit unit)
         {
+            if (!map.opt_eventsMain) return;
             foreach (ActiveEvent e in events.Values)
             {
                 if (e.type == EventData.Type.MOVE)

@@ -82,14 +82,14 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// Numbers that do not read as numbers keep the value shown before.
+        /// Numbers that do not read as numbers keep the value shown before; a size not above 0 is the default size.
         /// </summary>
         public void startGame()
         {
             ui.world.audioStore.playClick();
             int n;
-            if (int.TryParse(width.text, out n)) options.sizeX = n;
-            if (int.TryParse(height.text, out n)) options.sizeY = n;
+            if (int.TryParse(width.text, out n)) options.sizeX = Math.Max(0, n);
+            if (int.TryParse(height.text, out n)) options.sizeY = Math.Max(0, n);
             if (int.TryParse(seed.text, out n)) options.seed = n;
             Destroy(gameObject);
             ui.uiMainMenu.newGame(god, options);

@@ -206,5 +206,26 @@ namespace Game.Tests
             task.turnTick(agent);
             Assert.Equal(EventData.Type.MIDCHALLENGE, EventManager.events[map.world.ui.blocker.GetComponent<PopupEvent>().data.id].type);
         }
+
+        [Fact]
+        public void moveEvent_popsOnAStepOntoTheEntrance_onlyWhenTheEventsOptionIsOn()
+        {
+            Map map = newGame();
+            Location entrance = map.locations.Find(l => l.settlement != null && l.settlement.subs.Count > 0 && l.settlement.subs[0] is Sub_Wonder_Doorway);
+            Location before = entrance.getNeighbours()[0];
+            UAE_Warlock agent = new UAE_Warlock(before, map.soc_dark);
+            before.units.Add(agent);
+            map.units.Add(agent);
+
+            map.opt_eventsMain = false;
+            map.moveTowards(agent, entrance);
+            Assert.Same(entrance, agent.location);
+            Assert.True(map.world.ui.blocker == null);
+
+            map.moveTowards(agent, before);
+            map.opt_eventsMain = true;
+            map.moveTowards(agent, entrance);
+            Assert.Equal("anw.moveEntranceEvent", map.world.ui.blocker.GetComponent<PopupEvent>().data.id);
+        }
     }
 }
