@@ -327,11 +327,29 @@ namespace Assets.Code
             world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
-        /// The seal popup once the god is awake: setTo then titles it "The God Awakens".
+        /// The seal popup once the god is awake: setTo then titles it "The God Awakens". Awoken
+        /// before any seal broke (the console's awaken), it shows the awakening alone, with nothing
+        /// a broken seal brings.
         /// </summary>
         public void popMsgGodAwakens()
         {
-            popMsgSeal();
+            if (world.map.overmind.sealsBroken > 0)
+            {
+                popMsgSeal();
+                return;
+            }
+            if (!world.displayMessages)
+            {
+                return;
+            }
+            PopupMsgSeal popup = sealView();
+            popup.title.text = "The God Awakens";
+            popup.text.text = world.map.overmind.god.getAwakenMessage();
+            popup.agentUnlock.SetActive(false);
+            popup.powerUnlockTitle.SetActive(false);
+            popup.power1.SetActive(false);
+            popup.power2.SetActive(false);
+            world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
         /// What the broken seal brings: more power, maybe an agent slot, the powers it unlocks.
@@ -342,9 +360,16 @@ namespace Assets.Code
             {
                 return;
             }
-            PopupMsgSeal popup = view<PopupMsgSeal>(world.ui.transform);
+            PopupMsgSeal popup = sealView();
             popup.title.text = "A Seal Breaks";
             popup.text.text = "Another of the seals holding your God back has broken.";
+            popup.setTo(world.map);
+            world.ui.addBlocker(popup.gameObject);
+        }
+        /// <summary>The seal popup's view, its rows in place and its dismiss wired.</summary>
+        private PopupMsgSeal sealView()
+        {
+            PopupMsgSeal popup = view<PopupMsgSeal>(world.ui.transform);
             popup.agentUnlock.AddComponent<Text>().text = "A new agent slot is open";
             popup.powerUnlockTitle.AddComponent<Text>().text = "New Powers";
             popup.power1Icon.transform.SetParent(popup.power1.transform);
@@ -354,9 +379,9 @@ namespace Assets.Code
             popup.power2Title.transform.SetParent(popup.power2.transform);
             popup.power2Desc.transform.SetParent(popup.power2.transform);
             popup.bDismiss.onClick.AddListener(popup.dismiss);
-            popup.setTo(world.map);
-            world.ui.addBlocker(popup.gameObject);
+            return popup;
         }
+
         /// <summary>
         /// A message about one or two things (units, locations, persons, nations): a button for each
         /// goes to it, and one stops messages of this type. The second argument is passed by the alert

@@ -82,6 +82,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void awakenBeforeAnySealBreaks_showsTheAwakening_andPutsTheGodOnTheMap()
+        {
+            Map map = newGame();
+            enter(world.ui.uiTopRight.cheatField, "awaken");
+
+            Assert.True(map.overmind.god.awake);
+            PopupMsgSeal popup = world.ui.blocker.GetComponent<PopupMsgSeal>();
+            Assert.Equal("The God Awakens", popup.title.text);
+            Assert.False(popup.agentUnlock.activeSelf);
+            Assert.Contains(map.units, u => u is UM_SheWhoWillFeast);
+        }
+
+        [Fact]
         public void automatic_togglesAutomaticPlay_andTheMessagesWithIt()
         {
             Map map = newGame();
