@@ -207,8 +207,9 @@ namespace Assets.Code
             tradeManager = new ManagerTrade(this);
             overmind.god.setup(this);
             overmind.addDefaultElements();
-            // A map built by the editor's commands starts as it was built, with no history run on it.
-            burnIn(blank ? 0 : param.mapGen_burnInSteps);
+            // A map built by hand (the tutorial's, or the editor's commands) starts as it was built,
+            // with no history run on it.
+            burnIn(tutorial ? 0 : param.mapGen_burnInSteps);
         }
 
         /// <summary>

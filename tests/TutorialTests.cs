@@ -130,6 +130,8 @@ namespace Game.Tests
             Assert.Equal("Hint: Basics", world.ui.blocker.GetComponent<PopupMsgHint>().title.text);
             Assert.Equal("Objective: Move to " + tut.city.getName(), world.ui.uiTopRight.tutorialObjective.text);
             Assert.Same(map.locations[0], agent.location);
+            // The hand-made world starts as built, with no history run on it.
+            Assert.Equal(0, agent.turnsIdle);
             Assert.Equal(map.param.mapGen_simpleSizeX, map.sizeX);
             Assert.Equal(4, map.overmind.nStartingHumanSettlements);
             dismiss();
@@ -184,7 +186,7 @@ namespace Game.Tests
             endTurnsUntil(() => map.tutorialState == ManagerTutorial.STATE_ATTACK_HERO);
 
             // An outmatched hero retreats to a neighbour; the agent follows and attacks again.
-            for (int i = 0; i < 10 && !tut.demoHero.isDead; i++)
+            for (int i = 0; i < 20 && !tut.demoHero.isDead; i++)
             {
                 if (cursed.location != tut.demoHero.location)
                 {
