@@ -210,6 +210,12 @@ namespace Assets.Code
             // A map built by hand (the tutorial's, or the editor's commands) starts as it was built,
             // with no history run on it.
             burnIn(tutorial ? 0 : param.mapGen_burnInSteps);
+            // The god's start (its tomb, which may take a settlement's place) comes after the
+            // last tick built the lists.
+            foreach (Location loc in locations)
+            {
+                loc.populateStandardChallenges();
+            }
         }
 
         /// <summary>

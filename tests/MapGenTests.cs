@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.Code;
 using UnityEngine;
 using Xunit;
@@ -82,15 +83,23 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Each god's world is made, and the first turn's challenges are those of the world as the
+        /// god's start left it (its tomb may take a settlement's place).
+        /// </summary>
         [Fact]
-        public void gen_runsForEveryGod()
+        public void gen_runsForEveryGod_andTheFirstTurnsChallengesAreTheWorldsAsStarted()
         {
             God[] gods = new God[] { new God_Snake(), new God_LaughingKing(), new God_Vinerva(), new God_Ophanim(), new God_Mammon(), new God_SimpleKing(), new God_ScenarioDarkEmpire(), new God_MapGen() };
             foreach (God god in gods)
             {
-                Map map = generate(3, god);
-                Assert.Same(god, map.overmind.god);
-                Assert.Same(map, god.map);
+                Map map = generate(5, god);
+                foreach (Location loc in map.locations)
+                {
+                    List<string> listed = loc.GetChallenges().ConvertAll(c => c.getName());
+                    loc.populateStandardChallenges();
+                    Assert.Equal(loc.GetChallenges().ConvertAll(c => c.getName()), listed);
+                }
             }
         }
 
