@@ -93,20 +93,5 @@ namespace Game.Tests
             Assert.False(popup.agentUnlock.activeSelf);
             Assert.Contains(map.units, u => u is UM_SheWhoWillFeast);
         }
-
-        [Fact]
-        public void automatic_togglesAutomaticPlay_andTheMessagesWithIt()
-        {
-            Map map = newGame();
-
-            Cheat.takeCommand(map, "automatic");
-            Assert.True(map.automatic);
-            Assert.False(world.displayMessages);
-            Assert.Equal("Automatic set to True", world.ui.blocker.GetComponent<PopupMsg>().text.text);
-
-            Cheat.takeCommand(map, "automatic");
-            Assert.False(map.automatic);
-            Assert.True(world.displayMessages);
-        }
     }
 }

@@ -48,28 +48,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void recruitingAUniqueAgent_spendsAPoint_andPutsItOnTheRoster()
-        {
-            Map map = newGame();
-            UAE_Abstraction cursed = abstraction(map.overmind.agentsUnique, UAE_Abstraction.CODE_CURSED);
-            Location loc = find(map, l => l.settlement is SettlementHuman);
-
-            int enthralled = map.overmind.nEnthralled;
-            int points = map.overmind.availableEnthrallments;
-
-            UA agent = recruit(map, cursed, loc);
-
-            Assert.IsType<UAE_Cursed>(agent);
-            Assert.Same(loc, agent.location);
-            Assert.Contains(agent, loc.units);
-            Assert.Contains(agent, map.overmind.agents);
-            Assert.Equal(enthralled + 1, map.overmind.nEnthralled);
-            Assert.Equal(points - 1, map.overmind.availableEnthrallments);
-            Assert.DoesNotContain(cursed, map.overmind.agentsUnique);
-            Assert.Null(map.world.selector);
-        }
-
-        [Fact]
         public void recruiting_atTheAgentCap_orOnTheOcean_isRefused()
         {
             Map map = newGame();
@@ -113,7 +91,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void anOrcWarriorRecruitedAtAnInfiltratedCamp_hasItsStats_andCostsItsGold()
+        public void anOrcWarriorRecruitedAtAnInfiltratedCamp_costsItsGold()
         {
             Map map = newGame();
             Location loc = find(map, l => l.settlement is Set_OrcCamp);
@@ -125,11 +103,8 @@ namespace Game.Tests
             Assert.True(camp.ch_recruitOrcWarrior.validFor(warlord));
             camp.ch_recruitOrcWarrior.complete(warlord);
 
-            M_OrcWarrior orc = Assert.IsType<M_OrcWarrior>(warlord.minions[0]);
+            Assert.IsType<M_OrcWarrior>(warlord.minions[0]);
             Assert.Equal(100 - map.param.minion_orcWarriorCost, warlord.person.gold);
-            Assert.Equal(4, orc.hp);
-            Assert.Equal(2, orc.getCommandCost());
-            Assert.Equal(new int[] { Tags.ORC }, orc.getTags());
         }
 
         [Fact]

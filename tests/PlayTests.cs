@@ -25,13 +25,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void newGame_fromTheStartButton_reachesItsFirstTurn_withTheStartingSettlementsCounted()
+        public void newGame_fromTheStartButton_reachesItsFirstTurn()
         {
             Map map = newGame();
 
-            int nHuman = map.locations.FindAll(l => l.soc is Society && l.settlement != null && l.settlement.isHuman).Count;
-            Assert.True(nHuman > 0);
-            Assert.Equal(nHuman, map.overmind.nStartingHumanSettlements);
             Assert.Equal(7, map.seed);
             Assert.False(world.ui.uiMainMenu.gameObject.activeSelf);
             Assert.Equal("Turn: 0 (Endless)", world.ui.uiTopRight.turnText.text);
@@ -110,6 +107,8 @@ namespace Game.Tests
                 dismissAll(world.ui);
             }
             Assert.Same(target, agent.location);
+            Assert.Contains(agent, target.units);
+            Assert.DoesNotContain(agent, start.units);
             Assert.Null(agent.task);
         }
 

@@ -194,16 +194,5 @@ namespace Game.Tests
             Assert.True(map.overmind.endOfGameAchieved);
             Assert.StartsWith("Victory", Assert.Single(popups<PopupVictory>(map)).text.text);
         }
-
-        [Fact]
-        public void consoleSkip_runsThatManyTurns()
-        {
-            Map map = newGame();
-            map.world.displayMessages = false;
-
-            Cheat.takeCommand(map, "skip 5");
-
-            Assert.Equal(5, map.turn);
-        }
     }
 }

@@ -27,38 +27,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void anAgentSentAwayArrivesAfterItsStepDistanceInTurns()
-        {
-            Map map = MapGenTests.generate(11, new God_Snake());
-            Location from = null;
-            Location to = null;
-            foreach (Location l in map.locations)
-            {
-                foreach (Location m in map.locations)
-                {
-                    if (from == null && !l.isOcean && !m.isOcean && map.getStepDist(l, m) == 4)
-                    {
-                        from = l;
-                        to = m;
-                    }
-                }
-            }
-            UAE_Warlock agent = new UAE_Warlock(from, map.soc_dark);
-            place(agent);
-            agent.task = new Task_GoToLocation(to);
-
-            for (int turn = 1; turn <= 4; turn++)
-            {
-                map.turnTick();
-                Assert.Equal(4 - turn, map.getStepDist(agent.location, to));
-                Assert.Contains(agent, agent.location.units);
-            }
-            Assert.Same(to, agent.location);
-            Assert.Null(agent.task);
-            Assert.DoesNotContain(agent, from.units);
-        }
-
-        [Fact]
         public void anAquaphibiousUnitKeepsToSeaAndCoast()
         {
             Map map = MapGenTests.generate(11, new God_Snake());

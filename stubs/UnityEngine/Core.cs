@@ -112,8 +112,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine(e); }
     }
 
@@ -212,11 +210,9 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public int samples;
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples };
+            return new AudioClip { name = name };
         }
     }
 

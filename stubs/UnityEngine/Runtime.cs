@@ -11,7 +11,6 @@ namespace UnityEngine
         /// <summary>The scene: every object without a parent, in creation order.</summary>
         public static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
-        public static int frameCount;
 
         /// <summary>Start for behaviours that have not started, then Update over every active, enabled behaviour;
         /// then OnGUI where an event is pending; then the frame's destroys take effect and one-frame input is cleared.</summary>
@@ -38,7 +37,6 @@ namespace UnityEngine
                 Event.current = null;
             }
             endFrame();
-            frameCount++;
         }
 
         internal static void endFrame()
