@@ -1310,16 +1310,7 @@ namespace Assets.Code
         /// </summary>
         public Location[] getPathTo(Location location, Location target, Unit unit, bool preferOwnGround = false)
         {
-            Location[] path = null;
-            if (preferOwnGround)
-            {
-                path = findPath(location, target, null, unit, unit.society);
-            }
-            if (path == null)
-            {
-                path = findPath(location, target, null, unit, null);
-            }
-            return path;
+            return findPathPreferring(location, target, null, unit, preferOwnGround);
         }
 
         /// <summary>
@@ -1327,14 +1318,19 @@ namespace Assets.Code
         /// </summary>
         public Location[] getPathTo(Location location, SocialGroup target, Unit unit, bool preferOwnGround)
         {
+            return findPathPreferring(location, null, target, unit, preferOwnGround);
+        }
+
+        private Location[] findPathPreferring(Location location, Location target, SocialGroup targetSoc, Unit unit, bool preferOwnGround)
+        {
             Location[] path = null;
             if (preferOwnGround)
             {
-                path = findPath(location, null, target, unit, unit.society);
+                path = findPath(location, target, targetSoc, unit, unit.society);
             }
             if (path == null)
             {
-                path = findPath(location, null, target, unit, null);
+                path = findPath(location, target, targetSoc, unit, null);
             }
             return path;
         }
