@@ -80,7 +80,7 @@ namespace Assets.Code {
                 reasons.Add(new ReasonMsg("Base reluctance", utility_soc_relationshipStatusNeutralityBias));
             }
             int[] positive = this.getTagsPositive();
-            int[] tags = this.target.getTags();
+            int[] tags = this.getTagsNegative();
             num += ruler.getTagUtility(positive, tags, reasons);
             int num2 = 0;
             foreach (Location location in this.map.locations) {
