@@ -56,6 +56,7 @@ namespace Assets.Code
             foreach(Property p in location.properties)
             {
                 if (p is Pr_LingeringResentment) {
+                    resentment += 1;
                 }
             }
 
