@@ -161,9 +161,9 @@ namespace Assets.Code
 
         public override void complete()
         {
-            // Pays from the location's current person. Nothing happens without one or when they
-            // hold under 10 gold.
-            if (location.person()==null) {
+            // Pays from the location's current person. Nothing happens without one, without a
+            // Chosen One, or when they hold under 10 gold.
+            if (location.person()==null || hero()==null) {
                 return;
             }
             if (location.person().gold < 10)
