@@ -185,6 +185,11 @@ namespace Assets.Code
                 return;
             }
 
+            if (hero().isDead || hero().unit == null)
+            {
+                return;
+            }
+
             // The payout is truncated to int. The ruler loses exactly what the hero gains, so no
             // gold is created or destroyed.
             int availableFunds = (int)(location.person().gold * map.param.act_fundHeroPercentage);
