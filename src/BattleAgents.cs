@@ -472,7 +472,7 @@ namespace Assets.Code {
 				}
 			}
 
-			if (b.minions [row] != null && (!b.minions [row].isDead)) {
+			if (b.minions [row] != null && (!b.minions [row].isDead) && b.minions [row].hp > 0) {
 				UA bx = b;
 				UA ax = a;
 				int B = bx.minions [row].getAttack ();
@@ -622,7 +622,7 @@ namespace Assets.Code {
 					break;
 				}
 			}
-			if (skirmish && round == 2){
+			if (skirmish && round == 2 && !att.isDead && !def.isDead){
 				skirmishEnd ();
 			}
 			else if (att.isDead) {
