@@ -289,20 +289,10 @@ namespace Assets.Code
                         if (Eleven.random.Next(hateCount) == 0)
                             hate = i;
                     }
-                    // The 30000 to 39999 range is read through map.persons[i - 10000], an index of
-                    // 20000 or more.
+                    // The 30000 to 39999 range holds grudges against houses, which have no unit
+                    // and never die, so they join the draw as they are.
                     if (i >= 30000 && i < 40000)
                     {
-                        if (map.persons[i - 10000].unit != null)
-                        {
-                            if (map.persons[i - 10000].unit is UAE || map.persons[i - 10000].unit.isCommandable())
-                                continue;
-                        }
-
-                        if (map.persons[i - 10000].isDead)
-                            continue;
-
-
                         hateCount++;
 
                         if (Eleven.random.Next(hateCount) == 0)
