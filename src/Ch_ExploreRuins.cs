@@ -314,6 +314,7 @@ namespace Assets.Code
                                     map.addUnifiedMessage(ua, null, "Death Exploring Ruins", ua.getName () + " been killed while exploring ruins at "  + location.getName (true)
                                         , UnifiedMessage.messageType.DEATH_EXPLORING_RUINS, false);
                                     ua.die( map, "Killed by dangers during challenge: " + getName(), null);
+                                    break;
                                     
                                 }
                             }
