@@ -32,8 +32,8 @@ namespace Assets.Code
 
         public override string getDesc()
         {
-            // The text shows the Nonhuman reduction parameters, while turnTick applies the
-            // ordinary per-turn ones multiplied by progress.
+            // The text shows the Nonhuman reduction parameters, which turnTick applies
+            // multiplied by progress.
             return "Reduces an agent's <b>menace</b> by " + map.param.ch_layLowMenaceReductionPerTurnNonhuman.ToString() + " and <b>profile</b> by " + (map.param.ch_layLowProfileReductionPerTurnNonhuman).ToString() + " per turn until minimum is reached (hover over stat in left-hand panel to see an agent's minimum). No effect on first turn.";
         }
 
@@ -139,8 +139,8 @@ namespace Assets.Code
                 // the turn that minimum is crossed.
                 bool incompleteProfile = (u.inner_profile > u.inner_profileMin);
                 bool incompleteMenace = (u.inner_menace > u.inner_menaceMin);
-                u.addProfile(-map.param.ch_layLowProfileReductionPerTurn * getProgressPerTurn(u));
-                u.addMenace(-map.param.ch_layLowMenaceReductionPerTurn * getProgressPerTurn(u));
+                u.addProfile(-map.param.ch_layLowProfileReductionPerTurnNonhuman * getProgressPerTurn(u));
+                u.addMenace(-map.param.ch_layLowMenaceReductionPerTurnNonhuman * getProgressPerTurn(u));
 
                 bool completeProfile = (u.inner_profile <= u.inner_profileMin);
                 bool completeMenace = (u.inner_menace <= u.inner_menaceMin);
