@@ -312,10 +312,10 @@ namespace Assets.Code
                 foreach(Hex h in hs)
                 {
                     double dist = Math.Sqrt((center.x - h.x) * (center.x - h.x) + (center.y - h.y) * (center.y - h.y));
-                    // The integer cast truncates charge/100. At charge 100 the radius test is dist
-                    // < 4 or dist < 5, depending on Next(2). Below 100 the cast gives 0, so only
-                    // the centre hex (dist 0) can be hit, and only when the random term is 1.
-                    if (dist < (int)(this.locus.charge/100) *4 + Eleven.random.Next(2))
+                    // The radius scales with charge/100. At charge 100 the radius test is dist
+                    // < 4 or dist < 5, depending on Next(2). Below 100 the radius shrinks in
+                    // proportion, for example dist < 3.6 or dist < 4.6 at charge 90.
+                    if (dist < (this.locus.charge/100) *4 + Eleven.random.Next(2))
                     {
                         // Damage falls off with distance: base, plus random
                         // 0..mg_volcanicBaseRand-1, minus dist times mg_volcanicBaseDist.
@@ -323,7 +323,7 @@ namespace Assets.Code
                         World.log("Volcanic effect applied " + h.x + ", " + h.y);
                         // Only the outer ring (dist of at least 3 at charge 100) can become
                         // mountain, each hex with a 2 in 3 chance.
-                        if(dist >= (int)(this.locus.charge / 100) * 3 && Eleven.random.Next(3) != 0)
+                        if(dist >= (this.locus.charge / 100) * 3 && Eleven.random.Next(3) != 0)
                         {
                             h.isMountain = true;
                         }
