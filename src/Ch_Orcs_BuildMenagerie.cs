@@ -30,10 +30,8 @@ namespace Assets.Code
 
         public override string getRestriction()
         {
-            // Unlike the other camp builds, this cost is always 2 times the parameter, whatever
-            // the neighbours are.
-            int count = 2;
-            return "Requires an infiltrated orc camp (non specialised). Requires " + (map.param.ch_orc_buildFortressCostPerNeighbour * count).ToString() + " <b>gold</b>. Requires you to be carrying a Manticore Trophy (obtained by killing a manticore)";
+            // The cost is 2 times the parameter, plus one more for each specialised neighbouring camp.
+            return "Requires an infiltrated orc camp (non specialised). Requires " + getCost().ToString() + " <b>gold</b>. Requires you to be carrying a Manticore Trophy (obtained by killing a manticore)";
         }
 
         public override string getCastFlavour()
@@ -78,11 +76,9 @@ namespace Assets.Code
             }
             else
             {
-                // The check uses the flat cost of 2 times the parameter, while complete charges
-                // extra for each specialised neighbour, so the final charge can be higher than the
-                // amount checked here.
-                int count = 2;
-                return ua.person.gold >= map.param.ch_orc_buildFortressCostPerNeighbour * count;
+                // The check uses the same cost that complete charges, including each specialised
+                // neighbour.
+                return ua.person.gold >= getCost();
             }
         }
 
@@ -148,11 +144,25 @@ namespace Assets.Code
             return 50;
         }
 
+        private int getCost()
+        {
+            int count = 2;
+            foreach (Location l in location.getNeighbours())
+            {
+                Set_OrcCamp cam = l.settlement as Set_OrcCamp;
+                if (cam != null && cam.specialism != 0)
+                {
+                    count++;
+                }
+            }
+            return map.param.ch_orc_buildFortressCostPerNeighbour * count;
+        }
+
 
         public override void complete(UA u)
         {
-            // After the neighbour count is applied, the charged cost may be higher than the one
-            // shown in the restriction text.
+            // After the neighbour count is applied, the charged cost matches the one shown in the
+            // restriction text.
             camp.specialism = 3;
             int count = 2;
             foreach (Location l in location.getNeighbours())
