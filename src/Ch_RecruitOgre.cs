@@ -192,11 +192,10 @@ namespace Assets.Code
                 if (!dismissals[k]) continue;
                 if (ua.minions[k] != null)
                 {
-                    removedSlotsSize += ua.minions[k].getCommandCost();
-                    // The running total and change accumulate, so each dismissed minion subtracts
-                    // the cumulative cost so far and gains adds the running change again; e.g.
-                    // costs 2 then 3 at 10 per point give changes -20 then -70, and gains -90.
-                    change -= COSTPERCOMMANDPOINT * removedSlotsSize;
+                    removedSlotsSize = ua.minions[k].getCommandCost();
+                    // Each dismissed minion's change is computed on its own cost alone; e.g.
+                    // costs 2 then 3 at 10 per point give changes -20 then -30, and gains -50.
+                    change = -COSTPERCOMMANDPOINT * removedSlotsSize;
                     change -= getPersonaUtilityTowardsMinion(ua, ua.minions[k]);
                     if(msgs != null)
                     {
@@ -206,10 +205,9 @@ namespace Assets.Code
                 }
             }
 
-            // The new minion's value is added on top of the running removal sum and change rather
-            // than computed on its own.
-            removedSlotsSize += exemplar.getCommandCost();
-            change += COSTPERCOMMANDPOINT * removedSlotsSize;
+            // The new minion's value is computed on its own.
+            removedSlotsSize = exemplar.getCommandCost();
+            change = COSTPERCOMMANDPOINT * removedSlotsSize;
             change += getPersonaUtilityTowardsMinion(ua, exemplar);
             if(msgs != null)
             {

@@ -170,20 +170,17 @@ namespace Assets.Code
                 if (decisionFirings[i] == false) continue;
                 if (ua.minions[i] != null)
                 {
-                    costSoFar += ua.minions[i].getCommandCost();
-                    // sub accumulates and costSoFar grows as the loop runs. Each reported
-                    // dismissal therefore includes the penalties of the earlier ones, and tot
-                    // counts them again.
-                    sub -= num * costSoFar;
+                    costSoFar = ua.minions[i].getCommandCost();
+                    // Each dismissal is scored on its own command cost alone.
+                    sub = -num * costSoFar;
                     sub -= getPersonaUtilityTowardsMinion(ua, ua.minions[i]);
                     if (msgs != null) msgs.Add(new ReasonMsg("Would have to dismiss " + ua.minions[i].getName(), sub));
                     tot += sub;
                 }
             }
-            costSoFar += exemplar.getCommandCost();
-            // The gain is added onto the running sub, so its reported value is net of the
-            // dismissal penalties.
-            sub += num * costSoFar;
+            costSoFar = exemplar.getCommandCost();
+            // The gain is scored on the recruit's own command cost.
+            sub = num * costSoFar;
             sub += getPersonaUtilityTowardsMinion(ua, exemplar);
             if (msgs != null) msgs.Add(new ReasonMsg("Would gain " + exemplar.getName(), sub));
             tot += sub;
