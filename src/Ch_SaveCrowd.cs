@@ -134,6 +134,8 @@ namespace Assets.Code
                     // from sources 3 and 2 gives 3 and 2. Truncation can leave totalApplied below
                     // saved.
                     int applied = (int)((saved * crowd.sourceAmounts[a]) / sourceTotal);
+                    if (crowd.hp == 1 && totalApplied == 0 && crowd.sourceAmounts[a] > 0)
+                        applied = 1;
                     totalApplied += applied;
                     // Only human settlements get population back. The share for any other source
                     // still counts toward totalApplied.
