@@ -167,7 +167,7 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// Requires faith at least equal to doubt (both 0 if absent) and a society neither
+        /// Requires some doubt and faith exceeding it (both 0 if absent) and a society neither
         /// Ophanim-controlled nor the dark empire.
         /// </summary>
         public override bool valid()
@@ -188,7 +188,7 @@ namespace Assets.Code
 				}
 			}
 
-			if(doubt > faith)
+			if(doubt <= 0 || doubt >= faith)
 			{
 				return false;
 			}
