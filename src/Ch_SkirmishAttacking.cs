@@ -69,9 +69,9 @@ namespace Assets.Code {
             // response damage.
             foreach (Minion m in ua.minions) if(m != null) expectedHitPoints += m.hp + m.getMaxDefence();
 
-            // Each point of expected surplus pool lowers the score by 5. For example, a pool of 25
-            // against 15 damage adds -50, while a pool below the damage adds a positive amount.
-            val = (expectedHitPoints - expectedDamage) * -5;
+            // Each point of expected surplus pool raises the score by 5. For example, a pool of 25
+            // against 15 damage adds 50, while a pool below the damage adds a negative amount.
+            val = (expectedHitPoints - expectedDamage) * 5;
             util += val; if (reasons != null) reasons.Add(new ReasonMsg("From estimated damage", val));
 
 
