@@ -64,9 +64,9 @@ namespace Assets.Code {
 
             foreach (Minion m in ua.minions) if(m != null) expectedHitPoints += m.hp + m.getMaxDefence();
 
-            // Each point of surplus pool over the estimated damage lowers utility by 5. A deficit
-            // raises it instead.
-            val = (expectedHitPoints - expectedDamage) * -5;
+            // Each point of surplus pool over the estimated damage raises utility by 5. A deficit
+            // lowers it instead.
+            val = (expectedHitPoints - expectedDamage) * 5;
             util += val; if (reasons != null) reasons.Add(new ReasonMsg("From estimated damage", val));
 
 
