@@ -824,7 +824,7 @@ namespace Assets.Code
             {
                 return "The Laughing King's Tome. It has been bound by a hero and its powers disabled. You must retrieve it by killing or robbing the hero and unbind it to reactivate its powers.";
             }
-            return "The Laughing King's Tome. If a human (hero or ruler) not under your command holds it in their possession they will lose a point of <b>sanity</b> every 2 turns. (Can be retrieved at the Elder Tomb if lost)";
+            return "The Laughing King's Tome. If a human (hero or ruler) not under your command holds it in their possession they will lose a point of <b>sanity</b> every turn. (Can be retrieved at the Elder Tomb if lost)";
         }
         public override UnityEngine.Sprite getIconFore()
         {
