@@ -64,7 +64,16 @@ public class M_EventCustom : Minion
 
 	override public Minion getClone()
 	{
-		return new M_Vermin(map);
+		M_EventCustom clone = new M_EventCustom(map);
+		clone.name = name;
+		clone.imageKey = imageKey;
+		clone.maxHP = maxHP;
+		clone.hp = maxHP;
+		clone.maxDef = maxDef;
+		clone.att = att;
+		clone.cost = cost;
+		clone.specialValue = specialValue;
+		return clone;
 	}
 }
 }
