@@ -230,11 +230,14 @@ namespace Assets.Code
 							World.log("Covered " + l.ToString() + " " + covered[l].getName(true));
 						}
 					}
-					// The endpoint is marked covered and the route stored even when drawTradeLink
-					// returned null; the failure is only logged.
+					// The endpoint is marked covered even when drawTradeLink returned null; the
+					// failure is logged and no route is stored for it.
 					covered.Add(remaining[bestRemaining]);
-					TradeRoute item = new TradeRoute(path);
-					this.routes.Add(item);
+					if (path != null)
+					{
+						TradeRoute item = new TradeRoute(path);
+						this.routes.Add(item);
+					}
 				}
 				remaining.RemoveAt(bestRemaining);
 			}
@@ -276,8 +279,11 @@ namespace Assets.Code
 							}
 						}
 						List<Location> link = this.map.drawTradeLink(location, this.map.locations[nearest]);
-						TradeRoute linkRoute = new TradeRoute(link);
-						this.routes.Add(linkRoute);
+						if (link != null)
+						{
+							TradeRoute linkRoute = new TradeRoute(link);
+							this.routes.Add(linkRoute);
+						}
 					}
 				}
 				connectedAfter = this.buildConnectedSet(covered[0].index);
