@@ -244,14 +244,14 @@ namespace Assets.Code
             double util = base.getUtility(ua, msgs);
             double factor = this.locus.charge / 100;
 
-            // Picks the channeller of an evil spell with the lowest tag utility for this caster.
+            // Picks the channeller of a good spell with the lowest tag utility for this caster.
             // That spell's channelling danger, scaled by the locus charge, is added.
             Unit e = null;
             double eVal = 0;
             foreach (Unit unit in map.units)
             {
                 if (unit.task is Task_PerformChallenge &&
-                    (unit.task as Task_PerformChallenge).challenge.isGoodTernary() == -1 &&
+                    (unit.task as Task_PerformChallenge).challenge.isGoodTernary() == 1 &&
                     (unit.task as Task_PerformChallenge).challenge.isChannelled())
                 {
                     double uVal = ua.person.getTagUtility(unit.getPositiveTags(), unit.getNegativeTags(), null);
