@@ -169,7 +169,7 @@ namespace Assets.Code
             double roomForImprovement = 0;
             double famine = 0;
             // Only human settlements of the caster's own society count. Both distance of
-            // habitability from 0.5 and famine level / 50 raise the score.
+            // habitability from 0.5 and famine level / 50 lower the score.
             foreach (Location l in this.getAffected())
             {
                 if (l.soc != ua.society) continue;
@@ -178,11 +178,11 @@ namespace Assets.Code
                 famine += l.getStandardPropertyLevel(Property.standardProperties.FAMINE) / 50;
             }
 
-            double add = roomForImprovement * factor * map.param.mg_bountifulHarvestUtility;
+            double add = -roomForImprovement * factor * map.param.mg_bountifulHarvestUtility;
             util += add;
             if (msgs != null) msgs.Add(new ReasonMsg("Potential Gain", add));
 
-            add = famine * factor * map.param.mg_bountifulHarvestUtility;
+            add = -famine * factor * map.param.mg_bountifulHarvestUtility;
             util += add;
             if (msgs != null) msgs.Add(new ReasonMsg("Famine", add));
             
