@@ -167,11 +167,9 @@ namespace Assets.Code
                 // they would count as dismissals.
                 if (ua.minions[i] == null) continue;
                 if (!dismissalPlan[i]) continue;
-                cost += ua.minions[i].getCommandCost();
-                // cost accumulates across dismissals, so each later dismissal is charged the
-                // running total, and diff itself also carries over into later entries and the
-                // recruit entry.
-                diff -= utilPerExtraMinion * cost;
+                cost = ua.minions[i].getCommandCost();
+                // Each dismissal is charged only its own command cost, and diff is scored per entry.
+                diff = -utilPerExtraMinion * cost;
                 //for dismissal, use an audience that will strongly take grief at our dismissing them
                 diff -= getPersonaUtilityTowardsMinion(ua, ua.minions[i]);
                 if (msgs != null)
@@ -181,10 +179,10 @@ namespace Assets.Code
             }
 
             //Now give the agent the recruit
-            cost += exemplar.getCommandCost();
-            // After dismissals cost includes the dismissed minions as well, e.g. dismissing a
-            // cost-2 minion for a cost-3 recruit adds utilPerExtraMinion * 5.
-            diff += utilPerExtraMinion * cost;
+            cost = exemplar.getCommandCost();
+            // The recruit is scored on its own command cost, e.g. a cost-3 recruit adds
+            // utilPerExtraMinion * 3.
+            diff = utilPerExtraMinion * cost;
             diff = diff + getPersonaUtilityTowardsMinion(ua, exemplar);
             if (msgs != null) msgs.Add(new ReasonMsg("Would gain " + exemplar.getName(), diff));
             toRet += diff;
