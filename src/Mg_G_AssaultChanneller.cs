@@ -81,6 +81,7 @@ namespace Assets.Code
                     target = uu;
                 }
             }
+            if (target == null) return;
             // Square-rooted so damage grows slowly: mastery 2, charge 50, lore 4 gives sqrt(400) =
             // 20 before the damage multiplier, rounded up.
             double magicPower = u.getGeomancyMastery() * locus.charge * u.getStatLore();
