@@ -35,11 +35,11 @@ namespace Assets.Code {
 
 			foreach (Pr_Opha_Doubt do1 in doubts) {
 
-				// The claimedBy check requires the challenge to be claimed already, so only doubt
-				// work someone has taken is joined.
+				// The claimedBy check requires the challenge to be unclaimed, so only doubt
+				// work nobody has taken is picked up.
 				foreach (Challenge c in do1.getChallenges() ) {
 					if ( c is Ch_RootOutDoubters || c is Ch_SectarianViolence ) {
-						if (c.claimedBy != null) {
+						if (c.claimedBy == null) {
 							ua.task = new Task_GoToPerformChallenge( c );
 							return;
 						}
