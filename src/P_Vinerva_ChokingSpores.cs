@@ -30,9 +30,8 @@ namespace Assets.Code
                 {
                     return false;
                 }
-                // The loop stops at the first gift property. A Pr_ChokingSporse that comes after
-                // it in the list is never seen, so an existing spore only blocks the cast if it is
-                // listed before the gift.
+                // The loop checks every property, so an existing spore blocks the cast wherever
+                // it is listed relative to the gift.
                 foreach (Property p in loc.properties)
                 {
                     if (p is PR_Vinerva_GiftAccepted)
@@ -43,7 +42,7 @@ namespace Assets.Code
                         {
                             foundGift = true;
                         }
-                        break;
+                        continue;
                     }
                     if (p is Pr_ChokingSporse)
                     {
