@@ -1023,7 +1023,7 @@ namespace Assets.Code
 
         public List<ThreatItem> processThreats()
         {
-            List<ThreatItem> threats = new List<ThreatItem>();
+            List<ThreatItem> threats = threatEvaluations;
             List<ThreatItem> itemsToBeRemoved = new List<ThreatItem>();
             HashSet<SocialGroup> socialGroupsFound = new HashSet<SocialGroup>();
 
