@@ -58,7 +58,7 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 			var unit = (Unit) a;
 			agentATitle.text = unit.getName();
 			agentAIcon.sprite = unit.getPortraitForeground();
-			agentAIconBack.sprite = unit.getPortraitForeground();
+			agentAIconBack.sprite = unit.getPortraitBackground();
 			// Strikethrough alpha follows the person's shadow, except for UAE and UAEN_DeepOne
 			// units, which keep the prefab's colour.
 			if(unit.person != null && !(unit is UAE) && !(unit is UAEN_DeepOne)) {
@@ -119,7 +119,7 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 			var unit = (Unit) b;
 			agentBTitle.text = unit.getName();
 			agentBIcon.sprite = unit.getPortraitForeground();
-			agentBIconBack.sprite = unit.getPortraitForeground();
+			agentBIconBack.sprite = unit.getPortraitBackground();
 			if(unit.person != null && !(unit is UAE) && !(unit is UAEN_DeepOne)) {
 				agentBStrikethrough.color = new Color(1f, 1f, 1f, (float)unit.person.shadow);
 			}
