@@ -99,7 +99,7 @@ namespace Assets.Code
         }
 
         /// <summary>
-        /// Accepts shadow above 0.99, but complete requires it to equal exactly 1.
+        /// Accepts shadow above 0.99, the same threshold complete uses.
         /// </summary>
         public override bool validFor(UA ua)
         {
@@ -125,7 +125,7 @@ namespace Assets.Code
             Society sociate;
             // If this check fails, no conversion happens, but the ruler message and the hint below
             // are still produced.
-            if (human != null && ua.location.settlement.shadow==1 && ua.location.soc as Society != null && ua.location.index == (sociate = (ua.location.soc as Society)).capital)
+            if (human != null && ua.location.settlement.shadow > 0.99 && ua.location.soc as Society != null && ua.location.index == (sociate = (ua.location.soc as Society)).capital)
             {
                 List<Location> toRebel = new List<Location>();
 
