@@ -88,12 +88,12 @@ namespace Assets.Code
             u.location.properties.Add(prop);
         }
         /// <summary>
-        /// Requires a human settlement with any plague level above 0.
+        /// Requires a human settlement with a plague level of at least 75.
         /// </summary>
         public override bool valid()
         {
             SettlementHuman sh = caster.location.settlement as SettlementHuman;
-            return sh != null && caster.location.getStandardPropertyLevel(Property.standardProperties.PLAGUE) > 0;
+            return sh != null && caster.location.getStandardPropertyLevel(Property.standardProperties.PLAGUE) >= 75;
         }
         public override int[] buildPositiveTags()
         {
