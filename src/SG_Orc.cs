@@ -334,6 +334,10 @@ namespace Assets.Code
                 }
                 actions.AddRange(attackActions);
             }
+            else
+            {
+                actions.Add(ma_muster);
+            }
             if (expandTarget!=-1)
             {
                 actions.Add(ma_expand);
