@@ -108,7 +108,7 @@ namespace Assets.Code {
             challenges.Add( ch_rest );
             challenges.Add( ch_layLow );
             challenges.Add( ch_raiding );
-            challenges.Add( ch_challengeTheHorde );
+            if( ch_challengeTheHorde != null ) { challenges.Add( ch_challengeTheHorde ); }
 
             if( ch_expand != null ) {
                 challenges.Add( ch_expand );
