@@ -71,8 +71,9 @@ namespace Assets.Code
                                         f.charge = 300.0;
                                     }
 
-                                    // Returning here skips the state flip, so after boosting an
-                                    // existing faith the next outcome is faith again.
+                                    // Returning here skips the faith creation below, so the state
+                                    // is flipped before returning.
+                                    state = !state;
                                     return;
                                 }
                             }
