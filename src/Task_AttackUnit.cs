@@ -80,12 +80,13 @@ namespace Assets.Code
                                 }
                                 else
                                 {
-                                    // This engages the hunted target, not the bodyguard u. The
-                                    // loop keeps going, so later guards may also be checked.
-                                    unit.engaging = target;
-                                    target.engagedBy = unit;
+                                    // This engages the bodyguard u, and the order ends here.
+                                    unit.engaging = u;
+                                    u.engagedBy = unit;
                                         unit.turnLastEngaged = unit.map.turn;
-                                    target.turnLastEngaged = unit.map.turn;
+                                    u.turnLastEngaged = unit.map.turn;
+                                    unit.task = null;
+                                    return;
                                 }
                             }
                             else
