@@ -463,6 +463,7 @@ namespace Assets.Code {
                     var ui = mwo.GetComponentInChildren<UIE_TradeRoute>();
                     ui.setTo(this.world, route);
                 }
+                updatedForTurn--;
             } else if (world.map.masker.mask == MapMaskManager.maskType.PREFERENCE) {
                 title.text = "Preference Finder";
                 desc.text = "Hover mouse over preference in list to highlight rulers and units who share that preference";
