@@ -558,7 +558,7 @@ namespace Assets.Code
 
                     // The is checks go in order, so a society that is also an
                     // SG_ActionTakingMonster would take the first branch. If soc is neither, the
-                    // underway slot keeps its earlier state.
+                    // underway slot is hidden.
                     if (GraphicalMap.selectedHex.location.soc is Society) {
 
                         Society s = (Society)GraphicalMap.selectedHex.location.soc;
@@ -635,6 +635,10 @@ namespace Assets.Code
                             go.GetComponent<UIE_ANPerception>().setTo(master.world, act);
                         }
 
+                    }
+                    else
+                    {
+                        nationalAction.gameObject.SetActive(false);
                     }
 
                 }
