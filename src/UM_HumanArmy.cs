@@ -49,7 +49,7 @@ namespace Assets.Code {
                 // below 100%.
                 if (s != null && !s.isOphanimControlled && !s.isDarkEmpire && (location.settlement==null || location.settlement.infiltration<1)) {
                     SettlementHuman h = location.settlement as SettlementHuman;
-                    if (h != null && !h.ophanimTakeOver && society.isDark()) {
+                    if (h != null && !h.ophanimTakeOver && !society.isDark()) {
                         List<UA> uas = new List<UA>();
                         foreach (Unit u in location.units) {
                             UA ua = u as UA;
