@@ -179,9 +179,9 @@ namespace Assets.Code
 
         public void mergeInto(UM_Refugees other)
         { 
-            // Math.Min(1, …) caps the divisor at 1, so with a positive total this adds the product
-            // of both weighted shadows.
-            other.shadow += (this.shadow * this.hp)*(other.shadow*other.hp)/(1.0*Math.Min(1, other.hp+this.hp));
+            // The merged shadow is the size-weighted average of both crowds; Math.Max(1, …) keeps
+            // the divisor at least 1.
+            other.shadow = ((this.shadow * this.hp)+(other.shadow*other.hp))/(1.0*Math.Max(1, other.hp+this.hp));
             other.maxHp += this.maxHp;
             other.hp += this.hp;
         }
