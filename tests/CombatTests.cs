@@ -154,5 +154,23 @@ namespace Game.Tests
             popup.bDismiss.onClick.Invoke();
             Assert.Null(world.ui.blocker);
         }
+
+        [Fact]
+        public void aMinionKilledInItsRow_doesNotStrikeBack()
+        {
+            Location city = map.locations.Find(l => l.settlement is SettlementHuman);
+            UAG_Warrior hero = new UAG_Warrior(city, (Society)city.soc);
+            BattleAgents battle = new BattleAgents(agent, hero);
+            agent.minions[0] = new M_Knight(map);
+            hero.minions[0] = new M_Knight(map);
+            hero.minions[0].hp = 1;
+            hero.minions[0].defence = 0;
+            int hp = agent.minions[0].hp;
+
+            battle.attackDownRow(0, agent, hero, null);
+
+            Assert.True(hero.minions[0].hp <= 0);
+            Assert.Equal(hp, agent.minions[0].hp);
+        }
     }
 }

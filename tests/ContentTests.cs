@@ -241,5 +241,53 @@ namespace Game.Tests
             Assert.True(far.transientTempDelta < 0);
             Assert.Equal(far.transientTempDelta, near.transientTempDelta);
         }
+
+        [Fact]
+        public void fundingAHeroWhoDiedMeanwhile_sendsNoGold()
+        {
+            Map map = newGame();
+            Location city = find(map, l => l.settlement is SettlementHuman && l.person() != null);
+            UAG_Warrior hero = new UAG_Warrior(city, (Society)city.soc);
+            Act_FundHero funding = new Act_FundHero(city, hero.person);
+            city.person().gold = 100;
+            hero.die(map, "Killed on the road", null);
+
+            funding.complete();
+
+            Assert.Equal(100, city.person().gold);
+        }
+
+        [Fact]
+        public void theConclave_forgivesARulersGrudgeAgainstAHouse()
+        {
+            Map map = newGame();
+            Location city = find(map, l => l.settlement is Set_City && l.person() != null);
+            UAG_Warrior hero = new UAG_Warrior(city, (Society)city.soc);
+            foreach (Person p in map.persons)
+            {
+                p.hates.Clear();
+                p.extremeHates.Clear();
+            }
+            int grudge = map.houses[map.houses.Count - 1].index + 30000;
+            city.person().hates.Add(grudge);
+
+            new Ch_CO_Conclave_Peace(city).complete(hero);
+
+            Assert.DoesNotContain(grudge, city.person().hates);
+        }
+
+        [Fact]
+        public void assaultingAChanneller_whenNoneIsLeft_doesNothing()
+        {
+            Map map = newGame();
+            Location city = find(map, l => l.settlement is SettlementHuman);
+            Pr_GeomanticLocus locus = new Pr_GeomanticLocus(city);
+            locus.charge = 100;
+            UAG_Warrior hero = new UAG_Warrior(city, (Society)city.soc);
+
+            new Mg_G_AssaultChanneller(city, locus).complete(hero);
+
+            Assert.Equal(100, locus.charge);
+        }
     }
 }

@@ -201,5 +201,28 @@ namespace Game.Tests
             Assert.Contains(threat, ruler.threatEvaluations);
             Assert.NotEqual(DipRel.dipState.alliance, nations[0].getRel(threat.group).state);
         }
+
+        [Fact]
+        public void aHordeWithoutAnArmy_mustersOne_andOnlyThenOffersAttacks()
+        {
+            List<Society> nations = new List<Society>();
+            Map map = newGame(nations);
+            SG_Orc orcs = (SG_Orc)map.socialGroups.Find(sg => sg is SG_Orc);
+            foreach (Location l in map.locations)
+            {
+                Set_OrcCamp camp = l.settlement as Set_OrcCamp;
+                if (camp != null && camp.army != null)
+                {
+                    camp.army.die(map, "Destroyed in battle", null);
+                    camp.army = null;
+                }
+            }
+
+            Assert.Contains(orcs.ma_muster, orcs.getActions());
+            orcs.ma_muster.complete();
+
+            Assert.Contains(map.units, u => u is UM_OrcArmy && u.society == orcs);
+            Assert.DoesNotContain(orcs.ma_muster, orcs.getActions());
+        }
     }
 }

@@ -142,5 +142,29 @@ namespace Game.Tests
             Assert.Equal(3, agent.profile);
             Assert.Contains(map.turnUnifiedMessages, m => m.msgType == UnifiedMessage.messageType.HIDING_COMPLETE);
         }
+
+        [Fact]
+        public void anIdleArmyAtHome_woundsAWellKnownAgentWorkingThere()
+        {
+            Map map = MapGenTests.generate(11, new God_Snake());
+            Society soc = nations(map)[0];
+            Location home = soc.getCapital();
+            home.settlement.shadow = 0;
+            home.settlement.infiltration = 0;
+            UM_HumanArmy army = new UM_HumanArmy(home, soc);
+            place(army);
+            UAE_Warlock agent = new UAE_Warlock(home, map.soc_dark);
+            place(agent);
+            agent.person.traits.Clear();
+            agent.inner_menace = map.param.ua_armyBlockMenace + 10;
+            agent.inner_profile = map.param.ua_armyBlockProfile + 10;
+            agent.task = new Task_PerformChallenge(home.GetChallenges()[0]);
+            int hp = agent.hp;
+
+            army.turnTickInner(map);
+
+            Assert.Equal(hp - 1, agent.hp);
+            Assert.Contains(map.turnUnifiedMessages, m => m.msgType == UnifiedMessage.messageType.ARMY_BLOCKS);
+        }
     }
 }
