@@ -67,14 +67,14 @@ namespace Assets.Code
         /// Centres the view on hex (x, y): the main camera moves over it at its own depth, when the
         /// scene has one, and the view counts as changed.
         /// </summary>
-        public static void panTo(int n, int n2)
+        public static void panTo(int x, int y)
         {
             lastMapChange++;
             if (Camera.main == null)
             {
                 return;
             }
-            Vector3 loc = place(n, n2);
+            Vector3 loc = place(x, y);
             Camera.main.transform.position = new Vector3(loc.x, loc.y, Camera.main.transform.position.z);
         }
         public static void panTo(Location loc)

@@ -458,10 +458,10 @@ namespace Assets.Code
         /// Sea, volcano where volcanic damage remains, highland under mountains and hills, otherwise
         /// by temperature band (cold below 0.3, hot above 0.75) and humidity.
         /// </summary>
-        public void assignTerrain(int n, int n2)
+        public void assignTerrain(int x, int y)
         {
-            Hex h = grid[n][n2];
-            if (!landmass[n][n2])
+            Hex h = grid[x][y];
+            if (!landmass[x][y])
             {
                 h.terrain = Hex.terrainType.SEA;
                 return;
@@ -477,7 +477,7 @@ namespace Assets.Code
                 return;
             }
             double t = h.getTemperature();
-            float w = humidityMap[n][n2];
+            float w = humidityMap[x][y];
             if (t < 0.15)
             {
                 h.terrain = Hex.terrainType.ARCTIC;
@@ -969,18 +969,18 @@ namespace Assets.Code
         /// The six hexes around (x, y) that lie on the map. Odd rows sit half a hex to the right of
         /// even ones.
         /// </summary>
-        public List<int[]> getNeighbours(int n, int n2)
+        public List<int[]> getNeighbours(int x, int y)
         {
             List<int[]> reply = new List<int[]>();
-            int shift = (n2 % 2 == 0) ? -1 : 0;
+            int shift = (y % 2 == 0) ? -1 : 0;
             int[][] candidates = new int[][]
             {
-                new int[] { n - 1, n2 },
-                new int[] { n + 1, n2 },
-                new int[] { n + shift, n2 - 1 },
-                new int[] { n + shift + 1, n2 - 1 },
-                new int[] { n + shift, n2 + 1 },
-                new int[] { n + shift + 1, n2 + 1 },
+                new int[] { x - 1, y },
+                new int[] { x + 1, y },
+                new int[] { x + shift, y - 1 },
+                new int[] { x + shift + 1, y - 1 },
+                new int[] { x + shift, y + 1 },
+                new int[] { x + shift + 1, y + 1 },
             };
             foreach (int[] c in candidates)
             {

@@ -63,21 +63,21 @@ namespace Assets.Code
                 }
                 string name = p[0].Trim();
                 string value = p[1].Trim();
-                bool flag;
+                bool on;
                 UIKeybinds.Action action;
                 KeyCode key;
                 if (Enum.TryParse(name, out action) && Enum.TryParse(value, out key))
                 {
                     UIKeybinds.mappings[action] = key;
                 }
-                else if (bool.TryParse(value, out flag))
+                else if (bool.TryParse(value, out on))
                 {
-                    if (name == "victory_snake") World.victory_snake = flag;
-                    if (name == "victory_iastur") World.victory_iastur = flag;
-                    if (name == "victory_vinerva") World.victory_vinerva = flag;
-                    if (name == "victory_ophanim") World.victory_ophanim = flag;
-                    if (name == "victory_mammon") World.victory_mammon = flag;
-                    if (name == "option_miniChallenges") World.self.option_miniChallenges = flag;
+                    if (name == "victory_snake") World.victory_snake = on;
+                    if (name == "victory_iastur") World.victory_iastur = on;
+                    if (name == "victory_vinerva") World.victory_vinerva = on;
+                    if (name == "victory_ophanim") World.victory_ophanim = on;
+                    if (name == "victory_mammon") World.victory_mammon = on;
+                    if (name == "option_miniChallenges") World.self.option_miniChallenges = on;
                 }
             }
         }

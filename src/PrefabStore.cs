@@ -20,14 +20,14 @@ namespace Assets.Code
         public World world;
         public GameObject templates;
 
-        public void popMsg(string opposition, bool flag = false, bool flag2 = false)
+        public void popMsg(string msg, bool flag = false, bool flag2 = false)
         {
             PopupMsg popup = view<PopupMsg>(world.ui.transform);
-            popup.text.text = opposition;
+            popup.text.text = msg;
             popup.bDismiss.onClick.AddListener(popup.dismiss);
             world.ui.addBlocker(popup.gameObject);
         }
-        public void popMsgHint(string text, string text2, bool flag)
+        public void popMsgHint(string text, string title, bool flag)
         {
             if (!world.displayMessages)
             {
@@ -35,7 +35,7 @@ namespace Assets.Code
             }
             PopupMsgHint popup = view<PopupMsgHint>(world.ui.transform);
             popup.text.text = text;
-            popup.title.text = text2;
+            popup.title.text = title;
             popup.bDismiss.onClick.AddListener(popup.dismiss);
             popup.bDismissAll.onClick.AddListener(popup.dismissDisableHints);
             world.ui.addBlocker(popup.gameObject);
@@ -69,10 +69,10 @@ namespace Assets.Code
         }
         public GameObject uieKeybinds;
         /// <summary>
-        /// The person's items and gold on the left, the other side's on the right. n caps what the person may
-        /// take, n2 what they may give; -1 is no limit.
+        /// The person's items and gold on the left, the other side's on the right. maxA caps what the person may
+        /// take, maxB what they may give; -1 is no limit.
         /// </summary>
-        public void popItemTrade(Person person, ItemTradeInterface person2, string text, int n = -1, int n2 = -1)
+        public void popItemTrade(Person person, ItemTradeInterface other, string text, int maxA = -1, int maxB = -1)
         {
             PopupItemTrading popup = view<PopupItemTrading>(world.ui.transform);
             string[] names = { "swapTop", "bTakeAll", "bRotateLeft", "bRotateLeftReverse", "bRotateRight", "bRotateRightReverse" };
@@ -89,7 +89,7 @@ namespace Assets.Code
             }
             popup.buttonName.text = "Done";
             labelled(popup.transform, popup, "dismiss", popup.buttonName);
-            popup.populate(world, person, person2, text, n, n2);
+            popup.populate(world, person, other, text, maxA, maxB);
             world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
@@ -119,14 +119,14 @@ namespace Assets.Code
         public GameObject uieHeroViewer;
         public GameObject textLineNarrow;
         /// <summary>
-        /// A list of choices for the receiver, titled text and asking text2; the caller opens it as a blocker.
+        /// A list of choices for the receiver, under the title and the body; the caller opens it as a blocker.
         /// What the flag asked for is not known (every caller passes false); it changes nothing here.
         /// </summary>
-        public MonoBehaviour getScrollSetText(List<string> choices, bool flag, SelectClickReceiver sel, string text, string text2)
+        public MonoBehaviour getScrollSetText(List<string> choices, bool flag, SelectClickReceiver sel, string title, string body)
         {
             PopupScrollSet popup = view<PopupScrollSet>(world.ui.transform);
-            popup.title.text = text;
-            popup.body.text = text2;
+            popup.title.text = title;
+            popup.body.text = body;
             popup.receiver = sel;
             popup.bDismiss.GetComponentInChildren<Text>().text = "Cancel";
             popup.bDismiss.onClick.AddListener(popup.dismiss);
@@ -215,7 +215,7 @@ namespace Assets.Code
         /// The unit's portrait beside what it completed; one button closes, the other goes to the unit.
         /// Shown only while messages are on (the console's automatic and silence turn them off).
         /// </summary>
-        public void popChallengeCompletion(Unit unit, Challenge challenge, int n, string savedMsg, string text)
+        public void popChallengeCompletion(Unit unit, Challenge challenge, int imgCode, string savedMsg, string flavour)
         {
             if (!world.displayMessages)
             {
@@ -224,7 +224,7 @@ namespace Assets.Code
             PopupChallengeComplete popup = view<PopupChallengeComplete>(world.ui.transform);
             button(popup.transform, "bGoTo", "Go To").onClick.AddListener(popup.dismissGoto);
             popup.bDismiss.onClick.AddListener(popup.dismiss);
-            popup.populate(unit, challenge, n, savedMsg, text);
+            popup.populate(unit, challenge, imgCode, savedMsg, flavour);
             world.ui.addBlocker(popup.gameObject);
         }
         /// <summary>
