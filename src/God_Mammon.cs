@@ -147,8 +147,8 @@ namespace Assets.Code
 			// This reads past the end of sealLevels if every seal is broken. The remaining amount
 			// can be negative when progress has overshot a threshold that turnTick has not yet
 			// resolved.
-			int num = getSealLevels()[map.overmind.sealsBroken] - map.overmind.sealProgress;
-			return "Amount to next Seal " + num;
+			int remaining = getSealLevels()[map.overmind.sealsBroken] - map.overmind.sealProgress;
+			return "Amount to next Seal " + remaining;
 		}
 
 		public void eat(int amount, int mode = 0)
@@ -161,48 +161,48 @@ namespace Assets.Code
 			// amount scaled above zero yields at least one point. With 7 eaten and a multiplier of
 			// 1.5, 10.5 becomes 11.
 			amount = (int)Math.Ceiling(amount * map.param.power_mountainCallProgress);
-			int[] array = getSealLevels();
+			int[] levels = getSealLevels();
 			// The threshold is read before progress is added, and sealsBroken indexes sealLevels
 			// directly. Once sealsBroken reaches the array length (7), this lookup would run past
 			// the end, so it relies on awake being set first.
-			int num = array[map.overmind.sealsBroken];
+			int threshold = levels[map.overmind.sealsBroken];
 			map.overmind.sealProgress += amount;
 			// Expansion grows with the amount eaten, but by the shrink-with-difficulty multiplier,
 			// so higher difficulty grants fewer expansion tiles per point eaten.
-			double num2 = amount * map.param.god_mammonTurnsOfExpansionPerAmountEaten * map.difficultyMult_shrinkWithDifficulty;
-			wealth.tilesOfExpansion += num2;
-			string str = "";
+			double expansion = amount * map.param.god_mammonTurnsOfExpansionPerAmountEaten * map.difficultyMult_shrinkWithDifficulty;
+			wealth.tilesOfExpansion += expansion;
+			string details = "";
 			// Healing only happens while the wealth is below full. It is capped at 100, and the
 			// message reports the uncapped heal.
 			if (wealth.charge < 100.0)
 			{
 				// Truncation toward zero means small amounts times a small per-eat heal can yield
 				// a heal of 0.
-				int num3 = (int)(amount * map.param.god_mammonMaxHealPerEat);
-				wealth.charge = Math.Min(100.0, num3 + wealth.charge);
+				int heal = (int)(amount * map.param.god_mammonMaxHealPerEat);
+				wealth.charge = Math.Min(100.0, heal + wealth.charge);
 				if (mode == 0)
 				{
-					str = str + "\n\nThe added bounty they carried has replenished The Mountain's Wealth by " + num3 + "% (max 100%). ";
+					details = details + "\n\nThe added bounty they carried has replenished The Mountain's Wealth by " + heal + "% (max 100%). ";
 				}
 				else if (mode == 1)
 				{
-					str = str + "\n\nThe souls lost to mortal sin have added to The Mountain's Wealth by " + num3 + "% (max 100%). ";
+					details = details + "\n\nThe souls lost to mortal sin have added to The Mountain's Wealth by " + heal + "% (max 100%). ";
 				}
 			}
 			// Only crowds (mode 0) raise menace and profile. Sin (mode 1) fills seals and wealth
 			// without exposing the mountain.
 			if (mode == 0)
 			{
-				int num4 = (int)(map.param.god_mammonMenaceGainPerCrowdPoint * amount * map.difficultyMult_growWithDifficulty);
-				int num5 = (int)(map.param.god_mammonProfileGainPerCrowdPoint * amount * map.difficultyMult_growWithDifficulty);
-				wealth.menace += num4;
-				wealth.profile += num5;
-				str = string.Concat(new object[]
+				int menaceGain = (int)(map.param.god_mammonMenaceGainPerCrowdPoint * amount * map.difficultyMult_growWithDifficulty);
+				int profileGain = (int)(map.param.god_mammonProfileGainPerCrowdPoint * amount * map.difficultyMult_growWithDifficulty);
+				wealth.menace += menaceGain;
+				wealth.profile += profileGain;
+				details = string.Concat(new object[]
 				{
-					str,
-					num4,
+					details,
+					menaceGain,
 					" <b>menace</b> and ",
-					num5,
+					profileGain,
 					" <b>profile</b> has been added to The Mountain (Now at ",
 					(int)wealth.menace,
 					" <b>menace</b> and ",
@@ -214,15 +214,15 @@ namespace Assets.Code
 			}
 			if (mode == 0)
 			{
-				map.addUnifiedMessage(mountain, null, "Crowd Eaten", "A crowd of people have reached the mountain and gone inside, to be devoured by Mammon. " + amount + " progress has been made towards breaking the seals, and satiating Mammon's Hunger.\n\nYou may use powers to expand Mammon's Influence along trade routes for up to " + (int)wealth.tilesOfExpansion + " more locations. " + str, UnifiedMessage.messageType.MAMMON_EATS);
+				map.addUnifiedMessage(mountain, null, "Crowd Eaten", "A crowd of people have reached the mountain and gone inside, to be devoured by Mammon. " + amount + " progress has been made towards breaking the seals, and satiating Mammon's Hunger.\n\nYou may use powers to expand Mammon's Influence along trade routes for up to " + (int)wealth.tilesOfExpansion + " more locations. " + details, UnifiedMessage.messageType.MAMMON_EATS);
 			}
 			else if (mode == 1)
 			{
-				map.addUnifiedMessage(mountain, null, "Sin Eaten", "A society has lost its humanity, descending into carnage and bloodshed over the lust for gold and material wealth. " + amount + " progress has been made towards breaking the seals, and satiating Mammon's Hunger.\n\nYou may use powers to expand Mammon's Influence along trade routes for up to " + (int)wealth.tilesOfExpansion + " more locations. " + str, UnifiedMessage.messageType.MAMMON_EATS);
+				map.addUnifiedMessage(mountain, null, "Sin Eaten", "A society has lost its humanity, descending into carnage and bloodshed over the lust for gold and material wealth. " + amount + " progress has been made towards breaking the seals, and satiating Mammon's Hunger.\n\nYou may use powers to expand Mammon's Influence along trade routes for up to " + (int)wealth.tilesOfExpansion + " more locations. " + details, UnifiedMessage.messageType.MAMMON_EATS);
 			}
 			// At most one seal breaks per call, even if the progress would cover several
 			// thresholds. Any surplus stays in sealProgress and is checked again on the next tick.
-			if (map.overmind.sealProgress >= num)
+			if (map.overmind.sealProgress >= threshold)
 			{
 				map.overmind.sealsBroken++;
 				breakSeal(map.overmind.sealsBroken);
@@ -252,7 +252,7 @@ namespace Assets.Code
 					route.placeMammon();
 					foreach (Location location in route.path)
 					{
-						bool flag = false;
+						bool hasInfluence = false;
 						// A location keeps a single influence property, which is recharged in
 						// place rather than duplicated.
 						foreach (Property property in location.properties)
@@ -260,116 +260,116 @@ namespace Assets.Code
 							if (property is Pr_MammonsInfluence)
 							{
 								property.charge = 100.0;
-								flag = true;
+								hasInfluence = true;
 								break;
 							}
 						}
-						if (!flag)
+						if (!hasInfluence)
 						{
-							Pr_MammonsInfluence pr_MammonsInfluence = new Pr_MammonsInfluence(location, route);
-							pr_MammonsInfluence.charge = 100.0;
-							location.properties.Add(pr_MammonsInfluence);
+							Pr_MammonsInfluence influence = new Pr_MammonsInfluence(location, route);
+							influence.charge = 100.0;
+							location.properties.Add(influence);
 						}
 					}
 				}
 			}
 			// A human settlement counts if it, or any neighbour, carries influence. Its
 			// contribution is population times prosperity.
-			double num = 0.0;
-			foreach (Location location2 in map.locations)
+			double influencedWealth = 0.0;
+			foreach (Location location in map.locations)
 			{
-				if (location2.settlement is SettlementHuman)
+				if (location.settlement is SettlementHuman)
 				{
-					bool flag2 = false;
-					foreach (Property property2 in location2.properties)
+					bool influenced = false;
+					foreach (Property property in location.properties)
 					{
-						if (property2 is Pr_MammonsInfluence)
+						if (property is Pr_MammonsInfluence)
 						{
-							flag2 = true;
+							influenced = true;
 							break;
 						}
 					}
-					if (!flag2)
+					if (!influenced)
 					{
-						foreach (Location location3 in location2.getNeighbours())
+						foreach (Location neighbour in location.getNeighbours())
 						{
-							if (flag2)
+							if (influenced)
 							{
 								break;
 							}
-							foreach (Property property3 in location3.properties)
+							foreach (Property property in neighbour.properties)
 							{
-								if (property3 is Pr_MammonsInfluence)
+								if (property is Pr_MammonsInfluence)
 								{
-									flag2 = true;
+									influenced = true;
 									break;
 								}
 							}
 						}
 					}
 					SettlementHuman settlementHuman;
-					if (flag2 && ((settlementHuman = (location2.settlement as SettlementHuman)) != null))
+					if (influenced && ((settlementHuman = (location.settlement as SettlementHuman)) != null))
 					{
-						num += settlementHuman.population * settlementHuman.prosperity;
+						influencedWealth += settlementHuman.population * settlementHuman.prosperity;
 					}
 				}
 			}
 			// Adding 1 before the square root keeps the result at least 1 when nothing is
 			// influenced. The root dampens growth: wealth 99 gives 10, and wealth 399 gives 20.
 			// The result is then scaled and floored at 1.
-			num += 1.0;
-			num = Math.Sqrt(num);
-			maxPower = (int)Math.Max(1.0, num * map.param.god_mammonMaxPowerPerProsperity);
+			influencedWealth += 1.0;
+			influencedWealth = Math.Sqrt(influencedWealth);
+			maxPower = (int)Math.Max(1.0, influencedWealth * map.param.god_mammonMaxPowerPerProsperity);
 			if (allIsMineTriggered)
 			{
-				int num2 = 0;
+				int eaten = 0;
 				// The set keeps each settlement from being rolled more than once per turn, even
 				// when several influenced locations or links reach it.
-				HashSet<int> hashSet = new HashSet<int>();
-				foreach (Location location4 in map.locations)
+				HashSet<int> reachable = new HashSet<int>();
+				foreach (Location location in map.locations)
 				{
-					bool flag3 = false;
-					foreach (Property property4 in location4.properties)
+					bool influenced = false;
+					foreach (Property property in location.properties)
 					{
-						if (property4 is Pr_MammonsInfluence)
+						if (property is Pr_MammonsInfluence)
 						{
-							flag3 = true;
+							influenced = true;
 							break;
 						}
 					}
-					if (flag3)
+					if (influenced)
 					{
-						if (location4.settlement is SettlementHuman)
+						if (location.settlement is SettlementHuman)
 						{
-							hashSet.Add(location4.index);
+							reachable.Add(location.index);
 						}
-						foreach (Link link in location4.links)
+						foreach (Link link in location.links)
 						{
-							Location location5 = link.other(location4);
-							if (location5.settlement is SettlementHuman)
+							Location neighbour = link.other(location);
+							if (neighbour.settlement is SettlementHuman)
 							{
-								hashSet.Add(location5.index);
+								reachable.Add(neighbour.index);
 							}
 						}
 					}
 				}
-				foreach (int index in hashSet)
+				foreach (int index in reachable)
 				{
-					Location location5 = map.locations[index];
-					SettlementHuman settlementHuman2 = location5.settlement as SettlementHuman;
+					Location location = map.locations[index];
+					SettlementHuman settlementHuman = location.settlement as SettlementHuman;
 					// Each reachable settlement loses at most one population per turn, with the
 					// given probability.
-					if (settlementHuman2 != null && Eleven.random.NextDouble() < map.param.god_mammonPopEatDuringAllIsMine)
+					if (settlementHuman != null && Eleven.random.NextDouble() < map.param.god_mammonPopEatDuringAllIsMine)
 					{
-						settlementHuman2.population--;
-						num2++;
+						settlementHuman.population--;
+						eaten++;
 						accumulatedSealBreakage += map.param.god_mammonSealBreakagePerPopEatenDuringAllIsMine;
 						// Settlements that hit zero population fall into ruin. The population is
 						// decremented before this check, so the check assumes the population
 						// started above zero.
-						if (settlementHuman2.population == 0)
+						if (settlementHuman.population == 0)
 						{
-							settlementHuman2.fallIntoRuin("Population entirely devoured by Mammon");
+							settlementHuman.fallIntoRuin("Population entirely devoured by Mammon");
 						}
 					}
 				}
@@ -384,9 +384,9 @@ namespace Assets.Code
 			{
 				return;
 			}
-			int[] array = getSealLevels();
-			int num3 = array[map.overmind.sealsBroken];
-			if (map.overmind.sealProgress >= num3)
+			int[] levels = getSealLevels();
+			int threshold = levels[map.overmind.sealsBroken];
+			if (map.overmind.sealProgress >= threshold)
 			{
 				map.overmind.sealsBroken++;
 				breakSeal(map.overmind.sealsBroken);
@@ -397,7 +397,7 @@ namespace Assets.Code
 
 		public override List<Power> getPowers()
 		{
-			List<Power> list = new List<Power>();
+			List<Power> available = new List<Power>();
 			for (int i = 0; i < powers.Count; i++)
 			{
 				// Powers unlock by seals broken, not by power level. Entries with a requirement of
@@ -405,10 +405,10 @@ namespace Assets.Code
 				// aligned index by index, as built in setup.
 				if (powerLevelReqs[i] <= map.overmind.sealsBroken)
 				{
-					list.Add(powers[i]);
+					available.Add(powers[i]);
 				}
 			}
-			return list;
+			return available;
 		}
 
 		public override double getWorldPanicOnAwake() => 0.75;
@@ -427,156 +427,156 @@ namespace Assets.Code
 		/// </summary>
 		public override void onStart(Map map)
 		{
-			Location location = null;
-			double num = 0.0;
+			Location best = null;
+			double bestScore = 0.0;
 			// A candidate is an empty, unowned land tile next to a human settlement. It is scored
 			// by the largest neighbouring settlement's population, divided by the shortest trade
 			// route from that society's capital, and multiplied by the number of locations the
 			// society held last turn.
-			foreach (Location location2 in map.locations)
+			foreach (Location candidate in map.locations)
 			{
-				SettlementHuman settlementHuman = null;
-				Society capital = null;
-				foreach (Location location3 in location2.getNeighbours())
+				SettlementHuman largest = null;
+				Society society = null;
+				foreach (Location neighbour in candidate.getNeighbours())
 				{
-					SettlementHuman settlementHuman2;
+					SettlementHuman neighbourSettlement;
 					Society soc;
-					if ((settlementHuman2 = (location3.settlement as SettlementHuman)) != null && (soc = (location3.soc as Society)) != null && (settlementHuman == null || settlementHuman.population < settlementHuman2.population))
+					if ((neighbourSettlement = (neighbour.settlement as SettlementHuman)) != null && (soc = (neighbour.soc as Society)) != null && (largest == null || largest.population < neighbourSettlement.population))
 					{
-						settlementHuman = settlementHuman2;
-						capital = soc;
+						largest = neighbourSettlement;
+						society = soc;
 					}
 				}
-				if (settlementHuman != null && !location2.isOcean && location2.soc == null && location2.settlement == null)
+				if (largest != null && !candidate.isOcean && candidate.soc == null && candidate.settlement == null)
 				{
-					double num2 = settlementHuman.population;
-					int num3 = 0;
+					double score = largest.population;
+					int shortestRoute = 0;
 					foreach (TradeRoute tradeRoute in map.tradeManager.routes)
 					{
-						if (tradeRoute.start() == capital.getCapital() || tradeRoute.end() == capital.getCapital())
+						if (tradeRoute.start() == society.getCapital() || tradeRoute.end() == society.getCapital())
 						{
-							if (num3 == 0 || tradeRoute.path.Count < num3)
+							if (shortestRoute == 0 || tradeRoute.path.Count < shortestRoute)
 							{
-								num3 = tradeRoute.path.Count;
+								shortestRoute = tradeRoute.path.Count;
 							}
 						}
 					}
 					// Societies whose capital has no trade route are skipped entirely, so the lair
 					// is never scored next to an isolated nation.
-					if (num3 > 0)
+					if (shortestRoute > 0)
 					{
-						num2 /= num3;
-						num2 *= capital.lastTurnLocs.Count;
-						if (num2 > num)
+						score /= shortestRoute;
+						score *= society.lastTurnLocs.Count;
+						if (score > bestScore)
 						{
-							num = num2;
-							location = location2;
+							bestScore = score;
+							best = candidate;
 						}
 					}
 				}
 			}
-			Location location4 = null;
+			Location site = null;
 			// The fallbacks relax the conditions step by step: first empty unowned land, then land
 			// not held by a society, then any land next to a society settlement, and finally the
 			// first location.
-			if (location == null)
+			if (best == null)
 			{
-				int num4 = 0;
-				int num6 = 0;
-				Location location6 = null;
-				int num7 = 0;
-				Location location8 = null;
-				foreach (Location location9 in map.locations)
+				int emptyCount = 0;
+				int unownedCount = 0;
+				Location unownedPick = null;
+				int landCount = 0;
+				Location landPick = null;
+				foreach (Location location in map.locations)
 				{
-					bool flag = false;
-					foreach (Location location10 in location9.getNeighbours())
+					bool nearSociety = false;
+					foreach (Location neighbour in location.getNeighbours())
 					{
-						if (location10.settlement is SettlementHuman && location10.soc is Society)
+						if (neighbour.settlement is SettlementHuman && neighbour.soc is Society)
 						{
-							flag = true;
+							nearSociety = true;
 							break;
 						}
 					}
-					if (flag && !location9.isOcean && location9.soc == null && !location9.isForSocieties && location9.settlement == null)
+					if (nearSociety && !location.isOcean && location.soc == null && !location.isForSocieties && location.settlement == null)
 					{
-						num4++;
+						emptyCount++;
 						// Reservoir sampling: the n-th match replaces the pick with probability
 						// 1/n, which gives a uniform choice in a single pass.
-						if (Eleven.random.Next(num4) == 0)
+						if (Eleven.random.Next(emptyCount) == 0)
 						{
-							location4 = location9;
+							site = location;
 						}
 					}
-					if (flag && !location9.isOcean && !(location9.soc is Society))
+					if (nearSociety && !location.isOcean && !(location.soc is Society))
 					{
-						num6++;
-						if (Eleven.random.Next(num6) == 0)
+						unownedCount++;
+						if (Eleven.random.Next(unownedCount) == 0)
 						{
-							location6 = location9;
+							unownedPick = location;
 						}
 					}
-					if (flag && !location9.isOcean)
+					if (nearSociety && !location.isOcean)
 					{
-						num7++;
-						if (Eleven.random.Next(num7) == 0)
+						landCount++;
+						if (Eleven.random.Next(landCount) == 0)
 						{
-							location8 = location9;
+							landPick = location;
 						}
 					}
 				}
-				if (location4 == null)
+				if (site == null)
 				{
-					location4 = location6;
+					site = unownedPick;
 				}
-				if (location4 == null)
+				if (site == null)
 				{
-					location4 = location8;
+					site = landPick;
 				}
-				if (location4 == null)
+				if (site == null)
 				{
-					location4 = map.locations[0];
+					site = map.locations[0];
 				}
 			}
 			else
 			{
-				location4 = location;
+				site = best;
 			}
-			mountain = location4;
-			location4.settlement = new Set_TombOfGods(location4);
-			location4.hex.isMountain = true;
-			map.assignTerrain(location4.hex.x, location4.hex.y);
-			UAE_Supplicant uae_Supplicant = new UAE_Supplicant(location4, this.map.soc_dark);
-			uae_Supplicant.location.units.Add(uae_Supplicant);
-			map.units.Add(uae_Supplicant);
-			GraphicalMap.panTo(location4.hex.x, location4.hex.y);
+			mountain = site;
+			site.settlement = new Set_TombOfGods(site);
+			site.hex.isMountain = true;
+			map.assignTerrain(site.hex.x, site.hex.y);
+			UAE_Supplicant supplicant = new UAE_Supplicant(site, this.map.soc_dark);
+			supplicant.location.units.Add(supplicant);
+			map.units.Add(supplicant);
+			GraphicalMap.panTo(site.hex.x, site.hex.y);
 			wealth = new Pr_MountainsWealth(mountain, this);
 			mountain.properties.Add(wealth);
 			// The trade network is rechecked after the tomb settlement is placed, so that routes
 			// can end at the mountain before influence is seeded.
 			map.tradeManager.checkTradeNetwork();
-			foreach (TradeRoute tradeRoute2 in map.tradeManager.routes)
+			foreach (TradeRoute route in map.tradeManager.routes)
 			{
-				if (tradeRoute2.start() == mountain || tradeRoute2.end() == mountain)
+				if (route.start() == mountain || route.end() == mountain)
 				{
-					tradeRoute2.mammon = true;
-					tradeRoute2.placeMammon();
-					foreach (Location location11 in tradeRoute2.path)
+					route.mammon = true;
+					route.placeMammon();
+					foreach (Location location in route.path)
 					{
-						bool flag2 = false;
-						foreach (Property property in location11.properties)
+						bool hasInfluence = false;
+						foreach (Property property in location.properties)
 						{
 							if (property is Pr_MammonsInfluence)
 							{
 								property.charge = 100.0;
-								flag2 = true;
+								hasInfluence = true;
 								break;
 							}
 						}
-						if (!flag2)
+						if (!hasInfluence)
 						{
-							Pr_MammonsInfluence pr_MammonsInfluence = new Pr_MammonsInfluence(location11, tradeRoute2);
-							pr_MammonsInfluence.charge = 100.0;
-							location11.properties.Add(pr_MammonsInfluence);
+							Pr_MammonsInfluence influence = new Pr_MammonsInfluence(location, route);
+							influence.charge = 100.0;
+							location.properties.Add(influence);
 						}
 					}
 				}
