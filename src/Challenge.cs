@@ -106,37 +106,37 @@ namespace Assets.Code
         /// </summary>
         public double getProgressPerTurn(UA unit, List<ReasonMsg> msgs = null)
         {
-            double num = 0.0;
+            double bonus = 0.0;
             if (getChallengeType() != challengeStat.OTHER)
             {
                 foreach (var trait in unit.person.traits)
                 {
                     if (!(trait is T_ChallengeBooster))
                         continue;
-                    var tChallengeBooster = (T_ChallengeBooster) trait;
+                    var booster = (T_ChallengeBooster) trait;
                     foreach (int positiveTag in getPositiveTags())
                     {
-                        if (positiveTag != tChallengeBooster.target)
+                        if (positiveTag != booster.target)
                             continue;
-                        num += tChallengeBooster.level * map.param.trait_challengeBooster;
+                        bonus += booster.level * map.param.trait_challengeBooster;
                         if (msgs != null)
                             msgs.Add(new ReasonMsg("Trait: " + trait.getName(),
-                                tChallengeBooster.level * map.param.trait_challengeBooster));
+                                booster.level * map.param.trait_challengeBooster));
                     }
 
                     foreach (int negativeTag in getNegativeTags())
                     {
-                        if (negativeTag != tChallengeBooster.target)
+                        if (negativeTag != booster.target)
                             continue;
-                        num += tChallengeBooster.level * map.param.trait_challengeBooster;
+                        bonus += booster.level * map.param.trait_challengeBooster;
                         if (msgs != null)
                             msgs.Add(new ReasonMsg("Trait: " + trait.getName(),
-                                tChallengeBooster.level * map.param.trait_challengeBooster));
+                                booster.level * map.param.trait_challengeBooster));
                     }
                 }
             }
 
-            return num + getProgressPerTurnInner(unit, msgs);
+            return bonus + getProgressPerTurnInner(unit, msgs);
         }
 
         public virtual double getChannellingDanger()
@@ -164,12 +164,12 @@ namespace Assets.Code
                 if (minion != null)
                     minion.defence = minion.getMaxDefence();
 
-            int num1 = 0;
-            int num2 = 0;
-            int num3 = 0;
+            int minionDamage = 0;
+            int agentDamage = 0;
+            int minionsKilled = 0;
             // Whether danger was added is fixed before the loop, since the loop can lower
             // addedDanger.
-            bool flag = addedDanger > 0;
+            bool dangerAdded = addedDanger > 0;
 
             ua.defence = ua.getMaxDefence();
 
@@ -181,28 +181,28 @@ namespace Assets.Code
                 {
                     if (addedDanger > 0 && Eleven.random.Next(2) == 0)
                         --addedDanger;
-                    int num4 = 0;
-                    // Reservoir choice: each living minion replaces the pick with chance 1/num5,
-                    // which makes the agent and every living minion equally likely; num4 of 0
+                    int hitSlot = 0;
+                    // Reservoir choice: each living minion replaces the pick with chance 1/candidates,
+                    // which makes the agent and every living minion equally likely; hitSlot of 0
                     // means the agent is hit.
-                    int num5 = 1;
+                    int candidates = 1;
                     for (int minionNo = 0; minionNo < ua.minions.Length; ++minionNo)
                         if (ua.minions[minionNo] != null)
                         {
-                            ++num5;
-                            if (Eleven.random.Next(num5) == 0)
-                                num4 = minionNo + 1;
+                            ++candidates;
+                            if (Eleven.random.Next(candidates) == 0)
+                                hitSlot = minionNo + 1;
                         }
 
-                    if (num4 != 0)
+                    if (hitSlot != 0)
                     {
-                        ++num1;
-                        --ua.minions[num4 - 1].hp;
-                        if (ua.minions[num4 - 1].hp <= 0)
+                        ++minionDamage;
+                        --ua.minions[hitSlot - 1].hp;
+                        if (ua.minions[hitSlot - 1].hp <= 0)
                         {
-                            ua.minions[num4 - 1].die("Killed by the danger of challenge: " + getName());
-                            ua.minions[num4 - 1] = null;
-                            ++num3;
+                            ua.minions[hitSlot - 1].die("Killed by the danger of challenge: " + getName());
+                            ua.minions[hitSlot - 1] = null;
+                            ++minionsKilled;
                         }
                     }
                     else
@@ -214,10 +214,10 @@ namespace Assets.Code
 
                         // With no added danger the agent never drops below 1 hp, so ordinary
                         // danger cannot kill.
-                        if (!flag && ua.hp == 1)
+                        if (!dangerAdded && ua.hp == 1)
                             continue;
 
-                        ++num2;
+                        ++agentDamage;
                         --ua.hp;
                         if (ua.hp <= 0)
                         {
@@ -231,16 +231,16 @@ namespace Assets.Code
                 }
             }
 
-            if (num2 > 0)
+            if (agentDamage > 0)
                 map.addMessage(
-                    ua.getName() + " encounters Danger (-" + num2 + "HP)", 0.5, true, ua.location.hex);
+                    ua.getName() + " encounters Danger (-" + agentDamage + "HP)", 0.5, true, ua.location.hex);
 
-            if (flag && num2 + num1 > 0)
+            if (dangerAdded && agentDamage + minionDamage > 0)
                 map.addUnifiedMessage(ua, null, "Hero encounters added danger",
                     ua.getName() + " has encountered additional dangers while performing quest " + getName() +
-                    " caused by your actions, and has taken " + (num2 + num1) + " damage." +
-                    " (" + num1 +
-                    " damage was dealt to minions, " + num2 + " damage was dealt to " + ua.getName() + ". " + num3 +
+                    " caused by your actions, and has taken " + (agentDamage + minionDamage) + " damage." +
+                    " (" + minionDamage +
+                    " damage was dealt to minions, " + agentDamage + " damage was dealt to " + ua.getName() + ". " + minionsKilled +
                     " minion(s) were killed.)" + "\n\nHeroes can only be killed by danger if you have added to it, as they will have prepared for ordinary anticipated dangers.",
                     UnifiedMessage.messageType.HARMED_BY_DANGER, false);
 
@@ -334,14 +334,14 @@ namespace Assets.Code
         {
             // Experience is (complexity × 6) to the power 0.75, never below 1; complexity 20 gives
             // 120^0.75 ≈ 36 before difficulty is applied.
-            double num = Math.Max(1.0, getComplexity() * 6.0);
-            double val1 = Math.Pow(num, 0.75);
+            double scaledComplexity = Math.Max(1.0, getComplexity() * 6.0);
+            double xp = Math.Pow(scaledComplexity, 0.75);
             // A null unit is scaled the same way as a player-commanded one.
             if (ua == null || ua.isCommandable())
-                val1 *= map.difficultyMult_shrinkWithDifficulty;
+                xp *= map.difficultyMult_shrinkWithDifficulty;
             else
-                val1 *= map.difficultyMult_growWithDifficulty;
-            return (int) val1;
+                xp *= map.difficultyMult_growWithDifficulty;
+            return (int) xp;
         }
 
         public enum challengeStat
