@@ -62,12 +62,12 @@ namespace Assets.Code
         /// </summary>
         private void shuffle(List<UM> units)
         {
-            for (int index1 = 0; index1 < units.Count; ++index1)
+            for (int slot = 0; slot < units.Count; ++slot)
             {
-                int index2 = Eleven.random.Next(units.Count);
-                UM um = units[index2];
-                units[index2] = units[index1];
-                units[index1] = um;
+                int swapWith = Eleven.random.Next(units.Count);
+                UM held = units[swapWith];
+                units[swapWith] = units[slot];
+                units[slot] = held;
             }
         }
 
@@ -97,24 +97,24 @@ namespace Assets.Code
         /// </summary>
         public double computeAdvantage()
         {
-            double num = 0.0;
+            double advantage = 0.0;
             foreach (UA attCom in attComs)
-                num += attCom.getStatCommand() * map.param.war_commandContributionToBattle;
+                advantage += attCom.getStatCommand() * map.param.war_commandContributionToBattle;
             foreach (UA defCom in defComs)
-                num -= defCom.getStatCommand() * map.param.war_commandContributionToBattle;
+                advantage -= defCom.getStatCommand() * map.param.war_commandContributionToBattle;
             foreach (UM attacker in attackers)
                 if (attacker.person != null)
-                    num += attacker.person.getStatCommand() * map.param.war_commandContributionToBattle;
+                    advantage += attacker.person.getStatCommand() * map.param.war_commandContributionToBattle;
             foreach (UM defender in defenders)
                 if (defender.person != null)
-                    num -= defender.person.getStatCommand() * map.param.war_commandContributionToBattle;
+                    advantage -= defender.person.getStatCommand() * map.param.war_commandContributionToBattle;
             // Capped to plus or minus 2, so the favoured side's lethality can at most triple (1 +
             // 2).
-            if (num > 2.0)
-                num = 2.0;
-            if (num < -2.0)
-                num = -2.0;
-            return num;
+            if (advantage > 2.0)
+                advantage = 2.0;
+            if (advantage < -2.0)
+                advantage = -2.0;
+            return advantage;
         }
 
         /// <summary>
@@ -138,31 +138,31 @@ namespace Assets.Code
 
             // Units with no hp left or no longer on Task_InBattle are dropped before any damage is
             // computed, so they neither strike nor take hits.
-            List<UM> list1 = new List<UM>();
+            List<UM> toRemove = new List<UM>();
             foreach (UM attacker in attackers)
                 if (attacker.hp <= 0 || !(attacker.task is Task_InBattle))
-                    list1.Add(attacker);
-            foreach (UM um in list1)
+                    toRemove.Add(attacker);
+            foreach (UM um in toRemove)
                 attackers.Remove(um);
-            list1 = new List<UM>();
+            toRemove = new List<UM>();
 
 
             foreach (UM defender in defenders)
                 if (defender.hp <= 0 || !(defender.task is Task_InBattle))
-                    list1.Add(defender);
-            foreach (UM um in list1)
+                    toRemove.Add(defender);
+            foreach (UM um in toRemove)
                 defenders.Remove(um);
-            var list2 = new List<UA>();
+            var comsToRemove = new List<UA>();
             foreach (UA attCom in attComs)
                 if (attCom.hp <= 0 || !(attCom.task is Task_CommandingBattle))
-                    list2.Add(attCom);
-            foreach (UA ua in list2)
+                    comsToRemove.Add(attCom);
+            foreach (UA ua in comsToRemove)
                 attComs.Remove(ua);
-            list1 = new List<UM>();
+            toRemove = new List<UM>();
             foreach (UA defCom in defComs)
                 if (defCom.hp <= 0 || !(defCom.task is Task_CommandingBattle))
-                    list2.Add(defCom);
-            foreach (UA ua in list2)
+                    comsToRemove.Add(defCom);
+            foreach (UA ua in comsToRemove)
                 defComs.Remove(ua);
             // A side became empty without any fighting this turn, so every remaining participant
             // is released and no damage is dealt.
@@ -209,92 +209,92 @@ namespace Assets.Code
                     attackers[0].location.hex);
                 // Shuffled before pairing, so which defender each attacker targets is random from
                 // turn to turn.
-                double i = computeAdvantage();
+                double advantage = computeAdvantage();
                 shuffle(attackers);
                 shuffle(defenders);
-                var numArray1 = new int[attackers.Count];
-                var numArray2 = new int[defenders.Count];
+                var dmgToAttackers = new int[attackers.Count];
+                var dmgToDefenders = new int[defenders.Count];
                 for (int index = 0; index < attackers.Count; ++index)
                 {
                     // Round robin: with 5 attackers and 2 defenders, attackers 0, 2 and 4 hit
                     // defender 0 and attackers 1 and 3 hit defender 1.
-                    int u2 = index % defenders.Count;
-                    double num1 = map.param.war_battleLethalityBaseline;
+                    int target = index % defenders.Count;
+                    double lethality = map.param.war_battleLethalityBaseline;
                     // Only the favoured side gains from advantage; the other side keeps the
                     // baseline rather than being reduced.
-                    if (i > 0.0)
-                        num1 *= 1.0 + i;
-                    double num2 = num1 * attackers[index].getDamageMultiplier(defenders[u2], this);
+                    if (advantage > 0.0)
+                        lethality *= 1.0 + advantage;
+                    double damagePerHp = lethality * attackers[index].getDamageMultiplier(defenders[target], this);
                     if (attEffect != null)
-                        num2 *= 1.0 + attEffect.getLethalityDelta();
+                        damagePerHp *= 1.0 + attEffect.getLethalityDelta();
                     // Damage scales with the striker's current hp and rounds up, so any unit with
                     // hp above zero deals at least 1 when lethality is positive.
-                    int num3 = (int) Math.Ceiling(attackers[index].hp * num2);
+                    int damage = (int) Math.Ceiling(attackers[index].hp * damagePerHp);
                     messages.Add("<color=#aaaaaaff>" + attackers[index].getName() + " attacks " +
-                                 defenders[u2].getName() + " for " + num3 + "</color>");
+                                 defenders[target].getName() + " for " + damage + "</color>");
                     // Damage is summed into the arrays and applied only after both sides have
                     // struck, so a unit destroyed this turn still strikes back.
-                    numArray2[u2] += num3;
-                    if (attackers[index].isCommandable() || defenders[u2].isCommandable())
-                        attackers[index].map.addUnifiedMessage(attackers[index], defenders[u2], "Battle",
-                            attackers[index].getName() + " attacked " + defenders[u2].getName() + ", dealing " + num3 +
+                    dmgToDefenders[target] += damage;
+                    if (attackers[index].isCommandable() || defenders[target].isCommandable())
+                        attackers[index].map.addUnifiedMessage(attackers[index], defenders[target], "Battle",
+                            attackers[index].getName() + " attacked " + defenders[target].getName() + ", dealing " + damage +
                             " damage", UnifiedMessage.messageType.BATTLE, false);
                 }
 
                 for (int index = 0; index < defenders.Count; ++index)
                 {
-                    int u1 = index % attackers.Count;
-                    double num4 = map.param.war_battleLethalityBaseline;
-                    // i is negative when defenders are favoured, so 1 - i is above 1; for example
-                    // i = -1 doubles their lethality.
-                    if (i < 0.0)
-                        num4 *= 1.0 - i;
-                    double num5 = num4 * defenders[index].getDamageMultiplier(attackers[u1], this);
+                    int target = index % attackers.Count;
+                    double lethality = map.param.war_battleLethalityBaseline;
+                    // advantage is negative when defenders are favoured, so 1 - advantage is above 1;
+                    // for example advantage = -1 doubles their lethality.
+                    if (advantage < 0.0)
+                        lethality *= 1.0 - advantage;
+                    double damagePerHp = lethality * defenders[index].getDamageMultiplier(attackers[target], this);
                     if (defEffect != null)
-                        num5 *= 1.0 + defEffect.getLethalityDelta();
-                    int num3 = (int) Math.Ceiling(defenders[index].hp * num5);
+                        damagePerHp *= 1.0 + defEffect.getLethalityDelta();
+                    int damage = (int) Math.Ceiling(defenders[index].hp * damagePerHp);
                     messages.Add("<color=#aaaaaaff>" + defenders[index].getName() + " attacks " +
-                                 attackers[u1].getName() + " for " + num3 + "</color>");
-                    numArray1[u1] += num3;
-                    if (attackers[u1].isCommandable() || defenders[index].isCommandable())
-                        attackers[u1].map.addUnifiedMessage(defenders[index], attackers[u1], "Battle",
-                            defenders[index].getName() + " attacked " + attackers[u1].getName() + ", dealing " + num3 +
+                                 attackers[target].getName() + " for " + damage + "</color>");
+                    dmgToAttackers[target] += damage;
+                    if (attackers[target].isCommandable() || defenders[index].isCommandable())
+                        attackers[target].map.addUnifiedMessage(defenders[index], attackers[target], "Battle",
+                            defenders[index].getName() + " attacked " + attackers[target].getName() + ", dealing " + damage +
                             " damage", UnifiedMessage.messageType.BATTLE, false);
                 }
 
                 // Applied only after both loops finish, because both read hp to size their
                 // strikes.
-                allocateDamage(attackers, numArray1);
-                allocateDamage(defenders, numArray2);
-                list1 = new List<UM>();
+                allocateDamage(attackers, dmgToAttackers);
+                allocateDamage(defenders, dmgToDefenders);
+                toRemove = new List<UM>();
                 foreach (UM attacker in attackers)
                     if (attacker.hp <= 0)
                     {
                         messages.Add("<color=#ff5555ff>" + attacker.getName() + " (attacker) is destroyed</color>");
-                        list1.Add(attacker);
+                        toRemove.Add(attacker);
                     }
                     else if (!(attacker.task is Task_InBattle))
                     {
                         messages.Add("<color=#5555ffff>" + attacker.getName() + " (attacker) leaves battle</color>");
-                        list1.Add(attacker);
+                        toRemove.Add(attacker);
                     }
 
-                foreach (UM um in list1)
+                foreach (UM um in toRemove)
                     attackers.Remove(um);
-                list1 = new List<UM>();
+                toRemove = new List<UM>();
                 foreach (UM defender in defenders)
                     if (defender.hp <= 0)
                     {
                         messages.Add("<color=#ff5555ff>" + defender.getName() + " (defender) is destroyed</color>");
-                        list1.Add(defender);
+                        toRemove.Add(defender);
                     }
                     else if (!(defender.task is Task_InBattle))
                     {
                         messages.Add("<color=#5555ffff>" + defender.getName() + " (defender) leaves battle</color>");
-                        list1.Add(defender);
+                        toRemove.Add(defender);
                     }
 
-                foreach (UM um in list1)
+                foreach (UM um in toRemove)
                     defenders.Remove(um);
                 // Same release as before the fight, now run when this turn's losses or departures
                 // leave a side empty.
@@ -340,11 +340,11 @@ namespace Assets.Code
         /// </summary>
         public void unitMovesFromLocation(Unit u, Location loc)
         {
-            if (u is UM other1)
+            if (u is UM army)
             {
-                if (attackers.Contains(other1))
+                if (attackers.Contains(army))
                 {
-                    attackers.Remove(other1);
+                    attackers.Remove(army);
                     // If the attackers run out, it returns after endBattle so the defenders check
                     // is skipped.
                     if (attackers.Count == 0)
@@ -353,18 +353,18 @@ namespace Assets.Code
                         return;
                     }
                 }
-                if (!defenders.Contains(other1))
+                if (!defenders.Contains(army))
                     return;
-                defenders.Remove(other1);
+                defenders.Remove(army);
                 if (defenders.Count == 0)
                     endBattle();
             }
-            else if (u is UA other)
+            else if (u is UA agent)
             {
-                if (attComs.Contains(other))
-                    attComs.Remove(other);
-                if (defComs.Contains(other))
-                    defComs.Remove(other);
+                if (attComs.Contains(agent))
+                    attComs.Remove(agent);
+                if (defComs.Contains(agent))
+                    defComs.Remove(agent);
             }
         }
 
