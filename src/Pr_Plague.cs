@@ -60,9 +60,9 @@ namespace Assets.Code
             if (charge <= 300)
             {
                 // Constant increase, scaled by difficulty
-                double val = (int)(200.0 * map.difficultyMult_shrinkWithDifficulty);
-                val = val / 100;
-                this.influences.Add(new ReasonMsg("Constant Increase", val));
+                double increase = (int)(200.0 * map.difficultyMult_shrinkWithDifficulty);
+                increase = increase / 100;
+                this.influences.Add(new ReasonMsg("Constant Increase", increase));
             }
 
             // is there a settlement
@@ -93,9 +93,9 @@ namespace Assets.Code
                             // Fractional deaths carry over between turns. At charge 150 the death
                             // rate is 0.5 per turn, so one citizen dies every second turn.
                             this.dead += this.charge / 300.0;
-                            int num = (int)this.dead;
-                            this.dead -= (double)num;
-                            humanSettlement.population -= num;
+                            int deaths = (int)this.dead;
+                            this.dead -= deaths;
+                            humanSettlement.population -= deaths;
                             Property.addToProperty(
                                 "Plague",
                                 standardProperties.DEATH,
@@ -130,9 +130,9 @@ namespace Assets.Code
                         // Below 100 the death rate uses a gentler divisor. At charge 90 the rate
                         // is 0.2 per turn, so one citizen dies every five turns.
                         this.dead += this.charge / 450.0;
-                        int num = (int)this.dead;
-                        this.dead -= (double)num;
-                        humanSettlement.population -= num;
+                        int deaths = (int)this.dead;
+                        this.dead -= deaths;
+                        humanSettlement.population -= deaths;
                         Property.addToProperty(
                             "Plague",
                             standardProperties.DEATH,
@@ -149,44 +149,44 @@ namespace Assets.Code
                 }
 
                 // Unrest added is one more than the whole hundreds of charge: 250 gives +3.
-                int num2 = (int)(this.charge / 100.0) + 1;
+                int unrest = (int)(this.charge / 100.0) + 1;
                 Property.addToProperty(
                     "Panic Over Plague",
                     standardProperties.UNREST,
-                    (double)num2,
+                    unrest,
                     this.location);
-                bool flag = false;
+                bool quarantined = false;
                 foreach (Property property in this.location.properties)
                 {
                     // Only a quarantine with positive charge raises the threshold for spread.
                     if (property is Pr_Quarantine && property.charge > 0.0)
                     {
-                        flag = true;
+                        quarantined = true;
                         break;
                     }
                 }
 
-                int num3 = map.param.prop_plagueSpreadReq;
-                if (flag)
+                int spreadReq = map.param.prop_plagueSpreadReq;
+                if (quarantined)
                 {
-                    num3 = map.param.prop_plagueSpreadReqQuarantine;
+                    spreadReq = map.param.prop_plagueSpreadReqQuarantine;
                 }
 
-                if (this.charge > num3)
+                if (this.charge > spreadReq)
                 {
-                    Location[] array = this.location.getNeighbours();
-                    for (int j = 0; j < array.Length; j++)
+                    Location[] neighbours = this.location.getNeighbours();
+                    for (int j = 0; j < neighbours.Length; j++)
                     {
-                        Location location = array[j];
+                        Location neighbour = neighbours[j];
                         // Infects only human neighbours whose plague is below half of this one, so
                         // spread stops once neighbours catch up.
-                        if (location.settlement is SettlementHuman && location.getStandardPropertyLevel(standardProperties.PLAGUE) < this.charge / 2.0)
+                        if (neighbour.settlement is SettlementHuman && neighbour.getStandardPropertyLevel(standardProperties.PLAGUE) < this.charge / 2.0)
                         {
                             Property.addToProperty(
                                 "Spread from " + this.location.getName(true),
                                 standardProperties.PLAGUE,
                                 1.0,
-                                location);
+                                neighbour);
                         }
                     }
                 }
