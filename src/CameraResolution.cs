@@ -16,32 +16,32 @@ namespace Assets.Code
             // after a resize.
             if (Screen.width == ScreenSizeX && Screen.height == ScreenSizeY)
                 return;
-            float num1 = 1.777778f;
-            float num2 = Screen.width / (float) Screen.height;
+            float targetAspect = 1.777778f;
+            float screenAspect = Screen.width / (float) Screen.height;
             // Below 1 means the screen is narrower than 16:9; for 4:3, 1.333 / 1.778 = 0.75,
             // giving bars that each take 12.5% of the height.
-            float num3 = num2 / num1;
-            Camera component = GetComponent<Camera>();
+            float relativeAspect = screenAspect / targetAspect;
+            Camera cam = GetComponent<Camera>();
             Rect rect;
-            if (num3 < 1.0)
+            if (relativeAspect < 1.0)
             {
-                rect = component.rect;
+                rect = cam.rect;
                 rect.width = 1f;
-                rect.height = num3;
+                rect.height = relativeAspect;
                 rect.x = 0.0f;
-                rect.y = (1f - num3) / 2f;
-                component.rect = rect;
+                rect.y = (1f - relativeAspect) / 2f;
+                cam.rect = rect;
             }
             else
             {
                 // A wider screen gets side bars; for 21:9 at 2.333, the width is about 0.762.
-                float num4 = 1f / num3;
-                rect = component.rect;
-                rect.width = num4;
+                float widthScale = 1f / relativeAspect;
+                rect = cam.rect;
+                rect.width = widthScale;
                 rect.height = 1f;
-                rect.x = (1f - num4) / 2f;
+                rect.x = (1f - widthScale) / 2f;
                 rect.y = 0.0f;
-                component.rect = rect;
+                cam.rect = rect;
             }
 
             ScreenSizeX = Screen.width;
@@ -56,12 +56,12 @@ namespace Assets.Code
         {
             if (Application.isEditor)
                 return;
-            var rect1 = Camera.main.rect;
-            var unit = new Rect(0.0f, 0.0f, 1f, 1f);
+            var savedRect = Camera.main.rect;
+            var fullScreen = new Rect(0.0f, 0.0f, 1f, 1f);
             // The rect is widened only for GL.Clear and then set back straight away.
-            Camera.main.rect = unit;
+            Camera.main.rect = fullScreen;
             GL.Clear(true, true, Color.black);
-            Camera.main.rect = rect1;
+            Camera.main.rect = savedRect;
         }
 
         private void Start()
