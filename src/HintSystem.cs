@@ -80,144 +80,144 @@ namespace Assets.Code
                     // wins.
                     if (hint == hintType.INIT)
                     {
-                        string s = "Shadows of Forbidden Gods is a game of infiltration and secret plans. Your agents serve your God, and are its primary tools to weaken and undermine the human societies.\n\nYour God will wake slowly, and as it does it will unlock more powers to use, be able to recruit more agents, and gain power faster.\n\nWhile it wakes, your agents will be undermining the human societies, and strengthening their enemies, such as the orcs. The heroes will oppose your agents, and try to fix the damage they are doing, or even kill your agents, if your agents become too obvious.";
-                        map.world.prefabStore.popMsgHint(s, "Shadows of Forbidden Gods", false);
+                        string body = "Shadows of Forbidden Gods is a game of infiltration and secret plans. Your agents serve your God, and are its primary tools to weaken and undermine the human societies.\n\nYour God will wake slowly, and as it does it will unlock more powers to use, be able to recruit more agents, and gain power faster.\n\nWhile it wakes, your agents will be undermining the human societies, and strengthening their enemies, such as the orcs. The heroes will oppose your agents, and try to fix the damage they are doing, or even kill your agents, if your agents become too obvious.";
+                        map.world.prefabStore.popMsgHint(body, "Shadows of Forbidden Gods", false);
                     }
 
                     else if (hint == hintType.INFILTRATION)
                     {
-                        string s = "Infiltration is a core element of gameplay and is a good place to start your work, as it enables many challenges which can prove useful throughout the course of the game."+
+                        string body = "Infiltration is a core element of gameplay and is a good place to start your work, as it enables many challenges which can prove useful throughout the course of the game."+
                              "It represents your cultists, embedded in human society, working their way into all levels, from the servants to the guards to the advisors. " +
                              "It can be seen on the location information, or by dark tendrils reaching into infiltrated locations' map icons.\n\n" +
                              "Infiltrating takes longer the higher the security of a location is. Decrease security first by causing unrest, or by infiltrating surrounding locations. Unrest can be caused by a number of means, one of which is causing a famine by cutting off food from surrounding villages.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Infiltration", false);
+                        map.world.prefabStore.popMsgHint(body, "Hint: Infiltration", false);
                     }
 
                     else if (hint == hintType.HIGH_SEC)
                     {
-                        string s = "You are infiltrating a location with high security. The higher the security in the settlement, the harder it is to infiltrate. Cities have higher security than smaller settlements, and capitals have especially high security.\n\nSecurity can be reduced by causing unrest, say by starting a famine by cutting off food supply from surrounding locations by raiding them, or by infiltrating the surrounding locations first. Enshadowed rulers will also reduce security, as they welcome the cult in.\n\nInfiltrating cities often requires preparation beforehand, and you should check the security situation by hovering over it on the left-hand-side to evaluate by the security is as high as it is, and which factors you are using to reduce it.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: High-Security Infiltration", false);
+                        string body = "You are infiltrating a location with high security. The higher the security in the settlement, the harder it is to infiltrate. Cities have higher security than smaller settlements, and capitals have especially high security.\n\nSecurity can be reduced by causing unrest, say by starting a famine by cutting off food supply from surrounding locations by raiding them, or by infiltrating the surrounding locations first. Enshadowed rulers will also reduce security, as they welcome the cult in.\n\nInfiltrating cities often requires preparation beforehand, and you should check the security situation by hovering over it on the left-hand-side to evaluate by the security is as high as it is, and which factors you are using to reduce it.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: High-Security Infiltration", false);
                     }
 
                     else if (hint == hintType.AGENT_BASICS)
                     {
-                        string s = "Agents primarily win the game by completing challenges. Right click to move to a location, then select a challenge from the right-hand side to begin it. The agent will take time depending on its skill and the task's complexity.\n\n" +
+                        string body = "Agents primarily win the game by completing challenges. Right click to move to a location, then select a challenge from the right-hand side to begin it. The agent will take time depending on its skill and the task's complexity.\n\n" +
                              "As they accomplish challenges, agents will gain profile and menace. Profile indicates how far away they will be detected by heroes, and menace indicates how much of a threat those heroes will consider them. Agents who build up high menace will be attacked by heroes, so beware.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Agent Basics", false);
+                        map.world.prefabStore.popMsgHint(body, "Hint: Agent Basics", false);
                     }
 
                     else if (hint == hintType.MAP_VIEWS)
                     {
-                        string s = "Using the number keys you can access various map views. These allow you to more easily identify which settlements belong to which nations, to find modifiers or points of interest or to assess international relationships. \n\nSome views are relative to your currently selected location (such as international relationship view) while some require you to select a particular thing to look for in the right-hand side.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Map Views", false);
+                        string body = "Using the number keys you can access various map views. These allow you to more easily identify which settlements belong to which nations, to find modifiers or points of interest or to assess international relationships. \n\nSome views are relative to your currently selected location (such as international relationship view) while some require you to select a particular thing to look for in the right-hand side.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Map Views", false);
                     }
 
                     else if (hint == hintType.MID_CHALLENGE_EVENTS)
                     {
-                        string s = "If your agents take too long to complete challenges they will begin to draw attention to themselves. Every ten turns, a random event (usually negative) will occur, which your agent must deal with if they wish to proceed with the challenge. It governs a set of behaviours which will unlock as world panic grows, such as allowing heroes to explore ruins and to progress to higher levels as they train to face the new threats.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Mid Challenge Events", false);
+                        string body = "If your agents take too long to complete challenges they will begin to draw attention to themselves. Every ten turns, a random event (usually negative) will occur, which your agent must deal with if they wish to proceed with the challenge. It governs a set of behaviours which will unlock as world panic grows, such as allowing heroes to explore ruins and to progress to higher levels as they train to face the new threats.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Mid Challenge Events", false);
                     }
 
                     else if (hint == hintType.POLITICS)
                     {
-                        string s = "Once you have infiltrated city (especially the capital) you can use heirophants to influence the ruler's opinions. Wars can be started by first causing a ruler to become obsessed with combat and ambition, then degrading international relationships. Wars cause very long lasting devastation, which can be very useful in weakening human nations.\n\nAlternatively, civil wars are started when city rulers disagree with their sovereign, which you can cause by influencing the sovereign in one way and the dukes and duchesses in the other. Ambitious dukes are especially prone to starting civil wars as they try to form independent nations.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Politics", false);
+                        string body = "Once you have infiltrated city (especially the capital) you can use heirophants to influence the ruler's opinions. Wars can be started by first causing a ruler to become obsessed with combat and ambition, then degrading international relationships. Wars cause very long lasting devastation, which can be very useful in weakening human nations.\n\nAlternatively, civil wars are started when city rulers disagree with their sovereign, which you can cause by influencing the sovereign in one way and the dukes and duchesses in the other. Ambitious dukes are especially prone to starting civil wars as they try to form independent nations.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Politics", false);
                     }
 
                     else if (hint == hintType.LOW_MAGIC)
                     {
-                        string s = "The challenge 'Release from Death' scales in response to the amount of death which is present in the location (as can be seen in the modifier view of the location on the right-hand side). This location has a low amount of Death (<50%), and as a result the army generated will be weaker than optimal. Death magic benefits strongly from set-up, by deliberately creating death (through plagues, famines, war or natural disasters) and then exploiting it.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Low Magic", false);
+                        string body = "The challenge 'Release from Death' scales in response to the amount of death which is present in the location (as can be seen in the modifier view of the location on the right-hand side). This location has a low amount of Death (<50%), and as a result the army generated will be weaker than optimal. Death magic benefits strongly from set-up, by deliberately creating death (through plagues, famines, war or natural disasters) and then exploiting it.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Low Magic", false);
                     }
 
                     else if (hint == hintType.IASTUR_REGEN)
                     {
-                        string s = "Iastur regains power at 50% faster rates than usual, but cannot regenerate power while the Laughing Tome is not being read. It must either be in a person's inventory in its normal (non-bound) state, or in a location in the form of the 'Laughing King's Tome' modifier for Iastur's power to return.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Iastur's Power Regeneration", false);
+                        string body = "Iastur regains power at 50% faster rates than usual, but cannot regenerate power while the Laughing Tome is not being read. It must either be in a person's inventory in its normal (non-bound) state, or in a location in the form of the 'Laughing King's Tome' modifier for Iastur's power to return.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Iastur's Power Regeneration", false);
                     }
 
                     else if (hint == hintType.INCOME)
                     {
-                        string s = "Heroes and agents can gain gold by a number of ways, but now that world panic has risen sufficiently, heroes will start receiving funding from their home cities. Rulers will occasionally donate gold from their treasuries to the heroes of the world. Your agents can benefit too. An agent created in a human settlement will have that place as their home location. If the ruler of that place falls into shadow, they will start funding your agent periodically. Hover over the local-action 'fund hero' in the right hand side to see motivation breakdown for this funding.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Gold from Rulers", false);
+                        string body = "Heroes and agents can gain gold by a number of ways, but now that world panic has risen sufficiently, heroes will start receiving funding from their home cities. Rulers will occasionally donate gold from their treasuries to the heroes of the world. Your agents can benefit too. An agent created in a human settlement will have that place as their home location. If the ruler of that place falls into shadow, they will start funding your agent periodically. Hover over the local-action 'fund hero' in the right hand side to see motivation breakdown for this funding.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Gold from Rulers", false);
                     }
 
                     else if (hint == hintType.DISRUPTING_SKIRMISH)
                     {
-                        string s = "When attacked, heroes stop the action they are doing, and may well go heal before they start another quest. You can use this to your advantage, by attacking heroes and retreating, to stop them from chasing another agent of yours, or to stop them from completing a quest which could interfere with your plans. The Cursed is well suited to this, as she reduces the damage a hero deals in combat, allow you to survive the combat reliably, long enough for you to slip away.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Disrupting Skirmish", false);
+                        string body = "When attacked, heroes stop the action they are doing, and may well go heal before they start another quest. You can use this to your advantage, by attacking heroes and retreating, to stop them from chasing another agent of yours, or to stop them from completing a quest which could interfere with your plans. The Cursed is well suited to this, as she reduces the damage a hero deals in combat, allow you to survive the combat reliably, long enough for you to slip away.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Disrupting Skirmish", false);
                     }
 
                     else if (hint == hintType.CHOSEN_ONE_FUNDING)
                     {
-                        string s = "Nobles with high awareness, as long as they do not fall into shadow, will try to fund the Chosen One to serve as their champion against the coming darkness. The Chosen One as a result will almost always have wealth to spend, and can afford the best minions and items which humanity can provide, letting them oppose you with lethal effectiveness.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Chosen One Funding", false);
+                        string body = "Nobles with high awareness, as long as they do not fall into shadow, will try to fund the Chosen One to serve as their champion against the coming darkness. The Chosen One as a result will almost always have wealth to spend, and can afford the best minions and items which humanity can provide, letting them oppose you with lethal effectiveness.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Chosen One Funding", false);
                     }
 
                     else if (hint == hintType.VINERVA_SEED)
                     {
-                        string s = "Vinerva Seeds allow you to expand to new locations, often those unreachable by normal growth, such as across the ocean or great deserts. To use, simply use Vinerva's Heart of the Forest power on the location where the agent carrying the seed is situated.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Vinerva Seed", false);
+                        string body = "Vinerva Seeds allow you to expand to new locations, often those unreachable by normal growth, such as across the ocean or great deserts. To use, simply use Vinerva's Heart of the Forest power on the location where the agent carrying the seed is situated.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Vinerva Seed", false);
                     }
 
                     else if (hint == hintType.WORLD_PANIC)
                     {
-                        string s = "World Panic is growing. This value, visible in the top right, indicates how visible your actions are in the world, and how much the average citizen of the world is afraid of these changing times. They may not know WHY the world is falling apart, but they are beginning to realise it is. This will affect their behaviour, and they will begin to gain awareness of the true threat, in time.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: World Panic", false);
+                        string body = "World Panic is growing. This value, visible in the top right, indicates how visible your actions are in the world, and how much the average citizen of the world is afraid of these changing times. They may not know WHY the world is falling apart, but they are beginning to realise it is. This will affect their behaviour, and they will begin to gain awareness of the true threat, in time.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: World Panic", false);
                     }
 
                     else if (hint == hintType.AWARENESS)
                     {
-                        string s = "Awareness is growing. Visible via a map view, this represents the humans who know not just that the world is in trouble, but also why. These people know the truth about your return (to some degree, at least), and will take steps to prevent it and stop you. They are more likely to take pre-emptive action against the shadow, and to fund the Chosen One, as they begin to form an alliance to stop you.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Awareness", false);
+                        string body = "Awareness is growing. Visible via a map view, this represents the humans who know not just that the world is in trouble, but also why. These people know the truth about your return (to some degree, at least), and will take steps to prevent it and stop you. They are more likely to take pre-emptive action against the shadow, and to fund the Chosen One, as they begin to form an alliance to stop you.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Awareness", false);
                     }
 
                     else if (hint == hintType.VINERVA_MENACE)
                     {
-                        string s = "As you use harmful powers around your Hearts of the Forest, humanity will take note and begin to consider sending their armies to burn your trees to the ground. Hover over any Heart of the Forest point of interest in the left-hand-side to get a view of its menace and the greatest threat against it. Human societies will use national actions to deploy their armies if they feel the menace is high enough.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Vinerva Menace", false);
+                        string body = "As you use harmful powers around your Hearts of the Forest, humanity will take note and begin to consider sending their armies to burn your trees to the ground. Hover over any Heart of the Forest point of interest in the left-hand-side to get a view of its menace and the greatest threat against it. Human societies will use national actions to deploy their armies if they feel the menace is high enough.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Vinerva Menace", false);
                     }
 
                     else if (hint == hintType.SOCIALGROUP_MENACE)
                     {
-                        string s = "A non-human social group (such as an orcish horde) or one outsides the bounds of normal humanity (such as the Dark Empire) has razed a human settlement. This will increase their menace, and in a similar way to how agent menace increases the chance of a hero attacking an agent, this will increase the chance of a human nation attacking this threat, now they see the danger it poses.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Non-human Social Group Menace", false);
+                        string body = "A non-human social group (such as an orcish horde) or one outsides the bounds of normal humanity (such as the Dark Empire) has razed a human settlement. This will increase their menace, and in a similar way to how agent menace increases the chance of a hero attacking an agent, this will increase the chance of a human nation attacking this threat, now they see the danger it poses.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Non-human Social Group Menace", false);
                     }
 
                     else if (hint == hintType.BASICS)
                     {
-                        string s = "Select agents and other units by left-clicking. Right click to move.\n\nOnce your agents are in the various locations (primarily human ones) you can select a challenge to perform by left-clicking on those presented in the right-hand panel.\n\nNew agents can be recruited and god-powers employed using the buttons down the lower-left of the UI";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Basics", false);
+                        string body = "Select agents and other units by left-clicking. Right click to move.\n\nOnce your agents are in the various locations (primarily human ones) you can select a challenge to perform by left-clicking on those presented in the right-hand panel.\n\nNew agents can be recruited and god-powers employed using the buttons down the lower-left of the UI";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Basics", false);
                     }
 
                     else if (hint == hintType.ALLIANCE_REDEEM)
                     {
-                        string s = "The Alliance is able to redeem rulers within their territory. Through a lore-type challenge, heroes can remove half the shadow from any location's ruler under The Alliance's control. During Crusades, however, due to the necessity to save the cities and villages they occupy they will simply execute any ruler they regard as too far lost to the shadow, to replace them rapidly with a new ruler rather than spend the time to redeem them.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Ruler Redeemed", false);
+                        string body = "The Alliance is able to redeem rulers within their territory. Through a lore-type challenge, heroes can remove half the shadow from any location's ruler under The Alliance's control. During Crusades, however, due to the necessity to save the cities and villages they occupy they will simply execute any ruler they regard as too far lost to the shadow, to replace them rapidly with a new ruler rather than spend the time to redeem them.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Ruler Redeemed", false);
                     }
 
                     else if (hint == hintType.ALLIANCE_STRONG)
                     {
-                        string s = "The Alliance is humanity's last stand against the darkness. Finally aware to the threat the world faces, and politically united, they will form a shieldwall around the remaining cities of humankind, and resist your efforts, while striking out with deadly crusades to reclaim lost lands and eradicate threats.\n\nThis Alliance is immune to shadow and infiltration, and these strategies will not work against them. This option can be changed in advanced options when generating a new game, to allow you to play with the possibility of infiltrating, subverting or corrupting The Alliance (although they will be prepared for this and attempt to counter it)";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Alliance against the Dark", false);
+                        string body = "The Alliance is humanity's last stand against the darkness. Finally aware to the threat the world faces, and politically united, they will form a shieldwall around the remaining cities of humankind, and resist your efforts, while striking out with deadly crusades to reclaim lost lands and eradicate threats.\n\nThis Alliance is immune to shadow and infiltration, and these strategies will not work against them. This option can be changed in advanced options when generating a new game, to allow you to play with the possibility of infiltrating, subverting or corrupting The Alliance (although they will be prepared for this and attempt to counter it)";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Alliance against the Dark", false);
                     }
 
                     else if (hint == hintType.ALLIANCE_WEAK)
                     {
-                        string s = "The Alliance is humanity's last stand against the darkness. Finally aware to the threat the world faces, and politically united, they will form a shieldwall around the remaining cities of humankind, and resist your efforts, while striking out with deadly crusades to reclaim lost lands and eradicate threats.\n\nThe Alliance has stronger armies, and access to powerful quests to redeem their rulers, but are still mortal, and can still be infiltrated or enshadowed, if you can get around their additional security precautions.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Alliance against the Dark", false);
+                        string body = "The Alliance is humanity's last stand against the darkness. Finally aware to the threat the world faces, and politically united, they will form a shieldwall around the remaining cities of humankind, and resist your efforts, while striking out with deadly crusades to reclaim lost lands and eradicate threats.\n\nThe Alliance has stronger armies, and access to powerful quests to redeem their rulers, but are still mortal, and can still be infiltrated or enshadowed, if you can get around their additional security precautions.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Alliance against the Dark", false);
                     }
 
                     else if (hint == hintType.SHADOW_DEAD_PARENT)
                     {
-                        string s = "The parent hero of your shadow is dead. This does not need to prevent the shadow from existing, however. It is now bound to that location (unless it can slip into the shadows and roam free) as it will not lose HP while standing on the location where it's parent hero died.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Shadow's Parent Killed", false);
+                        string body = "The parent hero of your shadow is dead. This does not need to prevent the shadow from existing, however. It is now bound to that location (unless it can slip into the shadows and roam free) as it will not lose HP while standing on the location where it's parent hero died.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Shadow's Parent Killed", false);
                     }
 
                     else if (hint == hintType.AGENT_RECRUITMENT)
                     {
-                        string s = "You require two things to summon an agent: A space in your roster and a recruitment point. You gain recruitment points over time, and your roster capacity will increase as your God breaks seals.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Agent Recruitment", false);
+                        string body = "You require two things to summon an agent: A space in your roster and a recruitment point. You gain recruitment points over time, and your roster capacity will increase as your God breaks seals.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Agent Recruitment", false);
                     }
 
                     else if (hint == hintType.TUTORIAL)
@@ -225,20 +225,20 @@ namespace Assets.Code
                         // This body and title are identical to the TUTORIAL branch in
                         // popHintSimplified. Edit both so that tutorial and normal modes show the
                         // same text.
-                        string s = "Select agents and other units by left-clicking on their location, clicking multiple times to cycle through or select the location itself. Right click to move.\n\nOnce in the various locations (primarily human ones) you can select a challenge to perform by left-clicking on those presented in the right-hand panel.\n\nBegin by moving to the city to the South-East";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Basics", false);
+                        string body = "Select agents and other units by left-clicking on their location, clicking multiple times to cycle through or select the location itself. Right click to move.\n\nOnce in the various locations (primarily human ones) you can select a challenge to perform by left-clicking on those presented in the right-hand panel.\n\nBegin by moving to the city to the South-East";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Basics", false);
                     }
 
                     else if (hint == hintType.DARK_EMPIRE)
                     {
-                        string s = "The Dark Empire is your shadow's main military force. You can use your Dark Empire's leader, initially the Monarch, to start Dark Crusades to spread your shadow to new lands.\n\nIf The Monarch is killed, a new agent can be crowned leader of the Dark Empire at its capital city, using the 'Dark Coronation' challenge";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Dark Empire", false);
+                        string body = "The Dark Empire is your shadow's main military force. You can use your Dark Empire's leader, initially the Monarch, to start Dark Crusades to spread your shadow to new lands.\n\nIf The Monarch is killed, a new agent can be crowned leader of the Dark Empire at its capital city, using the 'Dark Coronation' challenge";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Dark Empire", false);
                     }
 
                     else if (hint == hintType.DEEP_ONES)
                     {
-                        string s = "Deep Ones are a minor race with whom you can build an ad-hoc alliance. Nurturing their cults, by keeping them hidden from heroes, will allow you to curse human families, changing them into Deep Ones who can assist you. \n\nWhen past 100% charge, the cult will cause shadow and madness in the affected location, and if the cult reaches 300% it will assume control of the location, and allow you to transform nearby human populations into yet more Deep Ones, counting towards victory.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Deep Ones", false);
+                        string body = "Deep Ones are a minor race with whom you can build an ad-hoc alliance. Nurturing their cults, by keeping them hidden from heroes, will allow you to curse human families, changing them into Deep Ones who can assist you. \n\nWhen past 100% charge, the cult will cause shadow and madness in the affected location, and if the cult reaches 300% it will assume control of the location, and allow you to transform nearby human populations into yet more Deep Ones, counting towards victory.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Deep Ones", false);
                     }
 
                     else if (hint == hintType.TAGS)
@@ -246,11 +246,11 @@ namespace Assets.Code
                         // These numbers are read from map.param each time the hint pops, so the
                         // text reflects the current parameter values rather than fixed ones.
                         // ToString on a double uses the current culture's formatting.
-                        string s = "Tags are concepts an NPC's AI can have personal opinions on. Seen in their likes/dislikes section, these add or remove motivation for performing individual tasks. If a hero or ruler has a liking/disliking towards a particular tag, they will add or subtract " + map.param.utility_person_FromLiking.ToString() +
+                        string body = "Tags are concepts an NPC's AI can have personal opinions on. Seen in their likes/dislikes section, these add or remove motivation for performing individual tasks. If a hero or ruler has a liking/disliking towards a particular tag, they will add or subtract " + map.param.utility_person_FromLiking.ToString() +
                              " from their motivation, while an extreme liking or dislike will alter it by " + map.param.utility_person_FromExtremeLiking.ToString() + ". Other calculations remain the same.\n\n"+
                              "Quests and actions' tags can be seen by hovering over them, and can have both a positive and a negative set of tags. Negative tags apply the negative of their motivation. " +
                              "For example, a cure disease quest will have 'disease' as a negative tag, so that a hero who dislikes disease will gain a +"+map.param.utility_person_FromLiking.ToString()+" motivation for accomplishing that quest.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Tags", false);
+                        map.world.prefabStore.popMsgHint(body, "Hint: Tags", false);
                     }
 
 
@@ -261,44 +261,44 @@ namespace Assets.Code
                         // which prints as "25". This branch reads World.staticMap rather than the
                         // map field, so it shows that map's parameters. The neighbour threshold of
                         // 25% is fixed text, not a parameter.
-                        string s = "Ophanim's Faith grows based on a number of factors, primarily the fear of shadow. People are driven to joining it if they see shadow in the world, nearby or in their very city.\n\nIf the world is more than " + ((int)(100.0*World.staticMap.param.prop_opha_faithWorldShadowReq)).ToString() + "% enshadowed, if they are neighbouring a location with at least 25% shadow, or if they are in a location with at least "+ ((int)(100.0 * World.staticMap.param.prop_opha_faithOwnShadowReq)).ToString() + "% shadow. It is fastest if the shadow is in the location itself, and slowest for world shadow.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Ophanim Faith", false);
+                        string body = "Ophanim's Faith grows based on a number of factors, primarily the fear of shadow. People are driven to joining it if they see shadow in the world, nearby or in their very city.\n\nIf the world is more than " + ((int)(100.0*World.staticMap.param.prop_opha_faithWorldShadowReq)).ToString() + "% enshadowed, if they are neighbouring a location with at least 25% shadow, or if they are in a location with at least "+ ((int)(100.0 * World.staticMap.param.prop_opha_faithOwnShadowReq)).ToString() + "% shadow. It is fastest if the shadow is in the location itself, and slowest for world shadow.";
+                        map.world.prefabStore.popMsgHint(body, "Hint: Ophanim Faith", false);
                     }
 
                     else if (hint == hintType.MAGIC)
                     {
-                        string s = "Magic is mostly optional. While you do not undertake magical research or unlock agents with magical talents, the mages of the world will not risk the dangers of arcane study, and instead remain low-level, content with weak magics. \n\n" +
+                        string body = "Magic is mostly optional. While you do not undertake magical research or unlock agents with magical talents, the mages of the world will not risk the dangers of arcane study, and instead remain low-level, content with weak magics. \n\n" +
                         "Once they detect that new powers are gaining magical power, however, they will begin a <b>magical arms race</b>, where they will have high motivation to uncover as many <b>arcane secrets</b> as possible, to deny you access to them and to increase their own power." +
                         "\n\nMagical power is mastered, in various schools, by finding and studying <b>Arcane Secrets</b>, which are uncovered occasionally in libraries, but can also be researched at the cost of gold in these, produced by The Plague Doctor as he performs gruesome medical research on plague victims, or by studying the soul of heroes as it departs this world.";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Magic", false);
+                        map.world.prefabStore.popMsgHint(body, "Hint: Magic", false);
                     }
 
                     else if (hint == hintType.MAGICAL_MASTERY)
                     {
-                        string s = "As you gain magical talent, you can master magical schools. These allow different sources of magic in the world to be exploited. Geomancy requires geomantic loci, death magic requires locations with recent death, while blood magic requires personal items or human souls." +
+                        string body = "As you gain magical talent, you can master magical schools. These allow different sources of magic in the world to be exploited. Geomancy requires geomantic loci, death magic requires locations with recent death, while blood magic requires personal items or human souls." +
                         "\n\nMany magical challenges involve 'channelling', in which spells are cast over many turns and can be detected at a distance. These will give the menace and profile penalties at the start of casting, instead of the end, so early interruption does not prevent your agent gaining menace and profile." +
                         "\n\nHostile mages can employ geomantic loci to attack your casters while they channel, but in return your casters can create arcane fortresses, expending some of the power at the magical source in exchange for defence against magical assault by heroic mages." +
                         "\n\nNote that since your channelled spell drains its source of power over time, and depends on it for the strength of its effects, it may be best to cease cancelling if the source of power (such as the geomantic locus) becomes depleted, and move on to another";
-                        map.world.prefabStore.popMsgHint(s, "Hint: Magic", false);
+                        map.world.prefabStore.popMsgHint(body, "Hint: Magic", false);
                     }
 
                     else if (hint == hintType.SCENARIO_DARK_EMPIRE)
                     {
                         // This text is duplicated verbatim in popHintSimplified. Keep the two
                         // copies matching.
-                        string s = "This tutorial scenario allows you to try out various strategies for taking an enshadowed nation from minor power to world-ruling empire. It does not feature heroes or ruler responses, to allow you to view the mechanics in isolation" +
+                        string body = "This tutorial scenario allows you to try out various strategies for taking an enshadowed nation from minor power to world-ruling empire. It does not feature heroes or ruler responses, to allow you to view the mechanics in isolation" +
                          "\n\nA good start would be to recruit 'The Monarch', a unique agent. She can transform the enshadowed kingdom into a Dark Empire, and can then use 'Dark Crusade' to order it to invade its larger neighbour" +
                          "\n\nBy default, the Dark Empire will lose, as it is weaker, however your agents (including potential new recruits) can turn the tables. Various strategies to weaken your enemy before invading are:" +
                          "\n\n-Start a plague, in the infiltrated sewer system in the light kingdom. Wait for the plague to decrease their military capabilty, and invade when they are weak" +
                          "\n\n-Raid their farmland to start famines, their military will be crippled by lack of food after a few turns" +
                          "\n\n-Simply spread shadow via wells of shadow, until you can employ 'Welcome Defeat' on The Monarch";
-                        map.world.prefabStore.popMsgHint(s, "Scenario: Dark Empire", false);
+                        map.world.prefabStore.popMsgHint(body, "Scenario: Dark Empire", false);
                     }
 
                     else if (hint == hintType.ORC_PLUNDER)
                     {
-                        string s = "Whenever an orc army or an orc raiding party (formed by a Warlord) performs a 'raze settlement' action, they take a portion of its wealth back to their home fortress as plunder. This will be accessible to any agent when you have infiltrated the fortress' location. Gold gained is based on population and prosperity. Orc Raiders under a warlord gain more per turn than an army does.";
-                        map.world.prefabStore.popMsgHint(s, "Orc Plunder", false);
+                        string body = "Whenever an orc army or an orc raiding party (formed by a Warlord) performs a 'raze settlement' action, they take a portion of its wealth back to their home fortress as plunder. This will be accessible to any agent when you have infiltrated the fortress' location. Gold gained is based on population and prosperity. Orc Raiders under a warlord gain more per turn than an army does.";
+                        map.world.prefabStore.popMsgHint(body, "Orc Plunder", false);
                     }
 
 
@@ -307,8 +307,8 @@ namespace Assets.Code
                         // Reached only for an enum value with no branch above. Every current
                         // member has a branch, so this fires only if a new hint kind is added
                         // without its own text. It still consumes the hint's one showing.
-                        string s = "Unhandled hint: " + hint.ToString();
-                        map.world.prefabStore.popMsgHint(s, "Hint: Message missing", false);
+                        string body = "Unhandled hint: " + hint.ToString();
+                        map.world.prefabStore.popMsgHint(body, "Hint: Message missing", false);
                     }
                 }
             }
@@ -339,20 +339,20 @@ namespace Assets.Code
                 // mutually exclusive, so at most one window opens per call.
                 if (hint == hintType.TUTORIAL)
                 {
-                    string s = "Select agents and other units by left-clicking on their location, clicking multiple times to cycle through or select the location itself. Right click to move.\n\nOnce in the various locations (primarily human ones) you can select a challenge to perform by left-clicking on those presented in the right-hand panel.\n\nBegin by moving to the city to the South-East";
-                    map.world.prefabStore.popMsgHint(s, "Hint: Basics", false);
+                    string body = "Select agents and other units by left-clicking on their location, clicking multiple times to cycle through or select the location itself. Right click to move.\n\nOnce in the various locations (primarily human ones) you can select a challenge to perform by left-clicking on those presented in the right-hand panel.\n\nBegin by moving to the city to the South-East";
+                    map.world.prefabStore.popMsgHint(body, "Hint: Basics", false);
                 }
 
                 // The scenario text is shown in tutorial mode as well as normal mode.
                 if (hint == hintType.SCENARIO_DARK_EMPIRE)
                 {
-                    string s = "This tutorial scenario allows you to try out various strategies for taking an enshadowed nation from minor power to world-ruling empire. It does not feature heroes or ruler responses, to allow you to view the mechanics in isolation" +
+                    string body = "This tutorial scenario allows you to try out various strategies for taking an enshadowed nation from minor power to world-ruling empire. It does not feature heroes or ruler responses, to allow you to view the mechanics in isolation" +
                          "\n\nA good start would be to recruit 'The Monarch', a unique agent. She can transform the enshadowed kingdom into a Dark Empire, and can then use 'Dark Crusade' to order it to invade its larger neighbour" +
                          "\n\nBy default, the Dark Empire will lose, as it is weaker, however your agents (including potential new recruits) can turn the tables. Various strategies to weaken your enemy before invading are:" +
                          "\n\n-Start a plague, in the infiltrated sewer system in the light kingdom. Wait for the plague to decrease their military capabilty, and invade when they are weak" +
                          "\n\n-Raid their farmland to start famines, their military will be crippled by lack of food after a few turns" +
                          "\n\n-Simply spread shadow via wells of shadow, until you can employ 'Welcome Defeat' on The Monarch";
-                    map.world.prefabStore.popMsgHint(s, "Scenario: Dark Empire", false);
+                    map.world.prefabStore.popMsgHint(body, "Scenario: Dark Empire", false);
                 }
             }
         }
