@@ -243,20 +243,20 @@ public class PopupMsgUnified: MonoBehaviour, UI_Dismissable {
 		ui.world.map.suppressedMessageTypes.Add(msgType);
 		//Remove messages of this kind from the queue
 		var toRemove = new List<GameObject>();
-		foreach(var g in ui.blockerQueue) {
-			var m = g.GetComponent<PopupMsgUnified>();
+		foreach(var blocker in ui.blockerQueue) {
+			var popup = blocker.GetComponent<PopupMsgUnified>();
 			// Queued blockers without a PopupMsgUnified are left in place.
-			if(m != null) {
-				if(m.msgType == msgType) {
-					toRemove.Add(g);
+			if(popup != null) {
+				if(popup.msgType == msgType) {
+					toRemove.Add(blocker);
 				}
 			} 
 		}
 		// Removal runs as a second pass so blockerQueue is not changed while it is being
 		// enumerated.
-		foreach(var g in toRemove) {
-			ui.blockerQueue.Remove(g);
-			Destroy(g);
+		foreach(var blocker in toRemove) {
+			ui.blockerQueue.Remove(blocker);
+			Destroy(blocker);
 		}
 		ui.removeBlocker(gameObject);
 	}
