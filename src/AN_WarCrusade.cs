@@ -34,10 +34,9 @@ namespace Assets.Code {
         public override int[] getTagsPositive()
         {
             // Targets that are not a Society do not engage cruelty or ambition.
-            Society society = this.target as Society;
-            bool flag = !(society is Society);
+            Society targetSoc = this.target as Society;
             int[] result;
-            if (flag)
+            if (!(targetSoc is Society))
             {
                 result = new int[]
                 {
@@ -69,14 +68,12 @@ namespace Assets.Code {
         {
             // Uses the sovereign's tags when the target is a Society with a sovereign, and
             // otherwise the group's own tags.
-            Society society = this.target as Society;
-            bool flag = society != null;
+            Society targetSoc = this.target as Society;
             int[] result;
-            if (flag)
+            if (targetSoc != null)
             {
-                Person sovreign = society.getSovreign();
-                bool flag2 = sovreign != null;
-                if (flag2)
+                Person sovreign = targetSoc.getSovreign();
+                if (sovreign != null)
                 {
                     result = sovreign.getTags();
                     return result;
@@ -87,169 +84,163 @@ namespace Assets.Code {
         }
 
         public override double getUtility(Society soc, Person ruler, List<ReasonMsg> reasons) {
-            double num = 0.0;
-            double utility_soc_relationshipStatusNeutralityBias = 0.0;
-            utility_soc_relationshipStatusNeutralityBias = -20.0;
-            num += utility_soc_relationshipStatusNeutralityBias;
+            double utility = 0.0;
+            double term = 0.0;
+            term = -20.0;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Base reluctance", utility_soc_relationshipStatusNeutralityBias));
+                reasons.Add(new ReasonMsg("Base reluctance", term));
             }
             int[] positive = this.getTagsPositive();
             int[] negative = this.getTagsNegative();
-            num += ruler.getTagUtility(positive, negative, reasons);
-            int num2 = 0;
+            utility += ruler.getTagUtility(positive, negative, reasons);
+            int majorLocCount = 0;
             foreach (Location location in this.map.locations) {
                 if (location.soc == this.society) {
-                    bool isMajor = location.isMajor;
-                    if (isMajor) {
-                        num2++;
+                    if (location.isMajor) {
+                        majorLocCount++;
                     }
                 }
             }
             // Distance here is from soc, the ruling society passed in, not from the stored society
             // field.
-            int num3 = this.map.getStepDist(soc, this.target) - 1;
-            if (num3 > 0) {
-                utility_soc_relationshipStatusNeutralityBias = (double)((float)num3 * this.map.param.utility_soc_warDistancePenaltyPerStep);
-                if (utility_soc_relationshipStatusNeutralityBias < this.map.param.utility_soc_warDistancePenaltyCap) {
-                    utility_soc_relationshipStatusNeutralityBias = this.map.param.utility_soc_warDistancePenaltyCap;
+            int extraSteps = this.map.getStepDist(soc, this.target) - 1;
+            if (extraSteps > 0) {
+                term = (double)((float)extraSteps * this.map.param.utility_soc_warDistancePenaltyPerStep);
+                if (term < this.map.param.utility_soc_warDistancePenaltyCap) {
+                    term = this.map.param.utility_soc_warDistancePenaltyCap;
                 }
-                num += utility_soc_relationshipStatusNeutralityBias;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Distance between", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("Distance between", term));
                 }
             }
-            bool flag = this.society is Society && this.target is Society;
-            if (flag) {
-                bool flag2 = (this.society as Society).isOphanimControlled && (this.target as Society).isOphanimControlled;
-                if (flag2) {
-                    utility_soc_relationshipStatusNeutralityBias = -150.0;
-                    num += utility_soc_relationshipStatusNeutralityBias;
+            if (this.society is Society && this.target is Society) {
+                if ((this.society as Society).isOphanimControlled && (this.target as Society).isOphanimControlled) {
+                    term = -150.0;
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("We both adore Ophanim", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("We both adore Ophanim", term));
                     }
                 }
             }
             // Unlike ImproveRelations, shared provinces add to the score here.
             if (this.target is Society) {
-                bool flag3 = false;
-                foreach (Location location2 in this.target.lastTurnLocs) {
-                    foreach (Location location3 in soc.lastTurnLocs) {
-                        if (location3.province == location2.province) {
-                            flag3 = true;
+                bool sharesProvince = false;
+                foreach (Location theirLoc in this.target.lastTurnLocs) {
+                    foreach (Location ourLoc in soc.lastTurnLocs) {
+                        if (ourLoc.province == theirLoc.province) {
+                            sharesProvince = true;
                         }
                     }
                 }
-                if (flag3) {
-                    utility_soc_relationshipStatusNeutralityBias = (double)this.map.param.utility_soc_fillProvinces;
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                if (sharesProvince) {
+                    term = (double)this.map.param.utility_soc_fillProvinces;
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("They possess parts of our provinces", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("They possess parts of our provinces", term));
                     }
                 }
             }
             if (this.society.isAtWar()) {
-                utility_soc_relationshipStatusNeutralityBias = -150.0;
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = -150.0;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("We are already at war", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("We are already at war", term));
                 }
             }
             // With no military, -1000 effectively rules out war. This branch also avoids a zero
             // divisor below.
             if (this.society.currentMilitary <= 0.0) {
-                utility_soc_relationshipStatusNeutralityBias = -1000.0;
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = -1000.0;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("We have no military", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("We have no military", term));
                 }
             } else {
                 // Shares below 0.6 give a penalty of 1.5 times the usual size. For example, a 0.5
                 // share gives -0.2 * 1.5 = -0.3 times the danger parameter. Positive results are
                 // ignored.
-                double num4 = this.society.currentMilitary / (this.society.currentMilitary + this.target.currentMilitary);
-                num4 -= 0.6;
-                num4 *= 2.0;
-                utility_soc_relationshipStatusNeutralityBias = this.map.param.utility_soc_warMilitaryDanger * num4 * 1.5;
-                if (utility_soc_relationshipStatusNeutralityBias < 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                double militaryBalance = this.society.currentMilitary / (this.society.currentMilitary + this.target.currentMilitary);
+                militaryBalance -= 0.6;
+                militaryBalance *= 2.0;
+                term = this.map.param.utility_soc_warMilitaryDanger * militaryBalance * 1.5;
+                if (term < 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Military strength comparison", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Military strength comparison", term));
                     }
                 }
             }
             DipRel rel = soc.getRel(target);
             // A good relation gives the full penalty. A bad relation gives only half the bonus:
             // status -0.4 with a parameter of 100 gives +40, halved to +20.
-            utility_soc_relationshipStatusNeutralityBias = (double)rel.status * -this.map.param.utility_soc_relationshipStatus;
-            if (utility_soc_relationshipStatusNeutralityBias > 0.0) {
-                utility_soc_relationshipStatusNeutralityBias /= 2.0;
+            term = rel.status * -this.map.param.utility_soc_relationshipStatus;
+            if (term > 0.0) {
+                term /= 2.0;
             }
-            num += utility_soc_relationshipStatusNeutralityBias;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("International Relationship(" + ((int)(100.0 * rel.status)).ToString() + ")", utility_soc_relationshipStatusNeutralityBias));
+                reasons.Add(new ReasonMsg("International Relationship(" + ((int)(100.0 * rel.status)).ToString() + ")", term));
             }
             // Threat counts only for targets that are not a Society, and only when our military
             // exceeds 10.
             if (!(this.target is Society) && this.society.currentMilitary > 10.0) {
-                double num5 = soc.getSovreign().getThreatIgnoringDistance(this.target);
-                utility_soc_relationshipStatusNeutralityBias = (double)this.map.param.utility_soc_warMilitaryThreat * num5;
-                if (utility_soc_relationshipStatusNeutralityBias > 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                double threat = soc.getSovreign().getThreatIgnoringDistance(this.target);
+                term = (double)this.map.param.utility_soc_warMilitaryThreat * threat;
+                if (term > 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Threat Posed", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Threat Posed", term));
                     }
                 }
             }
             // Menace counts only when we are stronger, scaled up by difficulty and down by ruler
             // shadow.
             if (this.society.currentMilitary > this.target.currentMilitary && this.target.menace > 0) {
-                utility_soc_relationshipStatusNeutralityBias = (double)((float)this.target.menace * this.map.difficultyMult_growWithDifficulty * (1f - ruler.shadow));
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = (float)this.target.menace * this.map.difficultyMult_growWithDifficulty * (1f - ruler.shadow);
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Menace", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("Menace", term));
                 }
             }
             // Averages shadow over the target's settled locations only. With none, the average
             // stays 0.
-            double num6 = 0.0;
-            double num7 = 0.0;
-            foreach (Location location4 in this.target.lastTurnLocs) {
-                if (location4.settlement != null) {
-                    num6 += 1.0;
-                    num7 += (double)location4.settlement.shadow;
+            double settledCount = 0.0;
+            double avgShadow = 0.0;
+            foreach (Location theirLoc in this.target.lastTurnLocs) {
+                if (theirLoc.settlement != null) {
+                    settledCount += 1.0;
+                    avgShadow += theirLoc.settlement.shadow;
                 }
             }
-            bool flag4 = num6 != 0.0;
-            if (flag4) {
-                num7 /= num6;
+            if (settledCount != 0.0) {
+                avgShadow /= settledCount;
             }
-            utility_soc_relationshipStatusNeutralityBias = num7 * (double)this.map.param.utility_soc_allianceHatesShadow * (1.0 - ruler.shadow);
-            num += utility_soc_relationshipStatusNeutralityBias;
+            term = avgShadow * this.map.param.utility_soc_allianceHatesShadow * (1.0 - ruler.shadow);
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Alliance hates shadow", utility_soc_relationshipStatusNeutralityBias));
+                reasons.Add(new ReasonMsg("Alliance hates shadow", term));
             }
-            Society society = this.target as Society;
-            if (society != null) {
-                bool isOphanimControlled = society.isOphanimControlled;
-                if (isOphanimControlled) {
+            Society targetSoc = this.target as Society;
+            if (targetSoc != null) {
+                if (targetSoc.isOphanimControlled) {
                     // An Ophanim-controlled target gets the same shadow term a second time.
-                    utility_soc_relationshipStatusNeutralityBias = num7 * (double)this.map.param.utility_soc_allianceHatesShadow * (1.0 - ruler.shadow);
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                    term = avgShadow * this.map.param.utility_soc_allianceHatesShadow * (1.0 - ruler.shadow);
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Alliance hates Ophanim", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Alliance hates Ophanim", term));
                     }
                 }
             }
-            return num;
+            return utility;
         }
 
         /// <summary>
         /// Does nothing if the target is gone. The relation is halved after the war is declared.
         /// </summary>
         public override void complete() {
-            bool flag = this.target.isGone();
-            if (!flag) {
+            if (!this.target.isGone()) {
                 World.log("War declared INV. Rel " + this.society.getRel(this.target).status.ToString());
                 War war = this.map.declareWar(this.society, this.target, true);
                 war.attackerObjective = War.warType.INVASION;
