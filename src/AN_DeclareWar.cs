@@ -32,11 +32,10 @@ namespace Assets.Code {
 
         public override int[] getTagsPositive()
         {
-            Society society = this.target as Society;
+            Society targetSoc = this.target as Society;
             // Targets that are not a Society do not engage cruelty or ambition.
-            bool flag = !(society is Society);
             int[] result;
-            if (flag)
+            if (!(targetSoc is Society))
             {
                 result = new int[]
                 {
@@ -59,14 +58,12 @@ namespace Assets.Code {
 
         public override int[] getTagsNegative()
         {
-            Society society = this.target as Society;
-            bool flag = society != null;
+            Society targetSoc = this.target as Society;
             int[] result;
-            if (flag)
+            if (targetSoc != null)
             {
-                Person sovreign = society.getSovreign();
-                bool flag2 = sovreign != null;
-                if (flag2)
+                Person sovreign = targetSoc.getSovreign();
+                if (sovreign != null)
                 {
                     result = sovreign.getTags();
                     return result;
@@ -77,154 +74,153 @@ namespace Assets.Code {
         }
 
         public override double getUtility(Society soc, Person ruler, List<ReasonMsg> reasons) {
-            double num = 0.0;
-            double utility_soc_relationshipStatusNeutralityBias = 0.0;
+            double utility = 0.0;
+            double term = 0.0;
             // Base reluctance is -40, or -45 for a Society that is neither the Dark Empire nor
             // Ophanim-controlled.
-            utility_soc_relationshipStatusNeutralityBias = -40.0;
-            Society society = this.target as Society;
-            if (society != null && !society.isDarkEmpire && !society.isOphanimControlled)
+            term = -40.0;
+            Society targetSoc = this.target as Society;
+            if (targetSoc != null && !targetSoc.isDarkEmpire && !targetSoc.isOphanimControlled)
             {
-                utility_soc_relationshipStatusNeutralityBias -= 5f;
+                term -= 5f;
             }
-            num += utility_soc_relationshipStatusNeutralityBias;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Base reluctance", utility_soc_relationshipStatusNeutralityBias));
+                reasons.Add(new ReasonMsg("Base reluctance", term));
             }
             int[] positive = this.getTagsPositive();
             int[] negative = this.getTagsNegative();
-            num += ruler.getTagUtility(positive, negative, reasons);
-            int num2 = 0;
+            utility += ruler.getTagUtility(positive, negative, reasons);
+            int majorLocCount = 0;
             foreach (Location location in this.map.locations) {
                 if (location.soc == this.society) {
-                    bool isMajor = location.isMajor;
-                    if (isMajor) {
-                        num2++;
+                    if (location.isMajor) {
+                        majorLocCount++;
                     }
                 }
             }
             // Distance is from the soc argument, minus one, with the cap acting as a lower bound.
-            int num3 = this.map.getStepDist(soc, this.target) - 1;
-            if (num3 > 0) {
-                utility_soc_relationshipStatusNeutralityBias = (double)((float)num3 * this.map.param.utility_soc_warDistancePenaltyPerStep);
-                if (utility_soc_relationshipStatusNeutralityBias < this.map.param.utility_soc_warDistancePenaltyCap) {
-                    utility_soc_relationshipStatusNeutralityBias = this.map.param.utility_soc_warDistancePenaltyCap;
+            int extraSteps = this.map.getStepDist(soc, this.target) - 1;
+            if (extraSteps > 0) {
+                term = (double)((float)extraSteps * this.map.param.utility_soc_warDistancePenaltyPerStep);
+                if (term < this.map.param.utility_soc_warDistancePenaltyCap) {
+                    term = this.map.param.utility_soc_warDistancePenaltyCap;
                 }
-                num += utility_soc_relationshipStatusNeutralityBias;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Distance between", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("Distance between", term));
                 }
             }
             if (this.target is Society) {
-                bool flag = false;
-                foreach (Location location2 in this.target.lastTurnLocs) {
-                    foreach (Location location3 in soc.lastTurnLocs) {
-                        if (location3.province == location2.province) {
-                            flag = true;
+                bool sharesProvince = false;
+                foreach (Location theirLoc in this.target.lastTurnLocs) {
+                    foreach (Location ourLoc in soc.lastTurnLocs) {
+                        if (ourLoc.province == theirLoc.province) {
+                            sharesProvince = true;
                         }
                     }
                 }
-                if (flag) {
-                    utility_soc_relationshipStatusNeutralityBias = (double)this.map.param.utility_soc_fillProvinces;
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                if (sharesProvince) {
+                    term = (double)this.map.param.utility_soc_fillProvinces;
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("They possess parts of our provinces", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("They possess parts of our provinces", term));
                     }
                 }
             }
             // Societies with more than 3 major locations are deterred by 7 per location. For
             // example, 5 locations give -35.
-            if (num2 > 3 && this.target is Society) {
-                utility_soc_relationshipStatusNeutralityBias = (double)(-7 * num2);
-                num += utility_soc_relationshipStatusNeutralityBias;
+            if (majorLocCount > 3 && this.target is Society) {
+                term = (double)(-7 * majorLocCount);
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Nation is already large", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("Nation is already large", term));
                 }
             }
             if (this.society.isAtWar()) {
-                utility_soc_relationshipStatusNeutralityBias = -150.0;
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = -150.0;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("We are already at war", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("We are already at war", term));
                 }
             }
             if (this.society is Society && this.target is Society && (this.society as Society).isOphanimControlled && (this.target as Society).isOphanimControlled)
             {
-                utility_soc_relationshipStatusNeutralityBias = -150.0;
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = -150.0;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("We both adore Ophanim", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("We both adore Ophanim", term));
                 }
             }
             if (this.society.currentMilitary <= 0.0) {
-                utility_soc_relationshipStatusNeutralityBias = -1000.0;
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = -1000.0;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("We have no military", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("We have no military", term));
                 }
             } else {
                 // Same military share formula as the crusade, but without the 1.5 factor. Only
                 // negative results count.
-                double num4 = this.society.currentMilitary / (this.society.currentMilitary + this.target.currentMilitary);
-                num4 -= 0.6;
-                num4 *= 2.0;
-                utility_soc_relationshipStatusNeutralityBias = (double)this.map.param.utility_soc_warMilitaryDanger * num4;
-                if (utility_soc_relationshipStatusNeutralityBias < 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                double militaryBalance = this.society.currentMilitary / (this.society.currentMilitary + this.target.currentMilitary);
+                militaryBalance -= 0.6;
+                militaryBalance *= 2.0;
+                term = (double)this.map.param.utility_soc_warMilitaryDanger * militaryBalance;
+                if (term < 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Military strength comparison", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Military strength comparison", term));
                     }
                 }
             }
             // A good relation gives the full penalty, while a bad relation gives half the bonus.
             DipRel rel = soc.getRel(target);
-            utility_soc_relationshipStatusNeutralityBias = (double)rel.status * -this.map.param.utility_soc_relationshipStatus;
-            if (utility_soc_relationshipStatusNeutralityBias > 0.0) {
-                utility_soc_relationshipStatusNeutralityBias /= 2.0;
+            term = rel.status * -this.map.param.utility_soc_relationshipStatus;
+            if (term > 0.0) {
+                term /= 2.0;
             }
-            num += utility_soc_relationshipStatusNeutralityBias;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("International Relationship(" + ((int)(100.0 * rel.status)).ToString() + ")", utility_soc_relationshipStatusNeutralityBias));
+                reasons.Add(new ReasonMsg("International Relationship(" + ((int)(100.0 * rel.status)).ToString() + ")", term));
             }
             if (!(this.target is Society) && this.society.currentMilitary > 10.0) {
-                double num5 = soc.getSovreign().getThreatIgnoringDistance(this.target);
-                utility_soc_relationshipStatusNeutralityBias = (double)this.map.param.utility_soc_warMilitaryThreat * num5;
-                if (utility_soc_relationshipStatusNeutralityBias > 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                double threat = soc.getSovreign().getThreatIgnoringDistance(this.target);
+                term = (double)this.map.param.utility_soc_warMilitaryThreat * threat;
+                if (term > 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Threat Posed", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Threat Posed", term));
                     }
                 }
             }
-            Society society2 = this.target as Society;
-            if (society2 != null) {
-                Location capital = soc.getCapital();
-                Location capital2 = society2.getCapital();
-                if (capital != null && capital2 != null) {
-                    double num6 = (double)capital.getStandardPropertyLevel(Property.standardProperties.GREED) / 100.0;
-                    double num7 = (double)capital2.getStandardPropertyLevel(Property.standardProperties.DECADENCE) / 100.0;
+            Society targetSoc2 = this.target as Society;
+            if (targetSoc2 != null) {
+                Location ourCapital = soc.getCapital();
+                Location theirCapital = targetSoc2.getCapital();
+                if (ourCapital != null && theirCapital != null) {
+                    double greed = ourCapital.getStandardPropertyLevel(Property.standardProperties.GREED) / 100.0;
+                    double decadence = theirCapital.getStandardPropertyLevel(Property.standardProperties.DECADENCE) / 100.0;
                     // Unlike ImproveRelations, greed toward decadence favours war here. It counts
                     // only above +1.
-                    utility_soc_relationshipStatusNeutralityBias = num6 * num7 * (double)this.map.param.utility_soc_mammonWarInvade;
-                    if (utility_soc_relationshipStatusNeutralityBias > 1.0) {
-                        num += utility_soc_relationshipStatusNeutralityBias;
+                    term = greed * decadence * this.map.param.utility_soc_mammonWarInvade;
+                    if (term > 1.0) {
+                        utility += term;
                         if (reasons != null) {
-                            reasons.Add(new ReasonMsg("Greedy envies Decadence", utility_soc_relationshipStatusNeutralityBias));
+                            reasons.Add(new ReasonMsg("Greedy envies Decadence", term));
                         }
                     }
                 }
             }
             if (this.map.overmind.god is God_Mammon) {
                 // This is the negation of the Mammon term used when improving relations.
-                utility_soc_relationshipStatusNeutralityBias = -this.map.param.utility_soc_mammon_awarenessUnity * ruler.awareness;
-                if (utility_soc_relationshipStatusNeutralityBias != 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                term = -this.map.param.utility_soc_mammon_awarenessUnity * ruler.awareness;
+                if (term != 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("We must resist Mammon", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("We must resist Mammon", term));
                     }
                 }
             }
-            return num;
+            return utility;
         }
 
         /// <summary>
@@ -232,8 +228,7 @@ namespace Assets.Code {
         /// relation.
         /// </summary>
         public override void complete() {
-            bool flag = this.target.isGone();
-            if (!flag) {
+            if (!this.target.isGone()) {
                 World.log("War declared INV. Rel " + this.society.getRel(this.target).status.ToString());
                 War war = this.map.declareWar(this.society, this.target, true);
                 war.attackerObjective = War.warType.INVASION;
