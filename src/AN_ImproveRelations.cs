@@ -72,107 +72,104 @@ namespace Assets.Code {
         /// military, relation, threat, greed and Mammon terms.
         /// </summary>
         public override double getUtility(Society soc, Person ruler, List<ReasonMsg> reasons) {
-            double num = 0.0;
-            double utility_soc_relationshipStatusNeutralityBias = 0.0;
-            utility_soc_relationshipStatusNeutralityBias = -10.0;
-            num += utility_soc_relationshipStatusNeutralityBias;
+            double utility = 0.0;
+            double term = 0.0;
+            term = -10.0;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Base reluctance", utility_soc_relationshipStatusNeutralityBias));
+                reasons.Add(new ReasonMsg("Base reluctance", term));
             }
             int[] positive = this.getTagsPositive();
-            int[] tags = this.getTagsNegative();
-            num += ruler.getTagUtility(positive, tags, reasons);
-            int num2 = 0;
+            int[] negative = this.getTagsNegative();
+            utility += ruler.getTagUtility(positive, negative, reasons);
+            int majorLocCount = 0;
             foreach (Location location in this.map.locations) {
                 if (location.soc == this.society) {
-                    bool isMajor = location.isMajor;
-                    if (isMajor) {
-                        num2++;
+                    if (location.isMajor) {
+                        majorLocCount++;
                     }
                 }
             }
             // Subtracting one means a target 1 step away gets no distance term.
-            int num3 = this.map.getStepDist(this.society, this.target) - 1;
-            Society society = this.target as Society;
-            if (society != null) {
-                bool isDarkEmpire = society.isDarkEmpire;
-                if (isDarkEmpire) {
-                    utility_soc_relationshipStatusNeutralityBias = -1.0 * ruler.awareness * (double)this.map.param.utility_soc_awareHateDarkEmpire * (1.0 - ruler.shadow);
-                    num += utility_soc_relationshipStatusNeutralityBias;
+            int extraSteps = this.map.getStepDist(this.society, this.target) - 1;
+            Society targetSoc = this.target as Society;
+            if (targetSoc != null) {
+                if (targetSoc.isDarkEmpire) {
+                    term = -1.0 * ruler.awareness * this.map.param.utility_soc_awareHateDarkEmpire * (1.0 - ruler.shadow);
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Aware hate Dark Empire", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Aware hate Dark Empire", term));
                     }
                 }
             }
-            Society society2 = this.target as Society;
-            if (society2 != null) {
-                bool isOphanimControlled = society2.isOphanimControlled;
-                if (isOphanimControlled) {
-                    utility_soc_relationshipStatusNeutralityBias = -1.0 * ruler.awareness * (double)this.map.param.utility_soc_awareHateDarkEmpire * (1.0 - ruler.shadow);
-                    num += utility_soc_relationshipStatusNeutralityBias;
+            Society targetSoc2 = this.target as Society;
+            if (targetSoc2 != null) {
+                if (targetSoc2.isOphanimControlled) {
+                    term = -1.0 * ruler.awareness * this.map.param.utility_soc_awareHateDarkEmpire * (1.0 - ruler.shadow);
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Aware hate Ophanim", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Aware hate Ophanim", term));
                     }
                 }
             }
             // The cap is a lower bound. For example, with -10 per step and a cap of -50, 7 steps
             // gives 6 * -10 = -60, which is raised to -50.
-            if (num3 > 0) {
-                utility_soc_relationshipStatusNeutralityBias = (double)((float)num3 * this.map.param.utility_soc_warDistancePenaltyPerStep);
-                if (utility_soc_relationshipStatusNeutralityBias < this.map.param.utility_soc_warDistancePenaltyCap) {
-                    utility_soc_relationshipStatusNeutralityBias = this.map.param.utility_soc_warDistancePenaltyCap;
+            if (extraSteps > 0) {
+                term = (double)((float)extraSteps * this.map.param.utility_soc_warDistancePenaltyPerStep);
+                if (term < this.map.param.utility_soc_warDistancePenaltyCap) {
+                    term = this.map.param.utility_soc_warDistancePenaltyCap;
                 }
-                num += utility_soc_relationshipStatusNeutralityBias;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Distance between", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("Distance between", term));
                 }
             }
             // This is true if any province holds a location of both groups as of last turn.
-            bool flag = false;
-            foreach (Location location2 in this.target.lastTurnLocs) {
-                foreach (Location location3 in soc.lastTurnLocs) {
-                    if (location3.province == location2.province) {
-                        flag = true;
+            bool sharesProvince = false;
+            foreach (Location theirLoc in this.target.lastTurnLocs) {
+                foreach (Location ourLoc in soc.lastTurnLocs) {
+                    if (ourLoc.province == theirLoc.province) {
+                        sharesProvince = true;
                     }
                 }
             }
-            if (flag) {
-                utility_soc_relationshipStatusNeutralityBias = (double)(-(double)this.map.param.utility_soc_fillProvinces);
-                num += utility_soc_relationshipStatusNeutralityBias;
+            if (sharesProvince) {
+                term = -(double)this.map.param.utility_soc_fillProvinces;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("They possess parts of our provinces", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("They possess parts of our provinces", term));
                 }
             }
             // With no military, +1000 outweighs everything else. This branch also keeps the ratio
             // below from dividing by zero when both sides have zero.
             if (this.society.currentMilitary <= 0.0) {
-                utility_soc_relationshipStatusNeutralityBias = (double)(1000f);
-                num += utility_soc_relationshipStatusNeutralityBias;
+                term = (double)(1000f);
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("We have no military", utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("We have no military", term));
                 }
             } else {
                 // Our share of combined military is shifted so that a 0.6 share gives 0. For
                 // example, a 0.3 share becomes (0.3-0.6)*2 = -0.6, and the term becomes positive,
                 // so it only counts when we are weaker.
-                double num4 = this.society.currentMilitary / (this.society.currentMilitary + this.target.currentMilitary);
-                num4 -= 0.6;
-                num4 *= 2.0;
-                utility_soc_relationshipStatusNeutralityBias = -(double)this.map.param.utility_soc_warMilitaryDanger * num4 * 0.25;
-                if (utility_soc_relationshipStatusNeutralityBias > 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                double militaryBalance = this.society.currentMilitary / (this.society.currentMilitary + this.target.currentMilitary);
+                militaryBalance -= 0.6;
+                militaryBalance *= 2.0;
+                term = -(double)this.map.param.utility_soc_warMilitaryDanger * militaryBalance * 0.25;
+                if (term > 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("Military strength comparison", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("Military strength comparison", term));
                     }
                 }
             }
             DipRel rel = soc.getRel(target);
             // The relation term is added only when it comes out negative.
-            utility_soc_relationshipStatusNeutralityBias = (double)rel.status * -this.map.param.utility_soc_relationshipStatusNeutralityBiasPos;
-            if (utility_soc_relationshipStatusNeutralityBias < 0.0) {
-                num += utility_soc_relationshipStatusNeutralityBias;
+            term = rel.status * -this.map.param.utility_soc_relationshipStatusNeutralityBiasPos;
+            if (term < 0.0) {
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("No Need. Relations at " + ((int)(100.0 * rel.status)).ToString(), utility_soc_relationshipStatusNeutralityBias));
+                    reasons.Add(new ReasonMsg("No Need. Relations at " + ((int)(100.0 * rel.status)).ToString(), term));
                 }
             }
             // Allies are sought only among neighbours we already like, and the threat-driven bonus
@@ -181,40 +178,40 @@ namespace Assets.Code {
                 if (soc.getNeighbours().Contains(this.target)) {
                     ThreatItem greatestThreat = ruler.getGreatestThreat();
                     if (greatestThreat != null) {
-                        utility_soc_relationshipStatusNeutralityBias = (double)((float)greatestThreat.threat * this.map.param.utility_soc_needAlliesDueToThreat);
-                        if (utility_soc_relationshipStatusNeutralityBias > 100.0) {
-                            utility_soc_relationshipStatusNeutralityBias = 100.0;
+                        term = (double)((float)greatestThreat.threat * this.map.param.utility_soc_needAlliesDueToThreat);
+                        if (term > 100.0) {
+                            term = 100.0;
                         }
-                        if (utility_soc_relationshipStatusNeutralityBias > 0.0) {
-                            num += utility_soc_relationshipStatusNeutralityBias;
+                        if (term > 0.0) {
+                            utility += term;
                             if (reasons != null) {
-                                reasons.Add(new ReasonMsg("Want allies (Fear " + greatestThreat.group.getName() + ")", utility_soc_relationshipStatusNeutralityBias));
+                                reasons.Add(new ReasonMsg("Want allies (Fear " + greatestThreat.group.getName() + ")", term));
                             }
                         }
                     }
                 }
             }
-            Society society3 = this.target as Society;
-            if (society3 != null) {
-                Location capital = soc.getCapital();
-                Location capital2 = society3.getCapital();
-                if (capital != null && capital2 != null) {
+            Society targetSoc3 = this.target as Society;
+            if (targetSoc3 != null) {
+                Location ourCapital = soc.getCapital();
+                Location theirCapital = targetSoc3.getCapital();
+                if (ourCapital != null && theirCapital != null) {
                     // Property levels are divided by 100. For example, greed 50 and decadence 40
                     // give 0.5 * 0.4 = 0.2 times the parameter. Results of -1 or higher are
                     // skipped.
-                    double num5 = (double)capital.getStandardPropertyLevel(Property.standardProperties.GREED) / 100.0;
-                    double num6 = (double)capital2.getStandardPropertyLevel(Property.standardProperties.DECADENCE) / 100.0;
-                    utility_soc_relationshipStatusNeutralityBias = -1.0 * num5 * num6 * (double)this.map.param.utility_soc_mammonWorsenRelations;
-                    if (utility_soc_relationshipStatusNeutralityBias < -1.0) {
-                        num += utility_soc_relationshipStatusNeutralityBias;
+                    double greed = ourCapital.getStandardPropertyLevel(Property.standardProperties.GREED) / 100.0;
+                    double decadence = theirCapital.getStandardPropertyLevel(Property.standardProperties.DECADENCE) / 100.0;
+                    term = -1.0 * greed * decadence * this.map.param.utility_soc_mammonWorsenRelations;
+                    if (term < -1.0) {
+                        utility += term;
                         if (reasons != null) {
-                            reasons.Add(new ReasonMsg("Greedy envies Decadence", utility_soc_relationshipStatusNeutralityBias));
+                            reasons.Add(new ReasonMsg("Greedy envies Decadence", term));
                         }
                     }
                 }
                 // Two Ophanim-controlled societies get a flat +200.
-                if (soc.isOphanimControlled && society3.isOphanimControlled) {
-                    num += 200.0;
+                if (soc.isOphanimControlled && targetSoc3.isOphanimControlled) {
+                    utility += 200.0;
                     if (reasons != null) {
                         reasons.Add(new ReasonMsg("Brothers in Ophanim", 200.0));
                     }
@@ -223,15 +220,15 @@ namespace Assets.Code {
             // The sign of the parameter decides whether Mammon's presence helps or hurts this
             // action.
             if (this.map.overmind.god is God_Mammon) {
-                utility_soc_relationshipStatusNeutralityBias = this.map.param.utility_soc_mammon_awarenessUnity * ruler.awareness;
-                if (utility_soc_relationshipStatusNeutralityBias != 0.0) {
-                    num += utility_soc_relationshipStatusNeutralityBias;
+                term = this.map.param.utility_soc_mammon_awarenessUnity * ruler.awareness;
+                if (term != 0.0) {
+                    utility += term;
                     if (reasons != null) {
-                        reasons.Add(new ReasonMsg("We must resist Mammon", utility_soc_relationshipStatusNeutralityBias));
+                        reasons.Add(new ReasonMsg("We must resist Mammon", term));
                     }
                 }
             }
-            return num;
+            return utility;
         }
 
         /// <summary>
