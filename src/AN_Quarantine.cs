@@ -34,27 +34,25 @@ namespace Assets.Code {
         /// threats subtract from it.
         /// </summary>
         public override double getUtility(Society soc, Person ruler, List<ReasonMsg> reasons) {
-            double num = 0.0;
-            double num2 = 0.0;
-            num2 = -20.0;
-            num += num2;
+            double utility = 0.0;
+            double term = 0.0;
+            term = -20.0;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Base reluctance", num2));
+                reasons.Add(new ReasonMsg("Base reluctance", term));
             }
-            num += ruler.getTagUtility(getTagsPositive(), getTagsNegative(), reasons);
-            double num3 = 0.0;
-            double num4 = 0.0;
+            utility += ruler.getTagUtility(getTagsPositive(), getTagsNegative(), reasons);
+            double quarantineCharge = 0.0;
+            double atRisk = 0.0;
             // Counts healthy human settlements of ours next to a plagued location. A settlement
             // bordering two plagued locations is counted twice.
             foreach (Location location in this.society.lastTurnLocs) {
                 if (location.getStandardPropertyLevel(Property.standardProperties.PLAGUE) > 0.0) {
-                    foreach (Location location2 in location.getNeighbours()) {
-                        if (location2.soc == this.society) {
-                            bool flag = location2.settlement is SettlementHuman;
-                            if (flag) {
-                                bool flag2 = location2.getStandardPropertyLevel(Property.standardProperties.PLAGUE) == 0.0;
-                                if (flag2) {
-                                    num4 += 1.0;
+                    foreach (Location neighbour in location.getNeighbours()) {
+                        if (neighbour.soc == this.society) {
+                            if (neighbour.settlement is SettlementHuman) {
+                                if (neighbour.getStandardPropertyLevel(Property.standardProperties.PLAGUE) == 0.0) {
+                                    atRisk += 1.0;
                                 }
                             }
                         }
@@ -63,50 +61,50 @@ namespace Assets.Code {
                 // Quarantine charge is summed over all our locations, not only the plagued ones.
                 foreach (Property property in location.properties) {
                     if (property is Pr_Quarantine) {
-                        num3 += property.charge;
+                        quarantineCharge += property.charge;
                     }
                 }
             }
             // Both totals are averaged per location, so large nations are not favoured. With no
             // locations, the division is skipped and both stay 0.
             if (this.society.lastTurnLocs.Count > 0) {
-                num3 /= (double)this.society.lastTurnLocs.Count;
-                num4 /= (double)this.society.lastTurnLocs.Count;
+                quarantineCharge /= (double)this.society.lastTurnLocs.Count;
+                atRisk /= (double)this.society.lastTurnLocs.Count;
             }
-            num2 = num4 * (double)this.map.param.utility_soc_applyQuarantine;
-            if (num2 > 0.0) {
-                num += num2;
+            term = atRisk * (double)this.map.param.utility_soc_applyQuarantine;
+            if (term > 0.0) {
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Locations at risk of plague", num2));
+                    reasons.Add(new ReasonMsg("Locations at risk of plague", term));
                 }
             }
-            num2 = num3 * (double)this.map.param.utility_soc_alreadyHaveQuarantine;
-            if (num2 < 0.0) {
-                num += num2;
+            term = quarantineCharge * (double)this.map.param.utility_soc_alreadyHaveQuarantine;
+            if (term < 0.0) {
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Already Quarantined", num2));
+                    reasons.Add(new ReasonMsg("Already Quarantined", term));
                 }
             }
             // Finds the largest threat from any group that still exists and is within 3 steps.
-            double num5 = 0.0;
+            double maxThreat = 0.0;
             foreach (SocialGroup socialGroup in map.socialGroups) {
                 if (!socialGroup.isGone()) {
                     if (map.getStepDist(soc, socialGroup) < 4) {
-                        double num6 = soc.getSovreign().getThreatIgnoringDistance(socialGroup);
-                        if (num6 > num5) {
-                            num5 = num6;
+                        double threat = soc.getSovreign().getThreatIgnoringDistance(socialGroup);
+                        if (threat > maxThreat) {
+                            maxThreat = threat;
                         }
                     }
                 }
             }
-            num2 = num5 * (double)this.map.param.utility_soc_avoidQuarantineForMilitaryReasons * -1.0;
-            if (num2 < 0.0) {
-                num += num2;
+            term = maxThreat * (double)this.map.param.utility_soc_avoidQuarantineForMilitaryReasons * -1.0;
+            if (term < 0.0) {
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Need prosperity for military", num2));
+                    reasons.Add(new ReasonMsg("Need prosperity for military", term));
                 }
             }
-            return num;
+            return utility;
         }
 
         /// <summary>
@@ -142,23 +140,21 @@ namespace Assets.Code {
             this.society.getSovreign().addGold(-this.map.param.act_quarantineGoldCost);
             foreach (Location location in this.map.locations) {
                 if (location.soc == this.society) {
-                    bool flag = location.settlement is SettlementHuman;
-                    if (flag) {
-                        bool flag2 = location.getStandardPropertyLevel(Property.standardProperties.PLAGUE) > 0.0;
-                        if (flag2) {
-                            Pr_Quarantine pr_Quarantine = null;
+                    if (location.settlement is SettlementHuman) {
+                        if (location.getStandardPropertyLevel(Property.standardProperties.PLAGUE) > 0.0) {
+                            Pr_Quarantine quarantine = null;
                             foreach (Property property in location.properties) {
-                                Pr_Quarantine pr_Quarantine2 = property as Pr_Quarantine;
-                                if (pr_Quarantine2 != null) {
-                                    pr_Quarantine = pr_Quarantine2;
+                                Pr_Quarantine existing = property as Pr_Quarantine;
+                                if (existing != null) {
+                                    quarantine = existing;
                                     break;
                                 }
                             }
-                            if (pr_Quarantine == null) {
-                                pr_Quarantine = new Pr_Quarantine(location);
-                                location.properties.Add(pr_Quarantine);
+                            if (quarantine == null) {
+                                quarantine = new Pr_Quarantine(location);
+                                location.properties.Add(quarantine);
                             }
-                            pr_Quarantine.charge = 25.0;
+                            quarantine.charge = 25.0;
                         }
                     }
                 }
