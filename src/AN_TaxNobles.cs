@@ -59,25 +59,23 @@ namespace Assets.Code {
         /// </summary>
         public override void complete() {
             Person sovreign = this.soc.getSovreign();
-            bool flag = sovreign == null;
-            if (!flag) {
+            if (sovreign != null) {
                 foreach (Location location in this.map.locations) {
                     if (location.soc == this.soc) {
-                        bool flag2 = location.settlement is Set_City && location.index != this.soc.capital;
-                        if (flag2) {
+                        if (location.settlement is Set_City && location.index != this.soc.capital) {
                             Person person = location.person();
                             if (person == null) {
                                 continue;
                             }
                             // Agitation is 8 * (gold preference + 2). For example, a preference of
                             // 1 gives 24.
-                            int num = person.getPreferenceLevel(Tags.GOLD) + 2;
-                            Property.addToPropertySingleShot("Tax", Property.standardProperties.POLITICAL_AGITATION, 8 * num, location);
+                            int agitationFactor = person.getPreferenceLevel(Tags.GOLD) + 2;
+                            Property.addToPropertySingleShot("Tax", Property.standardProperties.POLITICAL_AGITATION, 8 * agitationFactor, location);
                             // The sovereign takes a quarter of each noble's gold, truncated. For
                             // example, 10 gold yields 2.
-                            int num2 = (int)((double)person.gold * 0.25);
-                            person.gold -= num2;
-                            sovreign.gold += num2;
+                            int tax = (int)((double)person.gold * 0.25);
+                            person.gold -= tax;
+                            sovreign.gold += tax;
                         }
                     }
                 }
@@ -89,48 +87,46 @@ namespace Assets.Code {
         /// reserves.
         /// </summary>
         public override double getUtility(Society soc, Person ruler, List<ReasonMsg> reasons) {
-            double num = 0.0;
-            num += ruler.getTagUtility(getTagsPositive(), getTagsNegative(), reasons);
-            double num2 = this.map.param.utility_soc_taxNoblesBase;
-            num += num2;
+            double utility = 0.0;
+            utility += ruler.getTagUtility(getTagsPositive(), getTagsNegative(), reasons);
+            double term = this.map.param.utility_soc_taxNoblesBase;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Base Motivation", num2));
+                reasons.Add(new ReasonMsg("Base Motivation", term));
             }
-            double num3 = 0.0;
+            double totalAgitation = 0.0;
             foreach (Location location in this.map.locations) {
                 if (location.soc == soc) {
-                    bool flag = location.settlement is Set_City && location.index != soc.capital;
-                    if (flag) {
-                        num3 += (double)location.getStandardPropertyLevel(Property.standardProperties.POLITICAL_AGITATION);
+                    if (location.settlement is Set_City && location.index != soc.capital) {
+                        totalAgitation += location.getStandardPropertyLevel(Property.standardProperties.POLITICAL_AGITATION);
                     }
                 }
             }
             // Agitation across non-capital cities is summed, and a quarter of the total is
             // subtracted.
-            num2 = -num3 / 4.0;
-            num += num2;
+            term = -totalAgitation / 4.0;
+            utility += term;
             if (reasons != null) {
-                reasons.Add(new ReasonMsg("Level of Agitation", num2));
+                reasons.Add(new ReasonMsg("Level of Agitation", term));
             }
-            Location location2 = ruler.getLocation();
-            if (location2 != null) {
-                num2 = (double)(-(double)location2.getStandardPropertyLevel(Property.standardProperties.POLITICAL_INSTABILITY) / 4f);
-                num += num2;
+            Location rulerLoc = ruler.getLocation();
+            if (rulerLoc != null) {
+                term = -rulerLoc.getStandardPropertyLevel(Property.standardProperties.POLITICAL_INSTABILITY) / 4f;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Level of Instability", num2));
+                    reasons.Add(new ReasonMsg("Level of Instability", term));
                 }
             }
             // Rulers who extremely like gold ignore their reserves. Everyone else loses gold/15.
-            bool flag2 = !ruler.extremeLikes.Contains(Tags.GOLD);
-            if (flag2) {
-                num2 = (double)(ruler.gold / 15);
-                num2 = -num2;
-                num += num2;
+            if (!ruler.extremeLikes.Contains(Tags.GOLD)) {
+                term = (double)(ruler.gold / 15);
+                term = -term;
+                utility += term;
                 if (reasons != null) {
-                    reasons.Add(new ReasonMsg("Already Have Reserves", num2));
+                    reasons.Add(new ReasonMsg("Already Have Reserves", term));
                 }
             }
-            return num;
+            return utility;
         }
     }
 }
