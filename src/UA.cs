@@ -368,11 +368,11 @@ namespace Assets.Code
                 // Caps nemesis creation at one: if any nearby hero already hates this agent, no
                 // new grudge is handed out.
                 int numNemesis = 1;
-                int num = 0;
+                int existingNemeses = 0;
                 UAG best = null;
                 foreach (Unit u in map.units)
                 {
-                    if (num >= numNemesis) break;
+                    if (existingNemeses >= numNemesis) break;
                     if (u == this) continue;
                     UAG uag = u as UAG;
                     if (uag == null || u.isCommandable() || uag.person.shadow >= 0.5) continue;
@@ -385,7 +385,7 @@ namespace Assets.Code
                         // next pass.
                         if (map.getStepDist(uag.location, location) < 10 && h == (person.index + 10000))
                         {
-                            num++;
+                            existingNemeses++;
                             break;
                         }
                         // Any other person-range entry (10000 to 19999) means this hero already
@@ -402,7 +402,7 @@ namespace Assets.Code
                     {
                         if (map.getStepDist(uag.location, location) < 10 && h == (person.index + 10000))
                         {
-                            num++;
+                            existingNemeses++;
                             break;
                         }
                         if (h >= 10000 && h < 20000)
@@ -423,7 +423,7 @@ namespace Assets.Code
                     }
                 }
 
-                if (num < numNemesis && best != null) // not more than one nemesis
+                if (existingNemeses < numNemesis && best != null) // not more than one nemesis
                 {
                     map.addUnifiedMessage(best, this, "Nemesis", best.getName() + " is close enough to receive immediate news of the actions of " + getName() + " and is driven to righteous fury at the injustices performed. They gain a personal dislike for " + getName() + ", making them more likely to act against them in the future.", UnifiedMessage.messageType.NEMESIS_GAINED);
                     // Lowering preference for index + 10000 is what records the grudge.
