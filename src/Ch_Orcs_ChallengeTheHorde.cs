@@ -268,17 +268,17 @@ namespace Assets.Code
 
         public override void complete(UA u)
         {
-            int num = 0;
+            int candidateCount = 0;
             Location selection = null;
             foreach (Location l in this.location.getNeighbours())
             {
                 if (this.orcs.canSettle(l))
                 {
-                    num++;
+                    candidateCount++;
                     // Picks one settleable neighbour at random without building a list. The k-th
                     // candidate replaces the current pick when Next(k) returns 0, a 1-in-k chance,
                     // so with 3 candidates each ends up chosen with probability 1/3.
-                    if (Eleven.random.Next(num) == 0)
+                    if (Eleven.random.Next(candidateCount) == 0)
                     {
                         selection = l;
                     }

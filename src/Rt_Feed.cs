@@ -157,7 +157,7 @@ namespace Assets.Code
             // probability 1/n.
             if (cast is UAEN_Vampire)
             {
-                int num = 0;
+                int candidateCount = 0;
                 Person chosen = null;
                 foreach (Unit u in cast.location.units)
                 {
@@ -176,8 +176,8 @@ namespace Assets.Code
                         }
                         if (good)
                         {
-                            num++;
-                            if (Eleven.random.Next(num) == 0)
+                            candidateCount++;
+                            if (Eleven.random.Next(candidateCount) == 0)
                             {
                                 chosen = u.person;
                             }
@@ -189,8 +189,8 @@ namespace Assets.Code
                 // is repeated on the winner below.
                 if (cast.location.person() != null)
                 {
-                    num++;
-                    if (Eleven.random.Next(num) == 0)
+                    candidateCount++;
+                    if (Eleven.random.Next(candidateCount) == 0)
                     {
                         chosen = cast.location.person();
                     }

@@ -88,7 +88,7 @@ namespace Assets.Code
         public override void complete(UA cast)
         {
 
-            int num = 0;
+            int candidateCount = 0;
             I_PersonalItem chosen = null;
             UA chosenPerson;
 
@@ -97,8 +97,8 @@ namespace Assets.Code
                 I_PersonalItem i = item as I_PersonalItem;
                 if (i != null)
                 {
-                    num++;
-                    if (Eleven.random.Next(num) == 0)
+                    candidateCount++;
+                    if (Eleven.random.Next(candidateCount) == 0)
                     {
                         chosen = i;
                     }
