@@ -158,7 +158,7 @@ namespace Assets.Code
         public override double getUtility(UA ua, System.Collections.Generic.List<ReasonMsg> msgs)
         {
             if (exemplar.getCommandCost() > ua.getStatCommandLimit()) return -1000;
-            var num = ua.map.param.utility_UA_recruitPerPoint;
+            var utilityPerPoint = ua.map.param.utility_UA_recruitPerPoint;
             double tot = 0;
             double sub = 0;
             // calculates which minions are likely to get fired as a result. Even in the case of no firing
@@ -172,7 +172,7 @@ namespace Assets.Code
                 {
                     costSoFar = ua.minions[i].getCommandCost();
                     // Each dismissal is scored on its own command cost alone.
-                    sub = -num * costSoFar;
+                    sub = -utilityPerPoint * costSoFar;
                     sub -= getPersonaUtilityTowardsMinion(ua, ua.minions[i]);
                     if (msgs != null) msgs.Add(new ReasonMsg("Would have to dismiss " + ua.minions[i].getName(), sub));
                     tot += sub;
@@ -180,7 +180,7 @@ namespace Assets.Code
             }
             costSoFar = exemplar.getCommandCost();
             // The gain is scored on the recruit's own command cost.
-            sub = num * costSoFar;
+            sub = utilityPerPoint * costSoFar;
             sub += getPersonaUtilityTowardsMinion(ua, exemplar);
             if (msgs != null) msgs.Add(new ReasonMsg("Would gain " + exemplar.getName(), sub));
             tot += sub;
