@@ -364,12 +364,12 @@ namespace Assets.Code
                     break;
 
                 // Random pick without replacement, so nobody is counted twice.
-                int num = Eleven.random.Next(targetPeople.Count);
+                int pick = Eleven.random.Next(targetPeople.Count);
 
-                targetPeople[num].setPreference(Tags.COOPERATION, 1);
+                targetPeople[pick].setPreference(Tags.COOPERATION, 1);
 
 
-                targetPeople.RemoveAt(num);
+                targetPeople.RemoveAt(pick);
 
                 prefCount++;
             }
