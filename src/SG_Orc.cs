@@ -64,7 +64,7 @@ namespace Assets.Code
         public override void turnTick()
         {
             base.turnTick();
-            int num = 0;
+            int ownedCount = 0;
             totalIndustry = 0;
 
             if (capital != -1)
@@ -96,7 +96,7 @@ namespace Assets.Code
                     l.settlement = null;
                     continue;
                 }
-                num++;
+                ownedCount++;
                 totalIndustry += l.getStandardPropertyLevel(Property.standardProperties.ORCISH_INDUSTRY);
                 if(capital == -1)
                 {
