@@ -44,11 +44,11 @@ namespace Assets.Code
             this.influences.Add(new ReasonMsg("Constant Decrease", -2.0));
             // Whole steps of 50 only: charge 149 takes 2 off plague per turn and charge 49 takes
             // nothing.
-            int num = (int)(this.charge / 50.0);
+            int plagueReduction = (int)(this.charge / 50.0);
             Property.addToProperty(
                 "Immunity",
                 standardProperties.PLAGUE,
-                (double)(-(double)num),
+                -(double)plagueReduction,
                 this.location);
         }
 
