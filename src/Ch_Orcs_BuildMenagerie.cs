@@ -161,20 +161,9 @@ namespace Assets.Code
 
         public override void complete(UA u)
         {
-            // After the neighbour count is applied, the charged cost matches the one shown in the
-            // restriction text.
+            // The charge is the cost the restriction text shows and validFor checks.
             camp.specialism = 3;
-            int count = 2;
-            foreach (Location l in location.getNeighbours())
-            {
-                Set_OrcCamp cam = l.settlement as Set_OrcCamp;
-                if (cam != null && cam.specialism != 0)
-                {
-                    count++;
-                }
-            }
-            count *= map.param.ch_orc_buildFortressCostPerNeighbour;
-            u.person.addGold(-count);
+            u.person.addGold(-getCost());
         }
 
         public override int[] buildPositiveTags()
