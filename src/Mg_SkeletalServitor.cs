@@ -164,23 +164,23 @@ namespace Assets.Code
             // calculates which minions are likely to get fired as a result. Even in the case of no firing
             // also calculates the cost.
             bool[] decisionFirings = dismissalPlan(ua, exemplar.getCommandCost());
-            int costSoFar = 0;
+            int cost = 0;
             for (var i = 0; i < decisionFirings.Length; i++)
             {
                 if (decisionFirings[i] == false) continue;
                 if (ua.minions[i] != null)
                 {
-                    costSoFar = ua.minions[i].getCommandCost();
+                    cost = ua.minions[i].getCommandCost();
                     // Each dismissal is scored on its own command cost alone.
-                    sub = -utilityPerPoint * costSoFar;
+                    sub = -utilityPerPoint * cost;
                     sub -= getPersonaUtilityTowardsMinion(ua, ua.minions[i]);
                     if (msgs != null) msgs.Add(new ReasonMsg("Would have to dismiss " + ua.minions[i].getName(), sub));
                     tot += sub;
                 }
             }
-            costSoFar = exemplar.getCommandCost();
+            cost = exemplar.getCommandCost();
             // The gain is scored on the recruit's own command cost.
-            sub = utilityPerPoint * costSoFar;
+            sub = utilityPerPoint * cost;
             sub += getPersonaUtilityTowardsMinion(ua, exemplar);
             if (msgs != null) msgs.Add(new ReasonMsg("Would gain " + exemplar.getName(), sub));
             tot += sub;
