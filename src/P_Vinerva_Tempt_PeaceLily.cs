@@ -78,8 +78,8 @@ namespace Assets.Code
             base.cast(loc);
 
             Pr_Vinverva_Peace grove = new Pr_Vinverva_Peace(loc);
-            // The starting charge is the Gift-gain parameter, not 100.
-            grove.charge = map.param.power_vinervaGiftGainPeace;
+            // The grove starts at full charge (100).
+            grove.charge = 100;
 
             loc.properties.Add(grove);
         }

@@ -155,6 +155,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void peaceLilies_nearAHeart_growAtFullCharge()
+        {
+            Map map = newGame("God_Vinerva", true);
+            God_Vinerva god = (God_Vinerva)map.overmind.god;
+            Power heart = god.powers.Find(p => p is P_Vinerva_HeartOfForest);
+            heart.cast(map.locations.Find(l => heart.validTarget(l) && l.settlement == null));
+            Power power = god.powers.Find(p => p is P_Vinerva_Tempt_PeaceLily);
+            Location loc = map.locations.Find(l => power.validTarget(l));
+            map.overmind.sealsBroken = map.param.power_vinvervaPeaceReq;
+            map.overmind.power = power.getCost();
+
+            pick("Grove of Peace Lillies");
+            target(loc);
+            confirm();
+
+            Assert.Equal(100, loc.properties.Find(p => p is Pr_Vinverva_Peace).charge);
+            Assert.Equal(0, map.overmind.power);
+        }
+
+        [Fact]
         public void startFaith_onAnInfiltratedSettlement_plantsTheFaith()
         {
             Map map = newGame("God_Ophanim", true);
