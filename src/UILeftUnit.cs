@@ -169,12 +169,12 @@ namespace Assets.Code
                         }
                         else if (r.gameObject.name == "MinionFore2")
                         {
-                            hoveredMinion = 0;
+                            hoveredMinion = 1;
                             break;
                         }
                         else if (r.gameObject.name == "MinionFore1")
                         {
-                            hoveredMinion = 1;
+                            hoveredMinion = 0;
                             break;
                         }
                         else if (r.gameObject.name == "MinionFore3")

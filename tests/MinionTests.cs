@@ -1,6 +1,7 @@
 using System;
 using Assets.Code;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -94,6 +95,23 @@ namespace Game.Tests
             Assert.Equal(map.param.ch_accessVaultMinorLimit, agent.person.gold);
             Assert.Equal(rulerGold - map.param.ch_accessVaultMinorLimit, ruler.gold);
             Assert.NotSame(popup.gameObject, world.ui.blocker);
+        }
+
+        [Fact]
+        public void hoveringAMinionSlot_describesTheMinionInThatSlot()
+        {
+            agent.minions[0] = new M_Sellsword(map);
+            select(agent);
+            UILeftUnit panel = world.ui.uiLeftPrimary.uiUnit;
+            EventSystem.underPointer.Clear();
+            EventSystem.underPointer.Add(panel.minionsFore[0].gameObject);
+            for (int i = 0; i < 15; i++)
+            {
+                Runtime.frame();
+            }
+
+            Assert.True(panel.smallDesc.activeSelf);
+            Assert.Equal(agent.minions[0].getName(), panel.smallDescTitle.text);
         }
 
         [Fact]
