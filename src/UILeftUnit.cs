@@ -582,10 +582,10 @@ namespace Assets.Code
 
             personBack.sprite = unit.getPortraitBackground();
             personPortrait.sprite = unit.getPortraitForeground();
-            // UAE units never show the shadow overlay. For everyone else, the person's shadow
-            // value is used directly as the overlay alpha, so 0 is invisible and 1 is fully
-            // opaque.
-            if (unit is UAE)
+            // UAE units and units without a person never show the shadow overlay. For everyone
+            // else, the person's shadow value is used directly as the overlay alpha, so 0 is
+            // invisible and 1 is fully opaque.
+            if (unit is UAE || unit.person == null)
             {
                 personShadow.color = Color.clear;
             }
